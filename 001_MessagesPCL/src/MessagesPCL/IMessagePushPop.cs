@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Runtime.Serialization.Json;
+using NorneVio;
+using NorneVio.PAMessages;
+
+namespace MessagesPCL
+{
+    /// <summary>
+    /// Receives the object name and its JSON text for each real-time message.
+    /// </summary>
+    public delegate void NewMessage(string objName, string jsonObj);
+
+    public interface IMessagePushPop
+    {
+        void Initialize(string appFolder, string userID, string circleID);
+        void Shutdown();
+        System.Threading.Tasks.Task PushObject(string objName, object serializableObject);
+        void OnNewSubscriptionClientMessage(Object obj);
+        void SetNewCloudRealTimeMessageCallback(NewMessage callback);
+        /// <summary>
+        /// iTimeout defaults to 15000 when the caller leaves it out.
+        /// </summary>
+        Task<Dictionary<string, DateTime>> GetLastAccessTimes(int iTimeout = 15000);
+        bool Online { get; set; }
+        /// <summary>
+        /// SyncPriority comes from SyncRelated in NorneVio, not this namespace.
+        /// </summary>
+        void SetPriority(SyncRelated.SyncPriority priority);
+        bool CheckForNewMessage();
+    }
+}

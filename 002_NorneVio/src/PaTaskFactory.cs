@@ -1,0 +1,610 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace NorneVio
+{
+    public class PaTaskFactory : TaskFactory
+    {
+        public static Task StartNew(Action action)
+        {
+            return Task.Factory.StartNew(action, CancellationToken.None, TaskCreationOptions.DenyChildAttach, TaskScheduler.Default);
+        }
+
+        public static Task StartNew(Action action, object state, CancellationToken cancellationToken, TaskCreationOptions creationOptions)
+        {
+            return Task.Factory.StartNew(action, cancellationToken, creationOptions, TaskScheduler.Default);
+        }
+    }
+
+    public class UnreadCount
+    {
+        public string ScopeID { get; set; }
+        public int TotalMessages { get; set; }
+        public DateTime LastReadTime { get; set; }
+
+        public int MessagesUnread { get; set; }
+
+        public UnreadCount()
+        {
+            TotalMessages = 0;
+            MessagesUnread = 0;
+            LastReadTime = DateTime.MinValue;
+            ScopeID = String.Empty;
+        }
+    }
+
+    //--------------------------------------------------
+    public class BoardConstants
+    {
+
+        public static List<MessagesPCL.MessageTypes> ProjectManagementMessageTypes = new List<MessagesPCL.MessageTypes>
+        {
+            MessagesPCL.MessageTypes.MMTPM_MsgDelete, // 5003
+
+            // To make message lists support ProjectManagement, we need a top most topic message, the Board!
+            MessagesPCL.MessageTypes.MMTPM_Board_Initial,                           // 2200
+            MessagesPCL.MessageTypes.MMTPM_Board_InitialModified,                   // 2201
+            MessagesPCL.MessageTypes.MMTPM_Board_MessageSetTitleOrSubject,          // 2202
+            MessagesPCL.MessageTypes.MMTPM_Board_PrivilegeSetDelete,                // 2203
+            MessagesPCL.MessageTypes.MMTPM_Board_WatcherSetDelete,                  // 2204
+            MessagesPCL.MessageTypes.MMTPM_Board_OrderSetList,                      // 2205
+
+            // the list
+            MessagesPCL.MessageTypes.MMTPM_List_Initial,                // 2206
+            MessagesPCL.MessageTypes.MMTPM_List_InitialModified,        // 2207
+            MessagesPCL.MessageTypes.MMTPM_List_MessageSetTitleOrSubject,// 2208
+            MessagesPCL.MessageTypes.MMTPM_List_PrivilegeSetDelete,     // 2209
+            MessagesPCL.MessageTypes.MMTPM_List_WatcherSetDelete,       // 2210
+            MessagesPCL.MessageTypes.MMTPM_List_OrderSetListOfItems,    // 2211
+
+            // the item, optional a message thread can be "attached" to an item, that comes with observer list by the message thread,
+            // additional observers can be added, removed. I.e a child message thread can inherit observers, but they can also be individually changed
+            MessagesPCL.MessageTypes.MMTPM_Item_Initial,                // 2212
+            MessagesPCL.MessageTypes.MMTPM_Item_InitialModified,        // 2213
+            MessagesPCL.MessageTypes.MMTPM_Item_MSgSetTitleOrSubject,   // 2214
+            MessagesPCL.MessageTypes.MMTPM_Item_PrivilegeSetDelete,     // 2215
+
+            MessagesPCL.MessageTypes.MMTPM_Board_SetVisiblilityPolicy,  // 2216
+            MessagesPCL.MessageTypes.MMTPM_List_SetVisibilityPolicy,    // 2217
+
+            MessagesPCL.MessageTypes.MMTPM_List_SortOrder,               // 2218
+        };
+
+
+        public static bool IsQAMsg(MessagesPCL.MessageTypes mt)
+        {
+            return BoardConstants.ProjectManagementMessageTypes.Contains(mt);
+        }
+    }
+
+    /**
+     * BaseMsgWithHostAndTopic is the common base class for Messages containing a host and an "TopicID".
+     */
+
+    public class BaseMsgWithHostAndTopic : BaseMsgForWrapper
+    {
+        protected FendaDorHost m_host;
+
+        public string TopicID { get; private set; }
+
+        public BaseMsgWithHostAndTopic(FendaDorHost host, string topicID)
+        {
+            m_host = host;
+            TopicID = topicID;
+        }
+    }
+
+
+    /**
+     * The Design is as follows:
+     * An Board is a (super) topic, and every board must have a "Board Topic/MessageMessage" (i.e. MMTPM_Board_Initial)
+     *      - Each Board has additional topics called "list", there must be at least one of each kind ("MMTPM_List_Initial") 
+     *      - Each list contains (topic) items, there is one documents for each kind ("MMTPM_Item_Initial") 
+     *      - The items contain a TopicID pointing to a ManagementMessages list including all document and workflow related stuff
+     */
+    public class ProjectMgtBoard : BaseMsgWithHostAndTopic
+    {
+        static IPALog m_log;
+        string m_boardID;
+        string m_title;
+
+        List<ProjectMgtList> m_list;
+        List<ProjectMgtFollower> m_followers;
+
+        static IPALog log { get { if (m_log == null) m_log = Logging.GetClassLogger("");  return m_log; } }
+
+        public string BoardID { get { return m_boardID; } }
+
+        public string Title { get { return m_title; } set { m_title = value; } }
+
+        public List<ProjectMgtList> Lists { get { return m_list; } }
+        public List<ProjectMgtFollower> Followers { get { return m_followers; } }
+
+        public bool IsFollowing
+        {
+            get
+            {
+                var pm = m_host.PeerCache.GetMasterProfileCurrentUser();
+                foreach (var fo in m_followers)
+                {
+                    if (fo.FollowerID == pm.MasterProfileID)
+                        return true;
+                }
+                return false;
+            }
+        }
+
+        public ProjectMgtBoard(FendaDorHost host, string TopicID, string title) : base(host, TopicID)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    m_title = title;
+                    m_list = new List<ProjectMgtList>();
+                    m_followers = new List<ProjectMgtFollower>();
+
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_Board_Initial, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, m_title, TopicID, "", "", "", "", true);
+                    LoadFromMsg(msg);
+                    m_boardID = MsgID;
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public ProjectMgtBoard(FendaDorHost host, MessagesPCL.MessageWithUserID msg) : base(host, msg.ChannelID)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    m_list = new List<ProjectMgtList>();
+                    m_followers = new List<ProjectMgtFollower>();
+                    LoadFromMsg(msg);
+                    m_boardID = MsgID;
+                    m_title = MarkupText;
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void Refresh(ProjectMgtBoard brd) 
+        {
+
+            m_title = brd.Title;
+
+        }
+
+        public void SetTitle(string newTitle)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                m_title = newTitle;
+                var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_MsgEdit, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, newTitle, TopicID, m_boardID, "", "", "", true);
+            }
+        }
+
+        public ProjectMgtList AddList(string listTitle)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    var s = new ProjectMgtList(m_host, TopicID, m_boardID, listTitle);
+                    AddList(s);
+                    return s;
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                    return null;
+                }
+            }
+        }
+
+        public void AddCurrentUserAsFollower()
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    var pm = m_host.PeerCache.GetMasterProfileCurrentUser();
+                    var s = new ProjectMgtFollower(m_host, TopicID, m_boardID, pm.MasterProfileID, MessagesPCL.MessageTypes.MMTPM_Item_Initial);
+                    AddFollower(s);
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void AddFollower(ProjectMgtFollower follower)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    m_followers.Add(follower);
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void RemoveFollower(ProjectMgtFollower follower)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_MsgDelete, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, "", TopicID, follower.MsgID, "", "", "", true);
+                    m_followers.RemoveAll(f => f.FollowerID.EqualsInsensitive(follower.FollowerID));
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void RemoveCurrentUserAsFollower()
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    var myMasterProfile = m_host.PeerCache.GetMasterProfileCurrentUser();
+                    var fo = this.m_followers.Where(dr => dr.FollowerID == myMasterProfile.MasterProfileID).FirstOrDefault();
+                    if (fo != null)
+                    {
+                        this.RemoveFollower(fo);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void AddList(ProjectMgtList list)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    m_list.Add(list);
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void RemoveList(ProjectMgtList list)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_MsgDelete, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, "", TopicID, list.ListID, "", "", "", true);
+                    m_list.RemoveAll(l => l.ListID.EqualsInsensitive(list.ListID));
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void MoveItem(ProjectMgtItem item, string targetListID)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    var sourceList = m_list.Find(l => l.ListID.EqualsInsensitive(item.ParentListID));
+                    var targetList = m_list.Find(l => l.ListID.EqualsInsensitive(targetListID));
+                    sourceList.RemoveItemFromList(item);
+                    targetList.AddItem(item);
+
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_Item_MSgSetTitleOrSubject, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, targetList.ListID, TopicID, item.ItemID, "", "", "", true);
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void MoveList(ProjectMgtList list, string targetBoardID)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    m_list.Remove(list);
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_Item_PrivilegeSetDelete, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, targetBoardID, TopicID, list.ListID, "", "", "", true);
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Rearranges ol List of PM lists on the board
+        /// </summary>
+        /// <param name="sourceIndex"></param>
+        /// <param name="targetIndex"></param>
+        public void RearrangeListOnBoard(int sourceIndex, int targetIndex)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    var tmp = m_list[targetIndex];
+                    m_list[targetIndex] = m_list[sourceIndex];
+                    m_list[sourceIndex] = tmp;
+                    string newSortOrder = m_list.Select(qry => qry.ListID).ToList().ToCSV();
+
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_List_SortOrder, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, newSortOrder, TopicID, BoardID, "", "", "", true);
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void UpdateList(List<ProjectMgtList> newList)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                m_list = new List<ProjectMgtList>(newList);
+            }
+        }
+
+        public void DeleteBoard()
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_MsgDelete, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, "", TopicID, BoardID, "", "", "", true);
+            }
+        }
+    }
+
+
+    public class ProjectMgtList : BaseMsgWithHostAndTopic
+    {
+        string m_boardID;
+        string m_listID;
+        List<ProjectMgtItem> m_items;  // list of Items in this list
+        List<ProjectMgtFollower> m_followers;
+
+        public string ListID { get { return m_listID; } }
+        public List<ProjectMgtItem> Items { get { return m_items; } }
+
+        public string ListName { get; set; }
+
+        public List<ProjectMgtFollower> Followers { get { return m_followers; } }
+
+        public ProjectMgtList(FendaDorHost host, string topicID, string parentBoardID, string listName) : base(host, topicID)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    m_items = new List<ProjectMgtItem>();
+                    m_followers = new List<ProjectMgtFollower>();
+                    m_boardID = parentBoardID;
+                    ListName = listName;
+
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_Board_InitialModified, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, ListName, TopicID, m_boardID, "", "", "", true);
+                    LoadFromMsg(msg);
+                    m_listID = MsgID;
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public ProjectMgtList(FendaDorHost host, MessagesPCL.MessageWithUserID msg) : base(host, msg.ChannelID)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    m_items = new List<ProjectMgtItem>();
+                    m_followers = new List<ProjectMgtFollower>();
+
+                    LoadFromMsg(msg);
+
+                    m_listID = MsgID;
+                    m_boardID = Context;
+                    ListName = MarkupText;
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void SetListName(string listName)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    ListName = listName;
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_MsgEdit, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, listName, TopicID, m_listID, "", "", "", true);
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public ProjectMgtItem AddItem(string itemTitle)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    var s = new ProjectMgtItem(m_host, TopicID, ListID, itemTitle, "", "");
+                    AddItem(s);
+                    return s;
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+
+                return null;
+            }
+        }
+
+        public ProjectMgtFollower AddFollower(string masterprofileid)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    var s = new ProjectMgtFollower(m_host, TopicID, ListID, masterprofileid, MessagesPCL.MessageTypes.MMTPM_List_WatcherSetDelete);
+                    m_followers.Add(s);
+                    return s;
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+
+                return null;
+            }
+        }
+
+        public void RemoveFollower(ProjectMgtFollower follower)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_MsgDelete, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, "", TopicID, follower.MsgID, "", "", "", true);
+                    m_followers.RemoveAll(f => f.FollowerID.EqualsInsensitive(follower.FollowerID));
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void AddItem(ProjectMgtItem item)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    m_items.Add(item);
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void RemoveItemFromList(ProjectMgtItem item)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    m_items.RemoveAll(l => l.ItemID.EqualsInsensitive(item.ItemID));
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void DeleteItem(ProjectMgtItem item)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_MsgDelete, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction,"", TopicID, item.ItemID, "", "", "", true);
+                    RemoveItemFromList(item);
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void MoveItemOnList(int sourceIndex, int targetIndex)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    var tmp = Items[targetIndex];
+                    Items[targetIndex] = Items[sourceIndex];
+                    Items[sourceIndex] = tmp;
+                    string newSortOrder = Items.Select(qry => qry.ItemID).ToList().ToCSV();
+
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_Board_SetVisiblilityPolicy, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, newSortOrder, TopicID, ListID, "", "", "", true);
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+
+        public void UpdateItemList(List<ProjectMgtItem> newList)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    m_items = new List<ProjectMgtItem>(newList);
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+            }
+        }
+ 
+    }
+
+
+    class PJMItemDetails
+    {
+        public string Description { get; set; }
+        public string Keywords { get; set; }
+        public DateTime DueDate { get; set; }
+    }
+}

@@ -1,0 +1,438 @@
+using MessagesPCL;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace NorneVio
+{
+    /// <summary>
+    /// Project Management Editor.
+    /// </summary>
+    public class ProjectManagementSupport
+    {
+        /// <summary>
+        /// Hold logger for my use.
+        /// </summary>
+        private static IPALog m_log;
+
+        /// <summary>
+        /// Hold logger for my use.
+        /// </summary>
+        private static IPALog log
+        {
+            get
+            {
+                // Created lazily on first use, so every static helper below can log without an
+                // explicit setup call.
+                if (m_log == null)
+                    m_log = Logging.GetClassLogger("");
+                return m_log;
+            }
+        }
+
+        /// <summary>
+        /// Find a list in a board given list id. Null on not found.
+        /// </summary>
+        /// <param name="boards">Board collection to search.</param>
+        /// <param name="listID">The list ID to search for.</param>
+        /// <returns>Returns null if list ID not found.</returns>
+        public static ProjectMgtList FindListByID(List<ProjectMgtBoard> boards, string listID)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    // Loop thorough our boards.
+                    foreach (ProjectMgtBoard board in boards)
+                    {
+                        // Loop thorough our lists.
+                        foreach (ProjectMgtList list in board.Lists)
+                        {
+                            // IDs match case-insensitively by lower-casing both sides. A null
+                            // listID throws here; the exception is logged below and null is
+                            // returned.
+                            if (list.ListID.ToLower() == listID.ToLower())
+                                return list;
+                        }
+                    }
+
+                    // Reached only when no list matched. Callers must handle the null return.
+                    log.Warn("Unable to find list with ID of " + listID + ".");
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Find the board object that owns the list id.
+        /// </summary>
+        /// <param name="boards">Boards to search through.</param>
+        /// <param name="listID">The list id to search for.</param>
+        /// <returns>Returns the owning board, or null if not found.</returns>
+        public static ProjectMgtBoard FindOwningBoardByListID(List<ProjectMgtBoard> boards, string listID)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                // Loop thorough our boards.
+                foreach (ProjectMgtBoard board in boards)
+                {
+                    // Loop thorough our lists.
+                    foreach (ProjectMgtList list in board.Lists)
+                    {
+                        // Same case-insensitive match as FindListByID, but with no try/catch, so a
+                        // null ID or a null list ID throws to the caller.
+                        if (list.ListID.ToLower() == listID.ToLower())
+                            return board;
+                    }
+                }
+
+                // Null means no board holds the list, and the caller must skip the operation.
+                log.Warn("Unable to board that owns list with ID of " + listID + ".");
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Find a board in a board collection given board id.
+        /// </summary>
+        /// <param name="boards">Collection of boards.</param>
+        /// <param name="brdID">The id to search for.</param>
+        /// <returns>Returns the board object when found.</returns>
+        public static ProjectMgtBoard FindBoardByID(List<ProjectMgtBoard> boards, string brdID)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    // Loop thorough our boards.
+                    foreach (ProjectMgtBoard board in boards)
+                    {
+                        // Board IDs are compared case-insensitively, the same as list and item
+                        // IDs.
+                        if (board.BoardID.ToLower() == brdID.ToLower())
+                            return board;
+                    }
+
+                    log.Warn("Unable to find board with ID of " + brdID + ".");
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Given a list of boards, search down to find the first instance of the given item ID.
+        /// </summary>
+        /// <param name="boards">Board collection.</param>
+        /// <param name="itemID">Item to find.</param>
+        /// <returns>Returns the item, and the list in another parameter, or null if none found.</returns>
+        public static ProjectMgtItem FindItemByID(List<ProjectMgtBoard> boards, string itemID, out ProjectMgtList parentList)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                try
+                {
+                    // Loop thorough our boards.
+                    foreach (ProjectMgtBoard board in boards)
+                    {
+                        // Loop thorough our lists.
+                        foreach (ProjectMgtList list in board.Lists)
+                        {
+                            // This is set before the item loop so that, on a match, the out
+                            // parameter holds the list that contains the item.
+                            parentList = list;
+
+                            // Loop thorough our items.
+                            foreach (ProjectMgtItem item in list.Items)
+                            {
+                                // The first match in board, list, item order wins. Duplicate item
+                                // IDs later in the collection are never found.
+                                if (item.ItemID.ToLower() == itemID.ToLower())
+                                    return item;
+                            }
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    EH.StdLogException(log, ex);
+                }
+                log.Warn("Unable to find item with ID of " + itemID + ".");
+                // The out parameter must be assigned on every path. It is reset here so a partial
+                // assignment from the loop never leaks out with a null item.
+                parentList = null;
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Build up a collection of project management boards from our message list.
+        /// </summary>
+        /// <param name="host">Host.</param>
+        /// <param name="msgs">Messages.</param>
+        /// <returns>Return boards collection.</returns>
+        public static List<ProjectMgtBoard> BuildProjectManagementBoards(FendaDorHost host, List<MessageWithUserID> msgs)
+        {
+            using (MethodLoggerX.Log(""))
+            {
+                // Our return result.
+                List<ProjectMgtBoard> boards = new List<ProjectMgtBoard>();
+
+                try
+                {
+                    // Find all the boards.
+                    List<MessageWithUserID> retBoards = msgs.FindAll(msg => msg.MsgType == MessageTypes.PA_PMCREATEBOARD);
+                    foreach (MessageWithUserID m in retBoards)
+                    {
+                        ProjectMgtBoard brd = new ProjectMgtBoard(host, m);
+
+                        // Find followers of this board.
+                        List<MessageWithUserID> retFollowers = msgs.FindAll(
+                            msg => msg.Context.EqualsInsensitive(brd.BoardID) && (msg.MsgType == MessageTypes.PAC_PMBOARDFOLLOW || msg.MsgType == MessageTypes.PAC_PMBOARDUNFOLLOW));
+                        foreach (MessageWithUserID m2 in retFollowers)
+                        {
+                            brd.AddFollower(new ProjectMgtFollower(host, m2));
+                        }
+
+                        // Find all the lists and process those.
+                        List<MessageWithUserID> retLists = msgs.FindAll(msg => msg.Context.EqualsInsensitive(brd.BoardID) && (msg.MsgType == MessageTypes.PA_PMCREATELIST || msg.MsgType == MessageTypes.PAC_PMRE_ARRANGELISTS));
+                        foreach (MessageWithUserID m2 in retLists)
+                        {
+                            if (m2.MsgType == MessageTypes.PA_PMCREATELIST)
+                            {
+                                ProjectMgtList list = new ProjectMgtList(host, m2);
+                                brd.AddList(list);
+
+                                // Find all the items that belong to this list.
+                                List<MessageWithUserID> retItems = msgs.FindAll(
+                                    msg => msg.Context.EqualsInsensitive(list.ListID) && (msg.MsgType == MessageTypes.PAC_PMADDITEM || msg.MsgType == MessageTypes.PAC_PMRE_ARRANGEITEMS));
+
+                                foreach (MessageWithUserID m3 in retItems)
+                                {
+                                    if (m3.MsgType == MessageTypes.PAC_PMADDITEM)
+                                    {
+                                        ProjectMgtItem item = new ProjectMgtItem(host, m3);
+                                        list.AddItem(item);
+
+                                        // Get comments.
+                                        List<MessageWithUserID> retComments = msgs.FindAll(msg => msg.MsgType == MessageTypes.PAC_PMADDCOMMENT && msg.Context.EqualsInsensitive(item.ItemID));
+                                        foreach (MessageWithUserID m4 in retComments)
+                                        {
+                                            ProjectMgtComment comm = new ProjectMgtComment(host, m4);
+                                            item.AddComment(comm);
+                                        }
+
+                                        // Find all checklist.
+                                        List<MessageWithUserID> retChecklists = msgs.FindAll(msg => msg.MsgType == MessageTypes.PAC_PMADDCHECKLIST && msg.Context.EqualsInsensitive(item.ItemID));
+                                        foreach (MessageWithUserID m4 in retChecklists)
+                                        {
+                                            ProjectMgtChecklist checkList = new ProjectMgtChecklist(host, m4);
+                                            item.AddCheckList(checkList);
+
+                                            // Find all check items.
+                                            List<MessageWithUserID> retCheckItems = msgs.FindAll(
+                                                msg => msg.Context.EqualsInsensitive(checkList.CheckListID) && (msg.MsgType == MessageTypes.PAC_PMADDCHECKITEM || msg.MsgType == MessageTypes.PAC_PMRE_ARRANGECHECKITEMS));
+                                            foreach (MessageWithUserID m5 in retCheckItems)
+                                            {
+                                                if (m5.MsgType == MessageTypes.PAC_PMADDCHECKITEM)
+                                                {
+                                                    ProjectMgtCheckItem checkItem = new ProjectMgtCheckItem(host, m5);
+                                                    checkList.AddCheckItem(checkItem);
+
+                                                    // Check for how many times the item was checked.
+                                                    List<MessageWithUserID> retChecks = msgs.FindAll(msg => (msg.MsgType == MessageTypes.PAC_PMNEWCHECKITEMCHECKED || msg.MsgType == MessageTypes.PAC_PMNEWCHECKITEMUNCHECKED) && msg.Context.EqualsInsensitive(checkItem.CheckItemID));
+                                                    // Only the last checked or unchecked message counts.
+                                                    // With none, the check item keeps whatever state its
+                                                    // constructor gave it.
+                                                    if (retChecks.Count > 0)
+                                                    {
+                                                        if (retChecks.Last().MsgType == MessageTypes.PAC_PMNEWCHECKITEMCHECKED)
+                                                            checkItem.SetChecked(true);
+                                                        if (retChecks.Last().MsgType == MessageTypes.PAC_PMNEWCHECKITEMUNCHECKED)
+                                                            checkItem.SetChecked(false);
+                                                    }
+                                                }
+
+                                                // If we moved them around, rearrange them.
+                                                if (m5.MsgType == MessageTypes.PAC_PMRE_ARRANGECHECKITEMS)
+                                                {
+                                                    // OK, we must rearrange the check items.
+                                                    List<ProjectMgtCheckItem> brds = new List<ProjectMgtCheckItem>(checkList.Items);
+
+                                                    // Build up a dictionary for quick look up by map.
+                                                    Dictionary<string, ProjectMgtCheckItem> brdMap = new Dictionary<string, ProjectMgtCheckItem>();
+                                                    foreach (ProjectMgtCheckItem pmb in checkList.Items)
+                                                        brdMap[pmb.CheckItemID] = pmb;
+
+                                                    // Convert our text to an array of strings.
+                                                    string[] ary = m5.MarkupText.Split(new char[] { ',' });
+
+                                                    // Put them back in the order retrieved from the message.
+                                                    List<ProjectMgtCheckItem> newOrder = new List<ProjectMgtCheckItem>();
+                                                    foreach (string aryBrd in ary)
+                                                    {
+                                                        if (brdMap.ContainsKey(aryBrd))
+                                                        {
+                                                            newOrder.Add(brdMap[aryBrd]);
+                                                            // Each placed entry is removed from the leftover
+                                                            // copy, so anything not named in the message keeps
+                                                            // its relative order at the end. Example: items
+                                                            // A,B,C with markup "C,A" gives C,A,B.
+                                                            brds.Remove(brdMap[aryBrd]);
+                                                        }
+                                                    }
+
+                                                    // Now make sure to add them back in - they had to have been added since last save.
+                                                    newOrder.AddRange(brds);
+
+                                                    // Reset our collection.
+                                                    checkList.UpdateItemList(newOrder);
+                                                }
+                                            }
+                                        }
+
+                                        // Create followers.
+                                        List<MessageWithUserID> retFlwrs = msgs.FindAll(msg => msg.Context.EqualsInsensitive(item.ItemID) && (msg.MsgType == MessageTypes.PAC_PMSTARITEM || msg.MsgType == MessageTypes.PAC_PMUNSTARITEM));
+                                        foreach (MessageWithUserID m4 in retFlwrs)
+                                        {
+                                            item.AddFollower(new ProjectMgtFollower(host, m4));
+                                        }
+                                    }
+
+                                    // If we moved items around, reorganize them.
+                                    if (m3.MsgType == MessageTypes.PAC_PMRE_ARRANGEITEMS)
+                                    {
+                                        // OK, we must rearrange the items.
+                                        List<ProjectMgtItem> items = new List<ProjectMgtItem>(list.Items);
+
+                                        // Build up a dictionary for quick look up by map.
+                                        Dictionary<string, ProjectMgtItem> itmMap = new Dictionary<string, ProjectMgtItem>();
+                                        foreach (ProjectMgtItem pmi in list.Items)
+                                            itmMap[pmi.ItemID] = pmi;
+
+                                        // Convert our text to an array of strings.
+                                        string[] ary = m3.MarkupText.Split(new char[] { ',' });
+
+                                        // Put them back in the order retrieved from the message.
+                                        List<ProjectMgtItem> newOrder = new List<ProjectMgtItem>();
+                                        foreach (string aryItm in ary)
+                                        {
+                                            if (itmMap.ContainsKey(aryItm))
+                                            {
+                                                newOrder.Add(itmMap[aryItm]);
+                                                items.Remove(itmMap[aryItm]);
+                                            }
+                                        }
+
+                                        // Now make sure to add them back in - they had to have been added since last save.
+                                        newOrder.AddRange(items);
+
+                                        // Reset our collection.
+                                        list.UpdateItemList(newOrder);
+                                    }
+                                }
+                            }
+
+                            // If we moved lists around, rearrange them.
+                            if (m2.MsgType == MessageTypes.PAC_PMRE_ARRANGELISTS)
+                            {
+                                // OK, we must rearrange the lists.
+                                List<ProjectMgtList> list = new List<ProjectMgtList>(brd.Lists);
+
+                                // Build up a dictionary for quick look up by map.
+                                Dictionary<string, ProjectMgtList> blkMap = new Dictionary<string, ProjectMgtList>();
+                                foreach (ProjectMgtList pmb in brd.Lists)
+                                    blkMap[pmb.ListID] = pmb;
+
+                                // Convert our text to an array of strings.
+                                string[] ary = m2.MarkupText.Split(new char[] { ',' });
+
+                                // Put them back in the order retrieved from the message.
+                                List<ProjectMgtList> newOrder = new List<ProjectMgtList>();
+                                foreach (string aryblk in ary)
+                                {
+                                    if (blkMap.ContainsKey(aryblk))
+                                    {
+                                        newOrder.Add(blkMap[aryblk]);
+                                        list.Remove(blkMap[aryblk]);
+                                    }
+                                }
+
+                                // Now make sure to add them back in - they had to have been added since last save.
+                                newOrder.AddRange(list);
+
+                                // Reset our collection.
+                                brd.UpdateList(newOrder);
+                            }
+                        }
+
+                        // Add us to the result collection.
+                        boards.Add(brd);
+                    }
+
+                    // Find all moves.
+                    List<MessageWithUserID> moves = msgs.FindAll(msg => msg.MsgType == MessageTypes.PAC_PMRE_MOVEITEM || msg.MsgType == MessageTypes.PAC_PMRE_MOVELIST);
+                    foreach (MessageWithUserID m in moves)
+                    {
+                        if (m.MsgType == MessageTypes.PAC_PMRE_MOVELIST)
+                        {
+                            // Reparent data.
+                            string targetBoardID = m.MarkupText;
+                            string listID = m.Context;
+
+                            // Get objects.
+                            ProjectMgtBoard destBoard = FindBoardByID(boards, targetBoardID);
+                            ProjectMgtBoard ownerBoard = FindOwningBoardByListID(boards, listID);
+                            ProjectMgtList list = FindListByID(boards, listID);
+                            // Move.
+                            if (destBoard != null && ownerBoard != null && list != null)
+                            {
+                                ownerBoard.Lists.Remove(list);
+                                // Appending puts the moved list last on the target board. Any
+                                // rearrange order from earlier is not reapplied.
+                                destBoard.Lists.Add(list);
+                            }
+                        }
+                        else if (m.MsgType == MessageTypes.PAC_PMRE_MOVEITEM)
+                        {
+                            // Reparent data.
+                            string targetListID = m.MarkupText;
+                            string itemID = m.Context;
+
+                            // Get objects.
+                            ProjectMgtList destBoard = FindListByID(boards, targetListID);
+                            ProjectMgtList ownerList = null;
+                            ProjectMgtItem item = FindItemByID(boards, itemID, out ownerList);
+
+                            // Move.
+                            if (ownerList != null && destBoard != null && item != null)
+                            {
+                                ownerList.Items.Remove(item);
+                                // The moved item is placed last in the destination list.
+                                destBoard.Items.Add(item);
+                            }
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    // An exception while building is logged, and the boards finished before the
+                    // failure are still returned.
+                    EH.StdLogException(log, ex);
+                }
+
+                // Return boards.
+                return boards;
+            }
+        }
+
+    }
+
+}
