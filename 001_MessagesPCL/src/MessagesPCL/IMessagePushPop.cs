@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Runtime.Serialization.Json;
 using NorneVio;
-using NorneVio.PAMessages;
 
 namespace MessagesPCL
 {

@@ -12,6 +12,9 @@ namespace MessagesPCL
         OpenIssue,
 
         [StringValue("Marks message as a resolved issue")]
-        ResolvedIssue
+        ResolvedIssue,
+
+        [StringValue("Message has been sent")]
+        Sent
     }
 }

@@ -2,11 +2,14 @@ namespace MessagesPCL
 {
     /// <summary>
     /// Every value is explicit: reordering members changes nothing, but renumbering changes what a
-    /// stored or sent integer decodes to. No member is 0 or 1, so default and a failed parse match
-    /// none.
+    /// stored or sent integer decodes to. No member is 0, so default and a failed parse match
+    /// none; Unknown (1) marks a new message whose type is not set yet.
     /// </summary>
     public enum MessageTypes
     {
+        [StringValue("Unknown")]
+        Unknown = 1,
+
         /// <summary>
         /// Presence, document, snap chat, status and file events occupy 2 to 23.
         /// </summary>

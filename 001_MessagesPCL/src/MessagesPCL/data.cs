@@ -265,7 +265,7 @@ public class PAEventEntry
 		[ProtoMember(4)]
 		public int MsgType;
 		[ProtoMember(15)]
-		public int MsgSubType { get; set; } = (int)MessageSubTypes.Message;
+		public int MsgSubType { get; set; } = (int)MessageSubTypes.NoSubType;
 		[ProtoMember(5)]
 		public string ChannelID;
 		[ProtoMember(6)]
@@ -578,7 +578,7 @@ public class PAEventEntry
 		}
 
 		/// <summary>
-		/// MsgSubType is not copied, so the clone falls back to MessageSubTypes.Message. _date is
+		/// MsgSubType is not copied, so the clone falls back to MessageSubTypes.NoSubType. _date is
 		/// assigned after construction, overwriting the UtcNow stamp.
 		/// </summary>
 		public MessageWithUserID GetClone()
@@ -634,7 +634,7 @@ public class PAEventEntry
 		[ProtoMember(9)]
 		public string AdditionalDataJson { get; set; }
 		[ProtoMember(10)]
-		public int MessageSubType { get; set; } = (int)MessageSubTypes.Message;
+		public int MessageSubType { get; set; } = (int)MessageSubTypes.NoSubType;
 
 		public SavedMessage () {
 		}

@@ -16,7 +16,7 @@ namespace NorneVio {
 		public string Msg { get; set; }
 
 		public StringMessage() {
-			MessageType = (int)OutOfCircleMessageTypes.GENERICSTRINGMSG;
+			MessageType = (int)OutOfCircleMessageType.StringMessage;
 		}
 
 	}
@@ -29,7 +29,7 @@ namespace NorneVio {
 		public string Note { get; set; }
 
 		public CustomerCodeRequest() {
-			MessageType = (int)OutOfCircleMessageTypes.CUSTCODEREQUEST;
+			MessageType = (int)OutOfCircleMessageType.CustomerCodeRequest;
 		}
 
 		/// <summary>
@@ -47,7 +47,7 @@ namespace NorneVio {
 		public string Message { get; set; }
 
 		public CustomerCodeDelivery() {
-			MessageType = (int)OutOfCircleMessageTypes.CUSTCODEISSUED;
+			MessageType = (int)OutOfCircleMessageType.CustomerCodeDelivery;
 		}
 	}
 }
