@@ -5,8 +5,6 @@ using System.Net.Http.Headers;
 using NorneVio;
 using Microsoft.WindowsAzure.Storage.Blob;
 using Microsoft.WindowsAzure.Storage;
-using prot3g;
-using PocketDB.ImageService.Code;
 
 namespace NorneVio
 {

@@ -7,7 +7,6 @@ using System.Net.Http.Headers;
 using NorneVio;
 using Microsoft.WindowsAzure.Storage.Blob;
 using Microsoft.WindowsAzure.Storage;
-using prot3g;
 
 namespace NorneVio
 {

@@ -1,3 +1,4 @@
+using prot3g;
 using Newtonsoft.Json;
 using System;
 using System.Diagnostics;

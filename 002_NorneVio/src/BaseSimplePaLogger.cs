@@ -22,7 +22,7 @@ namespace NorneVio
         private static ConcurrentQueue<DateString> recentWarnings = new ConcurrentQueue<DateString>();
         private static ConcurrentQueue<DateString> recentErrors = new ConcurrentQueue<DateString>();
 
-        public static int m_paUserDesiredLogLevel = PALogLevel.INFO;
+        public static int m_paUserDesiredLogLevel = PALogLevel.Info;
         public static string DeviceInfoText = "Dev please implement DeviceName getter in derived class static ctor";
 
         private static IPALog log { get { if (m_log == null) m_log = Logging.GetClassLogger(""); return m_log; } }
@@ -128,14 +128,14 @@ namespace NorneVio
         {
             try
             {
-                if (BaseSimplePaLogger.m_paUserDesiredLogLevel != PALogLevel.DEBUG)
-                    if (thisLogLevel == PALogLevel.DEBUG)
+                if (BaseSimplePaLogger.m_paUserDesiredLogLevel != PALogLevel.Debug)
+                    if (thisLogLevel == PALogLevel.Debug)
                         return;
 
                 ConcurrentQueue<DateString> workList = null;
 
-                if (thisLogLevel == PALogLevel.ERROR) workList = recentErrors;
-                if (thisLogLevel == PALogLevel.WARN) workList = recentWarnings;
+                if (thisLogLevel == PALogLevel.Error) workList = recentErrors;
+                if (thisLogLevel == PALogLevel.Warn) workList = recentWarnings;
 
                 DateString dequeuedToDiscard;
 
@@ -162,24 +162,24 @@ namespace NorneVio
 
         public virtual void Debug(string fmt)
         {
-            this.LogIt(PALogLevel.DEBUG, fmt);
+            this.LogIt(PALogLevel.Debug, fmt);
         }
 
         public virtual void DebugFormat(string fmt, params object[] args)
         {
             string s = string.Format(fmt, args);
-            this.LogIt(PALogLevel.DEBUG, s);
+            this.LogIt(PALogLevel.Debug, s);
         }
 
         public virtual void Error(string fmt)
         {
-            this.LogIt(PALogLevel.ERROR, fmt);
+            this.LogIt(PALogLevel.Error, fmt);
         }
 
         public virtual void ErrorFormat(string fmt, params object[] args)
         {
             string s = string.Format(fmt, args);
-            this.LogIt(PALogLevel.ERROR, s);
+            this.LogIt(PALogLevel.Error, s);
         }
 
         public virtual IPALog GetLogger(string loggerName)
@@ -189,13 +189,13 @@ namespace NorneVio
 
         public virtual void Info(string fmt)
         {
-            this.LogIt(PALogLevel.INFO, fmt);
+            this.LogIt(PALogLevel.Info, fmt);
         }
 
         public virtual void InfoFormat(string fmt, params object[] args)
         {
             string s = string.Format(fmt, args);
-            this.LogIt(PALogLevel.INFO, s);
+            this.LogIt(PALogLevel.Info, s);
         }
 
         public virtual void LogAtLevel(Type declaringType, string msg, int logLevel)
@@ -210,13 +210,13 @@ namespace NorneVio
 
         public virtual void Warn(string fmt)
         {
-            this.LogIt(PALogLevel.WARN, fmt);
+            this.LogIt(PALogLevel.Warn, fmt);
         }
 
         public virtual void WarnFormat(string fmt, params object[] args)
         {
             string s = string.Format(fmt, args);
-            this.LogIt(PALogLevel.WARN, s);
+            this.LogIt(PALogLevel.Warn, s);
         }
 
         public virtual string GetMoreRecentEntries(int logSize)
@@ -247,13 +247,13 @@ namespace NorneVio
 
                 switch (logLevel)
                 {
-                    case PALogLevel.WARN:
+                    case PALogLevel.Warn:
                         lock (recentWarnings)
                         {
                             fullLogArray = recentWarnings.ToArray();
                         }
                         break;
-                    case PALogLevel.ERROR:
+                    case PALogLevel.Error:
                         lock (recentErrors)
                         {
                             fullLogArray = recentErrors.ToArray();

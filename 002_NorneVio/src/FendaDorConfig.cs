@@ -1,8 +1,5 @@
-using CirclesAPI;
+using prot3g;
 using MessagesPCL;
-using PaMultiThreadUtility;
-using PAModelsPCL;
-using QSLogging;
 using System;
 using Newtonsoft.Json;
 using System.IO;
@@ -12,7 +9,6 @@ using System.Linq;
 using UtilitiesLib;
 using System.Diagnostics;
 using System.Reflection;
-using ConcurrentCollections;
 
 namespace NorneVio
 {

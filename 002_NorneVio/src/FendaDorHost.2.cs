@@ -1,3 +1,4 @@
+using prot3g;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using MessagesPCL;
 using Newtonsoft.Json;
-using G=NorneVio.GlobalDefines;
 using DIR=System.IO.Directory;
 using FILE=System.IO.File;
 
@@ -49,7 +49,7 @@ namespace NorneVio
             {
                 // Work continues even if the mutex is not obtained within the short wait, so the
                 // copy may race with another writer.
-                using (var tilde = new PaMutex(userFileToReplicate, PaConstants.Threading.MUTEX_SHORT_WAIT, saveStackTrace: true))
+                using (var tilde = new PaMutex(userFileToReplicate, PaConstants.Threading.MUTEX_SHORT_WAIT, true))
                 {
                     if (!tilde.OwnsMutex)
                         log.WarnFormat("Failed to get mutex for =>{0}<=.  Attempting to access it anyway.", tilde);
@@ -924,7 +924,7 @@ namespace NorneVio
                         var clientConfig = FendaDorConfig.GetCircleConfigFromAppID(AppID);
                         if (clientConfig != null)
                         {
-                            using (new PaMutex(ClientSettings.MOD_SETTINGS_MUTEX, PaConstants.Threading.MUTEX_MEDIUM_WAIT, saveStackTrace: true))
+                            using (new PaMutex(ClientSettings.MOD_SETTINGS_MUTEX, PaConstants.Threading.MUTEX_MEDIUM_WAIT, true))
                             {
                                 clientConfig.HasCompletedPvmSyncEver = m_HasCompletedPvmSyncEver;
                                 FendaDorConfig.Settings.Save();

@@ -1,5 +1,6 @@
 namespace NorneVio
 {
+    using prot3g;
     using MessagesPCL;
     using Newtonsoft.Json;
     using System;
@@ -485,7 +486,7 @@ namespace NorneVio
             }
             else
             {
-                EH.StdLog("IDs do not match", log, EH.LogColor.Error, null, true, null, ReflectionHelper.PrintNameVal<string>(() => AppID), ReflectionHelper.PrintNameVal<string>(() => circleID));
+                EH.StdLog("IDs do not match", log, PALogLevel.Error, null, true, null, ReflectionHelper.PrintNameVal<string>(() => AppID), ReflectionHelper.PrintNameVal<string>(() => circleID));
             }
         }
         #endregion

@@ -1,3 +1,4 @@
+using prot3g;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using MessagesPCL;

@@ -1,5 +1,6 @@
 namespace NorneVio
 {
+    using prot3g;
     using System;
     using System.Collections.Generic;
     using System.IO;
@@ -8,7 +9,6 @@ namespace NorneVio
     using System.IO.Compression;
     using System.Xml.Serialization;
     using System.Xml.Schema;
-    using TypeExtensions;
     using System.ServiceModel;
 
     using ProtoBuf;

@@ -204,7 +204,7 @@ namespace NorneVio
                 if (keyName == null)
                 {
                     string keyNotFound = kvOri.Key;
-                    EH.StdLog("dev did not register this obj graph array - we need to know how to match items on both sides, so need to know key property", log, Logging.Level.Error, null, true, null, ReflectionHelper.PrintNameVal( () => keyNotFound ));
+                    EH.StdLog("dev did not register this obj graph array - we need to know how to match items on both sides, so need to know key property", log, PALogLevel.Error, null, true, null, ReflectionHelper.PrintNameVal( () => keyNotFound ));
                     bRet = false;
                 }
                 else

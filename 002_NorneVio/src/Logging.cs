@@ -1,5 +1,6 @@
 #region USING_DIRECTIVES
 
+using prot3g;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,8 +1,5 @@
-using HttpMessageExchange;
-using PACryptoShared;
 using System;
 using System.Linq;
-using G = GlobalDefs.GlobalDefs;
 
 namespace NorneVio
 {

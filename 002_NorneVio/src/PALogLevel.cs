@@ -1,5 +1,3 @@
-using PACryptoShared;
-using G = GlobalDefs.GlobalDefs;
 using System.Linq.Expressions;
 #if UNITY_5
 using UnityEngine;

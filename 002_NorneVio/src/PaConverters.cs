@@ -1,11 +1,11 @@
 #define NOLOGGING
+using prot3g;
 using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 
 using System.Text.RegularExpressions;
-using ByteArrayExtender;
 
 using MessagesPCL;
 using Newtonsoft.Json;

@@ -64,7 +64,7 @@ namespace NorneVio
             }
             catch (Exception ex)
             {
-                EH.StdLog("Unexpected problem identifying incoming file type", log, Logging.Level.Error, ex, true, null, ReflectionHelper.PrintNameVal(() => fullPath));
+                EH.StdLog("Unexpected problem identifying incoming file type", log, PALogLevel.Error, ex, true, null, ReflectionHelper.PrintNameVal(() => fullPath));
             }
 
             return fileType;

@@ -9,7 +9,6 @@ using System.Timers;
 using Microsoft.WindowsAzure.Storage.Blob;
 using Microsoft.WindowsAzure.Storage;
 using MessagesPCL;
-using CommonCrawl;
 
 namespace NorneVio
 {

@@ -1,5 +1,6 @@
 namespace NorneVio
 {
+    using prot3g;
     using System;
     using System.Linq;
 

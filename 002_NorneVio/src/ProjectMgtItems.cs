@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using CSCoreLib;
 
 using Newtonsoft.Json;
 

@@ -1,9 +1,5 @@
-using PAPersistence;
-using PAFeedbackService;
 using NorneVio;
-using QASharedCode;
 using MessagesPCL;
-using MarkupParser.Commands;
 namespace NorneVio
 {
     public class QandAVote : BaseMsgForWrapper

@@ -174,7 +174,7 @@ namespace NorneVio
             }
             else
             {
-                EH.StdLog("Unknown job type", log, Logging.Level.Error, null, true, 30, ReflectionHelper.PrintNameVal(() => job.JobType));
+                EH.StdLog("Unknown job type", log, PALogLevel.Error, null, true, 30, ReflectionHelper.PrintNameVal(() => job.JobType));
                 bRet = true;
             }
             return bRet;

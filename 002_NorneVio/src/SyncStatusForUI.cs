@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System.Reflection;
 using System.Linq.Expressions;
-using InWebPageStrings;
 using MessagesPCL;
 using NorneVio;
 

@@ -1,5 +1,6 @@
 namespace NorneVio
 {
+    using prot3g;
     using System;
     using System.Collections.Concurrent;
     using System.Collections.Generic;
@@ -7,7 +8,6 @@ namespace NorneVio
     using System.IO;
     using System.Linq;
     using System.Reflection;
-    using TypeExtensions;
 
     /// <summary>
     /// Clears aged files from the app's temp folders, the per-host circle temp folders, the

@@ -78,7 +78,7 @@ namespace NorneVio
                 else
                 {
                     // the creator's MPF may not be replicated yet when a circle is first joined
-                    EH.StdLog("Could not get MPF, possibly initial join of circle and MPF not replicated yet?", log, Logging.Level.Info, null, false, null, ReflectionHelper.PrintNameVal(() => host.AppID));
+                    EH.StdLog("Could not get MPF, possibly initial join of circle and MPF not replicated yet?", log, PALogLevel.Info, null, false, null, ReflectionHelper.PrintNameVal(() => host.AppID));
                 }
             } catch(Exception ex)
             {

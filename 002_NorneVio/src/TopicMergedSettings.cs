@@ -50,7 +50,7 @@ namespace NorneVio
 			{
 				// We are going to access the member variables in the private host, so grab a mutex...
 				// ReSharper disable once UseObjectOrCollectionInitializer
-				using (var mtx = new PaMutex(SharedSettingManager.ChannelSettingsContainerMutexName(host.AppID), PaConstants.Threading.MUTEX_MEDIUM_WAIT, initialOwn: true))
+				using (var mtx = new PaMutex(SharedSettingManager.ChannelSettingsContainerMutexName(host.AppID), PaConstants.Threading.MUTEX_MEDIUM_WAIT, true))
 				{
 					// The topic ID is matched ignoring case through ToLower, in the same way the
 					// cache key is matched.

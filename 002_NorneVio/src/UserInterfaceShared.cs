@@ -1,3 +1,4 @@
+using prot3g;
 using MessagesPCL;
 using Newtonsoft.Json;
 using System;
