@@ -385,7 +385,7 @@ namespace NorneVio
                         jsMsg = m_CurrentMessages.Where(qry => qry.MsgID.EqualsInsensitive (msg.Context)).FirstOrDefault();
                         if (jsMsg != null)
                         {
-                            if (msg.MsgType == MessageTypes.Edit)
+                            if (msg.MsgType == (int)MessageTypes.MessageMarkupTextEdited)
                             {
                                 jsMsg.MarkupTextNotEnhanced = msg.MarkupText;
                                 jsMsg.MarkupText = ClientShared.Instance.PlatformSpecificHandler.EnhanceMarkup(msg.MarkupText);
@@ -631,7 +631,7 @@ namespace NorneVio
 
                 if (dto.Result)
                 {
-                    UserInterfaceShared.SendMarkupTextMessage ( MessageTypes.Edit, UserInterfaceShared.GetMsgSubType(hostType), host, editedMarkup, channelId, msgIdBeingEdited, commentID, "");
+                    UserInterfaceShared.SendMarkupTextMessage ( MessageTypes.MessageMarkupTextEdited, UserInterfaceShared.GetMsgSubType(hostType), host, editedMarkup, channelId, msgIdBeingEdited, commentID, "");
                 }
             }
             catch (Exception ex)
@@ -679,7 +679,7 @@ namespace NorneVio
                 CheckMessageAge(msgIdToDelete, dto, host);
                 if (dto.Result)
                 {
-                    UserInterfaceShared.SendMarkupTextMessage(MessageTypes.Delete, UserInterfaceShared.GetMsgSubType(hostType), host, "", channelId, msgIdToDelete, objectPath, "");
+                    UserInterfaceShared.SendMarkupTextMessage(MessageTypes.MessageDeleted, UserInterfaceShared.GetMsgSubType(hostType), host, "", channelId, msgIdToDelete, objectPath, "");
                 }
             }
             catch (Exception ex)

@@ -15,7 +15,7 @@ namespace NorneVio
 
 		public string DeviceProfileID = string.Empty;
 		public string DeviceName = string.Empty;
-		public MessagesPCL.DevicePlatform Platform = MessagesPCL.DevicePlatform.UWP;
+		public MessagesPCL.DevicePlatform Platform = MessagesPCL.DevicePlatform.PLATFORM_WINDOWS;
 		public MemberJoinStatus DeviceJoinStatus = MemberJoinStatus.Member_Indeterminate;
 
 		public static MessagesPCL.DevicePlatform GetDevicePlatform()

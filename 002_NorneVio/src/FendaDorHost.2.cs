@@ -469,9 +469,9 @@ namespace NorneVio
                 {
                     if (msg.IsChatMsg())
                     {
-                        if (msg.MsgType == (int)MessageTypes.ChatDeleteMessage)
+                        if (msg.MsgType == (int)MessageTypes.MessageDeleted)
                             findAndReplaceList.Add(msg);
-                        if (msg.MsgType == (int)MessageTypes.ChatEditMessage)
+                        if (msg.MsgType == (int)MessageTypes.MessageMarkupTextEdited)
                             cmdMessages.Add(msg);
                     }
                 }
@@ -679,7 +679,7 @@ namespace NorneVio
         /// </summary>
         public MessageWithUserID SendMessageForThisDevice(
             MessageTypes msgType,
-            MessageSubTypes msgSubType = MessageSubTypes.Unspecified)
+            MessageSubTypes msgSubType = MessageSubTypes.NoSubType)
         {
             MessageWithUserID msg = null;
             try
@@ -705,11 +705,11 @@ namespace NorneVio
             return msg;
         }
 
-        public MessageWithUserID SendMarkupTextMessage(string channelID, string objectPath, string context, string markupText, MessageSubTypes msgSubType = MessageSubTypes.Unspecified)
+        public MessageWithUserID SendMarkupTextMessage(string channelID, string objectPath, string context, string markupText, MessageSubTypes msgSubType = MessageSubTypes.NoSubType)
         {
             MessageWithUserID msg = new MessageWithUserID(FendaDorConfig.DeviceProfileID, this.AppID, markupText)
             {
-                MsgType = (int)MessageTypes.ChatMessage,
+                MsgType = (int)MessageTypes.MarkupText,
                 MsgSubType = (int)msgSubType,
                 ChannelID = channelID,
                 ObjectPath = objectPath,
@@ -735,7 +735,7 @@ namespace NorneVio
         public void SendMessage(
             MessageTypes msgType,
             string txt,
-            MessageSubTypes msgSubType = MessageSubTypes.Unspecified)
+            MessageSubTypes msgSubType = MessageSubTypes.NoSubType)
         {
             // Building and posting both happen on the background task, so callers of this overload
             // get nothing back to track.
@@ -838,7 +838,7 @@ namespace NorneVio
                 if (DateTime.UtcNow.Subtract(m_LastBroadcastFileSyncNow).TotalSeconds > DEBOUNCE)
                 {
                     MessageWithUserID msg = new MessageWithUserID();
-                    msg.MsgType = (int)MessageTypes.GetAllFromServerRequest;
+                    msg.MsgType = (int)MessageTypes.FileSyncNow;
                     msg.MsgTime = G.TimeFix.UtcNow;
                     msg.AppID = AppID;
                     msg.UserID = FendaDorConfig.DeviceProfileID;
@@ -889,14 +889,14 @@ namespace NorneVio
 
                     }
 
-                    var mtWithAES = MessageTypes.MsgAESForDeviceNotFound;
+                    var mtWithAES = MessageTypes.AESKeyNotFound;
                     log.InfoFormat("Broadcasting {0} to peers", mtWithAES);
 
                     //@CODESYNC_MANUAL_1A44289D88E34003A9DB290BF88E5576
 
                     //I didn't copy TLB code here because we don't generate AES files for the device anymore, so that logic is not needed
                     //the cloud will ensure it has the user's AES file, so we just need to request it
-                    TripleBlastRecordJsonMessage(MessageTypes.MsgAESForDeviceNotFound, aesTopicIDsRequested, false);
+                    TripleBlastRecordJsonMessage(MessageTypes.AESKeyNotFound, aesTopicIDsRequested, false);
                 });
             }
             catch (Exception ex)
@@ -994,7 +994,7 @@ namespace NorneVio
         }
 
 
-        public List<MessageWithUserID> GetMessagesWithUserIdForObjectContext(string topicID, List<MessageTypes> msgTypes, ElapsedTimer et, string objectPath, string contextId, List<MessageSubTypes> msgSubTypes)
+        public List<MessageWithUserID> GetMessagesWithUserIdForObjectContext(string topicID, List<MessageTypes> msgTypes, ElapsedTimer et, string objectPath = null, string contextId = null, List<MessageSubTypes> msgSubTypes = null)
         {
             return PaSql.GetMessagesWithUserIdForObjectContext(topicID, msgTypes, et, objectPath, contextId, msgSubTypes);
         }

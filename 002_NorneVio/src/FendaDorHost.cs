@@ -218,7 +218,7 @@ namespace NorneVio
         /// Special commands in text messages are handled locally and never saved or sent; the
         /// result is then null, as it is on any failure, so callers must handle null.
         /// </summary>
-        public MessageWithUserID SaveMessageSendEncrypted(MessageTypes msgType, MessageSubTypes msgSubType, string markup, string channelID, string context, string objectPath, string base64data, string addtlJsonDetails, bool processLocalBackendAlso = true)
+        public MessageWithUserID SaveMessageSendEncrypted(MessageTypes msgType, MessageSubTypes msgSubType, string markup, string channelID, string context = "", string objectPath = "", string base64data = "", string addtlJsonDetails = "", bool processLocalBackendAlso = true)
         {
             MessageWithUserID mwui = null;
             try
@@ -289,7 +289,7 @@ namespace NorneVio
         }
 
         /// <summary>
-        /// Only TextAndOrObject messages can be special commands; any failure returns a blank
+        /// Only MarkupText messages can be special commands; any failure returns a blank
         /// result, which the caller treats as not processed, so the text is then saved as a normal
         /// message.
         /// </summary>
@@ -299,7 +299,7 @@ namespace NorneVio
 
             try
             {
-                if (msgType == MessageTypes.TextAndOrObject)
+                if (msgType == MessageTypes.MarkupText)
                 {
                     ret = SpecialCommands.ProcessSpecialCommand(markup, host, channelID);
                 }
@@ -358,7 +358,7 @@ namespace NorneVio
 
                 // This fixed ID is the same one CreateDefaultTopic assigns, so the event goes to
                 // the default topic.
-                SaveMessageSendEncrypted(MessageTypes.TextAndOrObject, MessageSubTypes.CreateEventInChannelForScreenShot, message_text, "87654321-a314-4202-b959-c981a6bc3c24", string.Empty, string.Empty, string.Empty, string.Empty);
+                SaveMessageSendEncrypted(MessageTypes.MarkupText, MessageSubTypes.PaAuditEvents, message_text, "87654321-a314-4202-b959-c981a6bc3c24", string.Empty, string.Empty, string.Empty, string.Empty);
             }
             catch (Exception ex)
             {
@@ -423,7 +423,7 @@ namespace NorneVio
                             Task task = Task.Factory.StartNew(() =>
                             {
                                 newHost.SoMgr.SCU_CircleAddUpdate(appSettings, true);
-                                newHost.TripleBlastRecordJsonMessage(MessageTypes.CircleSettings, appSettings);
+                                newHost.TripleBlastRecordJsonMessage(MessageTypes.CircleAddUpdate, appSettings);
                             });
                             task.Wait();
                             newHost.FileMapManager.SyncNow();
@@ -478,7 +478,7 @@ namespace NorneVio
                 Task task = Task.Factory.StartNew(() =>
                 {
                     this.SoMgr.SCU_CircleAddUpdate(appSettings, false);
-                    this.TripleBlastRecordJsonMessage(MessageTypes.CircleSettings, appSettings);
+                    this.TripleBlastRecordJsonMessage(MessageTypes.CircleAddUpdate, appSettings);
                 });
                 task.Wait();
                 this.FileMapManager.SyncNow();
@@ -515,7 +515,7 @@ namespace NorneVio
             Task task = Task.Factory.StartNew(() =>
             {
                 this.SoMgr.SCU_ChannelAddUpdatePrivate(cps);
-                this.TripleBlastRecordJsonMessage(MessageTypes.TopicSettingsPrivate, cps);
+                this.TripleBlastRecordJsonMessage(MessageTypes.ChannelAddUpdate, cps);
             });
             task.Wait();
         }
@@ -630,7 +630,7 @@ namespace NorneVio
                         string userName = PaConverters.GetUserNameForDeviceProfileID(this, string.Empty);
                         string message_text = string.Format("A new topic '{0}' has been created by @{1}.", cps.Name, userName);
 
-                        SaveMessageSendEncrypted(MessageTypes.TextAndOrObject, MessageSubTypes.CreateEventInChannelForNewTopic, message_text, "87654321-a314-4202-b959-c981a6bc3c24", string.Empty, string.Empty, string.Empty, string.Empty);
+                        SaveMessageSendEncrypted(MessageTypes.MarkupText, MessageSubTypes.PaAuditEvents, message_text, "87654321-a314-4202-b959-c981a6bc3c24", string.Empty, string.Empty, string.Empty, string.Empty);
                     }
                 }
             }
@@ -693,7 +693,7 @@ namespace NorneVio
                 Task task = Task.Factory.StartNew(() =>
                 {
                     this.SoMgr.SCU_TopicMembersManage(dto, ret);
-                    this.TripleBlastRecordJsonMessage(MessageTypes.TopicManage, dto);
+                    this.TripleBlastRecordJsonMessage(MessageTypes.ChannelMembersManage, dto);
                 });
                 task.Wait();
             }
@@ -738,7 +738,7 @@ namespace NorneVio
                 Task task = Task.Factory.StartNew(() =>
                 {
                     this.SoMgr.SCU_TopicMembersManage(dto, ret);
-                    this.TripleBlastRecordJsonMessage(MessageTypes.TopicManage, dto);
+                    this.TripleBlastRecordJsonMessage(MessageTypes.ChannelMembersManage, dto);
                 });
                 ret.UnBlockUI = true;
                 task.Wait();
@@ -816,7 +816,7 @@ namespace NorneVio
 
                 Task taskCMem = Task.Factory.StartNew(() =>
                 {
-                    this.TripleBlastRecordJsonMessage(MessageTypes.CircleMemberJoinRemove, gmmCircleMember);
+                    this.TripleBlastRecordJsonMessage(MessageTypes.CircleMembersManage, gmmCircleMember);
                     this.SoMgr.SCU_CircleMembersManage(gmmCircleMember);
                 });
                 taskCMem.Wait();

@@ -30,7 +30,7 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[1] = string.Join("|", tags);
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.ObjectMetadata, MessageSubTypes.ObjectMetadataUpdate, "", topicID, objectId, "", "",
+            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
             return savedMessage;
         }
@@ -50,7 +50,7 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[3] = string.Join("|", tags);
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.ObjectMetadata, MessageSubTypes.ObjectMetadataUpdate, "", topicID, objectId, "", "",
+            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
             return savedMessage;
         }
@@ -70,7 +70,7 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[2] = iStarLevel.ToString();
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.ObjectMetadata, MessageSubTypes.ObjectMetadataUpdate, "", topicID, objectId, "", "",
+            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
             return savedMessage;
         }
@@ -90,7 +90,7 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[4] = iStarLevel.ToString();
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.ObjectMetadata, MessageSubTypes.ObjectMetadataUpdate, "", topicID, objectId, "", "",
+            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
             return savedMessage;
         }

@@ -13,7 +13,7 @@ namespace NorneVio
         public string InviteID = string.Empty;
         public string RequestAuthVerificationID = string.Empty;
         public string NewAppId = string.Empty;
-        public RAVStatusType CurrentStatus = RAVStatusType.RAV_OriginalConnection;
+        public RAVStatusType CurrentStatus = RAVStatusType.ORIGINAL_CONNECTION;
         public string Details = string.Empty;
 
         public override string ToString()

@@ -100,7 +100,7 @@ namespace NorneVio
 		public static MasterProfileSettings GetBlank()
 		{
 			MasterProfileSettings mps = new MasterProfileSettings();
-			mps.DateLastWrittenUTC = TFC.G.TimeFix.UtcNow;
+			mps.DateLastWrittenUTC = G.TimeFix.UtcNow;
 			mps.MasterProfileDeviceProfiles = null;
 			mps.MasterProfileDisplayName = null;
 			mps.MasterProfileEmail = null;
@@ -166,7 +166,7 @@ namespace NorneVio
 			}
 			else
 			{
-				ret.DateLastWrittenUTC = TFC.G.TimeFix.UtcNow;
+				ret.DateLastWrittenUTC = G.TimeFix.UtcNow;
 				DevicePlatform platform = DeviceProfileInfo.GetDevicePlatform();
 
 				ret.MasterProfileID = masterID;
@@ -175,10 +175,10 @@ namespace NorneVio
 				var masterProfile = ClientShared.Instance.GetRecentMasterProfileSettings();
 
 				ret.MasterProfileDisplayName = masterProfile.MasterProfileDisplayName;
-				// Empty name falls back to the OS user name on WPF and to a fixed label elsewhere.
+				// Empty name falls back to the OS user name on Windows and to a fixed label elsewhere.
 				if(ret.MasterProfileDisplayName.IsNullEmpty())
 				{
-					if (platform == DevicePlatform.WPF)
+					if (platform == DevicePlatform.PLATFORM_WINDOWS)
 						ret.MasterProfileDisplayName = Environment.UserName;
 					else
 						ret.MasterProfileDisplayName = "Mobile User";
@@ -186,7 +186,7 @@ namespace NorneVio
 				ret.MasterProfileUserName = masterProfile.MasterProfileUserName;
 				if(ret.MasterProfileUserName.IsNullEmpty())
 				{
-					if (platform == DevicePlatform.WPF)
+					if (platform == DevicePlatform.PLATFORM_WINDOWS)
 						ret.MasterProfileUserName = Environment.UserName;
 					else
 						ret.MasterProfileUserName = "mobile";
@@ -254,7 +254,7 @@ namespace NorneVio
             try
             {
                 //Watch toss - for find my device
-                var mobiles = MasterProfileDeviceProfiles.Where(qry => (qry.Platform == DevicePlatform.iOS || qry.Platform == DevicePlatform.Android) 
+                var mobiles = MasterProfileDeviceProfiles.Where(qry => (qry.Platform == DevicePlatform.PLATFORM_IOS || qry.Platform == DevicePlatform.PLATFORM_ANDROID) 
                     && qry.DeviceJoinStatus == MemberJoinStatus.Member_Joined)
                     .FirstOrDefault();
                 ret = mobiles != null;

@@ -125,24 +125,25 @@ namespace NorneVio
       string ret = string.Empty;
       MessageTypes mt = (MessageTypes)msg.MsgType;
       if (
-        mt == MessageTypes.OrdinaryMessage
-        || mt == MessageTypes.QandACommentMessage
-        || mt == MessageTypes.QandAAnswerMessage
-        || mt == MessageTypes.QandAfileMessage
+        mt == MessageTypes.MarkupText
+        || mt == MessageTypes.QuestionComment
+        || mt == MessageTypes.AnswerComment
+        || mt == MessageTypes.Answer
+        || mt == MessageTypes.QandAFileMessage
         ) // 100
       {
         ret = msg.MarkupText.TruncateWithMessageInMiddle(MAX_EXCERPT_LEN);
         TransformSpecialMessageTypesForNotifications(ref ret, msg, host);
       }
-      else if (mt == MessageTypes.QandAQuestionMessage)
+      else if (mt == MessageTypes.Question)
       {
         ret = QandAQuestion.ExtractQandaQuestionTitle(msg.AdditionalDataJson).NullSafeToString().TruncateWithMessageInMiddle(MAX_EXCERPT_LEN);
       }
-      else if (mt == MessageTypes.AcceptedQandAAnswerMessage)
+      else if (mt == MessageTypes.QuestionAnswer)
       {
         ret = QandAQuestion.GetQuestionAnswerBlurb(host, msg).NullSafeToString().TruncateWithMessageInMiddle(MAX_EXCERPT_LEN);
       }
-      else if (mt == MessageTypes.FileMessage) // 101
+      else if (mt == MessageTypes.ImageBase64) // 101
       {
         ret = "[an image was added]";
         TransformSpecialMessageTypesForNotifications(ref ret, msg, host);

@@ -40,23 +40,25 @@ namespace NorneVio
       // interested.
       if (msg.IsQandA_NotifWorthy())
       {
-        if (msg.MsgType == (int)MessageTypes.QandAQuestionMessage)
+        if (msg.MsgType == (int)MessageTypes.Question)
         {
           CalculateInterestedMpfsForQuestion(msg, host);
         }
         else if (
-          msg.MsgType == (int)MessageTypes.QandAAnswerMessage
-           || msg.MsgType == (int)MessageTypes.QandACommentMessage
-           || msg.MsgType == (int)MessageTypes.QandAfileMessage
+          msg.MsgType == (int)MessageTypes.Answer
+           || msg.MsgType == (int)MessageTypes.QuestionComment
+           || msg.MsgType == (int)MessageTypes.AnswerComment
+           || msg.MsgType == (int)MessageTypes.QandAFileMessage
            )
         {
           CalculateInterestedMpfsForAnswerOrComment(msg, host);
         }
         else if (
-        msg.MsgType == (int)MessageTypes.AcceptedQandAAnswerMessage
-         || msg.MsgType == (int)MessageTypes.QandAAnswerMessage
-         || msg.MsgType == (int)MessageTypes.QandACommentMessage
-         || msg.MsgType == (int)MessageTypes.QandAfileMessage
+        msg.MsgType == (int)MessageTypes.QuestionAnswer
+         || msg.MsgType == (int)MessageTypes.Answer
+         || msg.MsgType == (int)MessageTypes.QuestionComment
+         || msg.MsgType == (int)MessageTypes.AnswerComment
+         || msg.MsgType == (int)MessageTypes.QandAFileMessage
          )
         {
           // Accepted-answer messages are handled here. Answer, comment and file types are taken by
@@ -105,7 +107,7 @@ namespace NorneVio
         // NB at the time of writing we neglected to include triggers for removeing follow actions when users delete their accounts
 
         // Don't announce follow/unfollow actions so iterate over all leader boards in channel context to account for all notifications
-        var questionLeaderBoardMessages = host.PaSql.GetMessagesWithUserIdForObjectContext(msg.ChannelID, new List<MessageTypes>() { MessageTypes.QandAUserFollowTopicMessage, MessageTypes.QandAUserUnFollowTopicMessage }, new ElapsedTimer(EH.MethodName("CalculateInterestedMpfsForQuestion")));
+        var questionLeaderBoardMessages = host.PaSql.GetMessagesWithUserIdForObjectContext(msg.ChannelID, new List<MessageTypes>() { MessageTypes.QandATopicFollowerAdd, MessageTypes.QandATopicFollowerRemove }, new ElapsedTimer(EH.MethodName("CalculateInterestedMpfsForQuestion")));
         var sorted = from o in questionLeaderBoardMessages orderby o.MsgTime select o;
         var accondToLeaderBoard = new Dictionary<string, bool>(StringComparer.CurrentCultureIgnoreCase);
 
@@ -115,7 +117,7 @@ namespace NorneVio
           // skipped.
           var author = host.PeerCache.GetMasterProfileByID(msgLdrBoard.MarkupText);
           if (author != null)
-            accondToLeaderBoard[author.MasterProfileID] = msgLdrBoard.MsgType == (int)MessageTypes.QandAUserFollowTopicMessage ? true : false;
+            accondToLeaderBoard[author.MasterProfileID] = msgLdrBoard.MsgType == (int)MessageTypes.QandATopicFollowerAdd ? true : false;
         }
 
         var activeQandAAccounts = (from qry in accondToLeaderBoard  where qry.Value == true select qry.Key).ToList();
@@ -247,7 +249,7 @@ namespace NorneVio
     {
       var activeMPFs = new HashSet<string>();
 
-      var questionLeaderBoardMessages = host.PaSql.GetMessagesWithUserIdForObjectContext(msg.ChannelID, new List<MessageTypes>() { MessageTypes.QandAUserFollowQuestionMessage, MessageTypes.QandAUserUnFollowQuestionMessage }, new ElapsedTimer(EH.MethodName("CalculateInterestedMpfFollowUnfollow")), questionId);
+      var questionLeaderBoardMessages = host.PaSql.GetMessagesWithUserIdForObjectContext(msg.ChannelID, new List<MessageTypes>() { MessageTypes.QuestionFollowerAdd, MessageTypes.QuestionFollowerRemove }, new ElapsedTimer(EH.MethodName("CalculateInterestedMpfFollowUnfollow")), questionId);
       var sorted = from o in questionLeaderBoardMessages orderby o.MsgTime select o;
       var accondToLeaderBoard = new Dictionary<string, bool>(StringComparer.CurrentCultureIgnoreCase);
 
@@ -255,7 +257,7 @@ namespace NorneVio
       {
         var author = host.PeerCache.GetMasterProfileByID(msgLdrBoard.MarkupText);
         if (author != null)
-          accondToLeaderBoard[author.MasterProfileID] = msgLdrBoard.MsgType == (int)MessageTypes.QandAUserFollowQuestionMessage ? true : false;
+          accondToLeaderBoard[author.MasterProfileID] = msgLdrBoard.MsgType == (int)MessageTypes.QuestionFollowerAdd ? true : false;
       }
 
       unfollowMPFs.AddRange((from qry in accondToLeaderBoard where qry.Value == false select qry.Key).ToList());

@@ -7,7 +7,7 @@ using System.Linq;
 namespace NorneVio
 {
     /// <summary>
-    /// A discussion thread under a topic, built from its PVThread message. ThreadName and ThreadID
+    /// A discussion thread under a topic, built from its ThreadNewThread message. ThreadName and ThreadID
     /// read the copied markup and message id.
     /// </summary>
     public class PVThread : MessageWithUserID
@@ -46,7 +46,7 @@ namespace NorneVio
             ElapsedTimer pageTimer = new ElapsedTimer(EH.MethodName("LoadItUp"));
             _messages = m_host.GetMessagesWithUserIdForObjectContext(m_topicId, MessageWithUserID.ChatStreamRelatedMessageTypes, pageTimer, null, this.ThreadID);
 
-            List<MessageTypes> followTypes = new List<MessageTypes>() { MessageTypes.PVFollow, MessageTypes.PVUnfollow };
+            List<MessageTypes> followTypes = new List<MessageTypes>() { MessageTypes.ThreadFollowerAdd, MessageTypes.ThreadFollowerRemove };
             _followers = new List<string>();
             List<MessageWithUserID> activeFollowers = m_host.GetMessagesWithUserIdForObjectContext(m_topicId, followTypes, pageTimer, null, this.ThreadID);
             // The assumption that messages are in time order isn't valid.  People's clocks can differ, so we really need unique keys based on 
@@ -55,7 +55,7 @@ namespace NorneVio
             {
                 // Follow and unfollow messages are replayed in the order returned, so each user's
                 // last message wins and a user appears at most once.
-                if (followMessage.MsgType == (int)MessageTypes.PVFollow)
+                if (followMessage.MsgType == (int)MessageTypes.ThreadFollowerAdd)
                 {
                     if (!_followers.Contains(followMessage.UserID))
                         _followers.Add(followMessage.UserID);
@@ -70,7 +70,7 @@ namespace NorneVio
 
         public MessageWithUserID AddMessaage(string markup)
         {
-            return m_host.SaveMessageSendEncrypted(MessageTypes.PVThreadMessage, MessageSubTypes.Default, markup, m_topicId, this.ThreadID);
+            return m_host.SaveMessageSendEncrypted(MessageTypes.MarkupText, MessageSubTypes.Threads, markup, m_topicId, this.ThreadID);
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace NorneVio
         /// </summary>
         public MessageWithUserID Follow()
         {
-            MessageWithUserID m = m_host.SaveMessageSendEncrypted(MessageTypes.PVFollow, MessageSubTypes.Default, "", m_topicId, this.ThreadID);
+            MessageWithUserID m = m_host.SaveMessageSendEncrypted(MessageTypes.ThreadFollowerAdd, MessageSubTypes.Threads, "", m_topicId, this.ThreadID);
             if (!_followers.Contains(m.UserID)) _followers.Add(m.UserID);
             return m;
         }
@@ -89,7 +89,7 @@ namespace NorneVio
         /// </summary>
         public MessageWithUserID Unfollow()
         {
-            MessageWithUserID m = m_host.SaveMessageSendEncrypted(MessageTypes.PVUnfollow, MessageSubTypes.Default, "", m_topicId, this.ThreadID);
+            MessageWithUserID m = m_host.SaveMessageSendEncrypted(MessageTypes.ThreadFollowerRemove, MessageSubTypes.Threads, "", m_topicId, this.ThreadID);
             if (_followers.Contains(m.UserID)) _followers.Remove(m.UserID);
             return m;
         }

@@ -13,7 +13,7 @@ namespace NorneVio
         {
             List<PVThread> ret = new List<PVThread>();
             ElapsedTimer pageTimer = new ElapsedTimer(EH.MethodName("GetThreadsOnTopic"));
-            List<MessageTypes> threadTypes = new List<MessageTypes>() { MessageTypes.PVThread };
+            List<MessageTypes> threadTypes = new List<MessageTypes>() { MessageTypes.ThreadNewThread };
             List <MessageWithUserID> threads = host.GetMessagesWithUserIdForObjectContext(topicId, threadTypes, pageTimer);
             foreach (MessageWithUserID msg in threads)
             {
@@ -31,7 +31,7 @@ namespace NorneVio
         /// </summary>
         public static PVThread NewThread(FendaDorHost host, string topicId, string threadTitle)
         {
-            MessageWithUserID m = host.SaveMessageSendEncrypted(MessageTypes.PVThread, MessageSubTypes.Default, threadTitle, topicId);
+            MessageWithUserID m = host.SaveMessageSendEncrypted(MessageTypes.ThreadNewThread, MessageSubTypes.Threads, threadTitle, topicId);
             m.AppID = host.AppID;
             return new PVThread(host, topicId, m);
         }

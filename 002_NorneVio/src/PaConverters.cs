@@ -394,17 +394,17 @@ namespace NorneVio
 
             var ret = entry.paqre_PaObjectType;
 
-            // Only Unknown is reclassified. An entry with both an object path and a context counts
-            // as a Comment; every other entry counts as a Circle.
-            if (entry.paqre_PaObjectType == PaObjectType.Unknown)
+            // Only ContextIndeterminate is reclassified. An entry with both an object path and a
+            // context counts as a ContextDocumentComment; every other entry counts as a ContextCircle.
+            if (entry.paqre_PaObjectType == PaObjectType.ContextIndeterminate)
             {
                 if (entry.paqre_ObjectPath.NotNullEmpty() && entry.paqre_Context.NotNullEmpty())
                 {
-                    ret = PaObjectType.Comment;
+                    ret = PaObjectType.ContextDocumentComment;
                 }
                 else
                 {
-                    ret = PaObjectType.Circle;
+                    ret = PaObjectType.ContextCircle;
                 }
             }
             return ret;
@@ -414,70 +414,70 @@ namespace NorneVio
 
         public static PaObjectType GetPaObjectTypeForMarkupTextRelatedMessage(SavedMessage sm)
         {
-            PaObjectType ret = PaObjectType.Unknown;
+            PaObjectType ret = PaObjectType.ContextIndeterminate;
 
             try
             {
                 var mst = (MessageSubTypes)sm.MessageSubType;
 
-                if (mst == MessageSubTypes.Chat)
+                if (mst == MessageSubTypes.ChannelMessaging)
                 {
-                    // Chat is checked in order. An object path equal to its context, and
+                    // ChannelMessaging is checked in order. An object path equal to its context, and
                     // non-empty, means a post. Two differing non-empty values mean a comment.
                     // Anything else falls through to Circle.
                     if (sm.ObjectPath == sm.Context && sm.ObjectPath.NotNullEmpty())
                     {
-                        ret = PaObjectType.ConvoPost;
+                        ret = PaObjectType.ContextChannelMessage;
                     }
 
                     else if (sm.ObjectPath.NotNullEmpty() && sm.Context.NotNullEmpty())
                     {
-                        ret = PaObjectType.Comment;
+                        ret = PaObjectType.ContextDocumentComment;
 
                     }
 
                     else
                     {
-                        ret = PaObjectType.Circle;
+                        ret = PaObjectType.ContextCircle;
                     }
                 }
 
                 else if (mst == MessageSubTypes.ObjectStatusRequest || mst == MessageSubTypes.CircleStatus)
                 {
-                    ret = PaObjectType.Circle;
+                    ret = PaObjectType.ContextCircle;
 
                 }
                 else if (mst == MessageSubTypes.MasterStatusRequested)
                 {
-                    ret = PaObjectType.Comment;
+                    ret = PaObjectType.ContextDocumentComment;
 
                 }
                 else if (mst == MessageSubTypes.ControlSignal)
                 {
-                    ret = PaObjectType.ConvoPost;
+                    ret = PaObjectType.ContextChannelMessage;
 
                 }
                 else if (mst == MessageSubTypes.ContactUpdate)
                 {
-                    ret = PaObjectType.Contact;
+                    ret = PaObjectType.ContextContact;
 
                 }
                 else if (mst == MessageSubTypes.GeneralQueryResult && ((sm.MessageType >= 2100 && sm.MessageType <= 2113)))
                 {
-                    ret = PaObjectType.Contact;
+                    ret = PaObjectType.ContextContact;
 
                 }
                 else if (mst == MessageSubTypes.CirclePost)
                 {
-                    ret = PaObjectType.Circle;
+                    ret = PaObjectType.ContextCircle;
                 }
                 else if (mst == MessageSubTypes.RequestAlert)
                 {
-                    ret = PaObjectType.TopicSettings;
+                    ret = PaObjectType.ContextTopicSettings;
                 }
                 else if (mst == MessageSubTypes.SharingUpdate)
                 {
-                    ret = PaObjectType.Vault;
+                    ret = PaObjectType.ContextVault;
                 }
                 else
                 {
@@ -490,7 +490,7 @@ namespace NorneVio
             {
                 // An exception yields Circle, not Unknown, so callers always get a usable type on
                 // failure.
-                ret = PaObjectType.Circle;
+                ret = PaObjectType.ContextCircle;
                 EH.StdLog("DEVELOPER: Why did we encounter an exception? ", log, 70000, ex, true, null, ReflectionHelper.PrintNameVal(() => sm, false));
             }
 

@@ -79,7 +79,7 @@ namespace NorneVio
             paqre_SourceDateUTC = DateTime.MinValue;
             paqre_NotifProcessedDateUTC = DateTime.MinValue;
             // enums
-            paqre_PaObjectType = PaObjectType.Unknown;
+            paqre_PaObjectType = PaObjectType.ContextIndeterminate;
             // bools
             paqre_Dismissed_transient = false;
         }//ctor
@@ -136,7 +136,7 @@ namespace NorneVio
             try
             {
                 // find the fmap or dir fmap that the paqre points to, to get its base revision ID
-                if (paqre_PaObjectType == PaObjectType.DirNfmap || paqre_PaObjectType == PaObjectType.Fmap)
+                if (paqre_PaObjectType == PaObjectType.ContextFolder || paqre_PaObjectType == PaObjectType.ContextDocument)
                 {
                     FendaDorHost fendadorHost = ClientShared.Instance.GetFendadorHostByID(paqre_AppID, true);
                     if (fendadorHost != null)

@@ -42,35 +42,32 @@ namespace NorneVio
 
         public static List<MessagesPCL.MessageTypes> ProjectManagementMessageTypes = new List<MessagesPCL.MessageTypes>
         {
-            MessagesPCL.MessageTypes.MMTPM_MsgDelete, // 5003
+            MessagesPCL.MessageTypes.MessageDeleted, // 5003
 
             // To make message lists support ProjectManagement, we need a top most topic message, the Board!
-            MessagesPCL.MessageTypes.MMTPM_Board_Initial,                           // 2200
-            MessagesPCL.MessageTypes.MMTPM_Board_InitialModified,                   // 2201
-            MessagesPCL.MessageTypes.MMTPM_Board_MessageSetTitleOrSubject,          // 2202
-            MessagesPCL.MessageTypes.MMTPM_Board_PrivilegeSetDelete,                // 2203
-            MessagesPCL.MessageTypes.MMTPM_Board_WatcherSetDelete,                  // 2204
-            MessagesPCL.MessageTypes.MMTPM_Board_OrderSetList,                      // 2205
+            MessagesPCL.MessageTypes.PJMBoard,                          // 2200
+            MessagesPCL.MessageTypes.PJMList,                           // 2201
+            MessagesPCL.MessageTypes.PJMItem,                           // 2202
+            MessagesPCL.MessageTypes.PJMComment,                        // 2203
+            MessagesPCL.MessageTypes.PJMChecklist,                      // 2204
+            MessagesPCL.MessageTypes.PJMChecklistItem,                  // 2205
 
-            // the list
-            MessagesPCL.MessageTypes.MMTPM_List_Initial,                // 2206
-            MessagesPCL.MessageTypes.MMTPM_List_InitialModified,        // 2207
-            MessagesPCL.MessageTypes.MMTPM_List_MessageSetTitleOrSubject,// 2208
-            MessagesPCL.MessageTypes.MMTPM_List_PrivilegeSetDelete,     // 2209
-            MessagesPCL.MessageTypes.MMTPM_List_WatcherSetDelete,       // 2210
-            MessagesPCL.MessageTypes.MMTPM_List_OrderSetListOfItems,    // 2211
+            MessagesPCL.MessageTypes.PJMChecked,                        // 2206
+            MessagesPCL.MessageTypes.PJMUnchecked,                      // 2207
+            MessagesPCL.MessageTypes.PJMItemFollowerAdd,                // 2208
+            MessagesPCL.MessageTypes.PJMItemFollowerRemove,             // 2209
+            MessagesPCL.MessageTypes.PJMListFollowerAdd,                // 2210
+            MessagesPCL.MessageTypes.PJMListFollowerRemove,             // 2211
 
-            // the item, optional a message thread can be "attached" to an item, that comes with observer list by the message thread,
-            // additional observers can be added, removed. I.e a child message thread can inherit observers, but they can also be individually changed
-            MessagesPCL.MessageTypes.MMTPM_Item_Initial,                // 2212
-            MessagesPCL.MessageTypes.MMTPM_Item_InitialModified,        // 2213
-            MessagesPCL.MessageTypes.MMTPM_Item_MSgSetTitleOrSubject,   // 2214
-            MessagesPCL.MessageTypes.MMTPM_Item_PrivilegeSetDelete,     // 2215
+            MessagesPCL.MessageTypes.PJMBoardFollowerAdd,               // 2212
+            MessagesPCL.MessageTypes.PJMBoardFollowerRemove,            // 2213
+            MessagesPCL.MessageTypes.PJMMoveItem,                       // 2214
+            MessagesPCL.MessageTypes.PJMMoveList,                       // 2215
 
-            MessagesPCL.MessageTypes.MMTPM_Board_SetVisiblilityPolicy,  // 2216
-            MessagesPCL.MessageTypes.MMTPM_List_SetVisibilityPolicy,    // 2217
+            MessagesPCL.MessageTypes.PJMRearrangeItem,                  // 2216
+            MessagesPCL.MessageTypes.PJMRearrangeCheckListItem,         // 2217
 
-            MessagesPCL.MessageTypes.MMTPM_List_SortOrder,               // 2218
+            MessagesPCL.MessageTypes.PJMRearrangeList,                  // 2218
         };
 
 
@@ -100,9 +97,9 @@ namespace NorneVio
 
     /**
      * The Design is as follows:
-     * An Board is a (super) topic, and every board must have a "Board Topic/MessageMessage" (i.e. MMTPM_Board_Initial)
-     *      - Each Board has additional topics called "list", there must be at least one of each kind ("MMTPM_List_Initial") 
-     *      - Each list contains (topic) items, there is one documents for each kind ("MMTPM_Item_Initial") 
+     * An Board is a (super) topic, and every board must have a "Board Topic/MessageMessage" (i.e. PJMBoard)
+     *      - Each Board has additional topics called "list", there must be at least one of each kind ("PJMList") 
+     *      - Each list contains (topic) items, there is one documents for each kind ("PJMItem") 
      *      - The items contain a TopicID pointing to a ManagementMessages list including all document and workflow related stuff
      */
     public class ProjectMgtBoard : BaseMsgWithHostAndTopic
@@ -147,7 +144,7 @@ namespace NorneVio
                     m_list = new List<ProjectMgtList>();
                     m_followers = new List<ProjectMgtFollower>();
 
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_Board_Initial, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, m_title, TopicID, "", "", "", "", true);
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMBoard, MessagesPCL.MessageSubTypes.PJM, m_title, TopicID, "", "", "", "", true);
                     LoadFromMsg(msg);
                     m_boardID = MsgID;
                 }
@@ -189,7 +186,7 @@ namespace NorneVio
             using (MethodLoggerX.Log(""))
             {
                 m_title = newTitle;
-                var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_MsgEdit, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, newTitle, TopicID, m_boardID, "", "", "", true);
+                var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageMarkupTextEdited, MessagesPCL.MessageSubTypes.PJM, newTitle, TopicID, m_boardID, "", "", "", true);
             }
         }
 
@@ -218,7 +215,7 @@ namespace NorneVio
                 try
                 {
                     var pm = m_host.PeerCache.GetMasterProfileCurrentUser();
-                    var s = new ProjectMgtFollower(m_host, TopicID, m_boardID, pm.MasterProfileID, MessagesPCL.MessageTypes.MMTPM_Item_Initial);
+                    var s = new ProjectMgtFollower(m_host, TopicID, m_boardID, pm.MasterProfileID, MessagesPCL.MessageTypes.PJMBoardFollowerAdd);
                     AddFollower(s);
                 }
                 catch (Exception ex)
@@ -249,7 +246,7 @@ namespace NorneVio
             {
                 try
                 {
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_MsgDelete, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, "", TopicID, follower.MsgID, "", "", "", true);
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM, "", TopicID, follower.MsgID, "", "", "", true);
                     m_followers.RemoveAll(f => f.FollowerID.EqualsInsensitive(follower.FollowerID));
                 }
                 catch (Exception ex)
@@ -300,7 +297,7 @@ namespace NorneVio
             {
                 try
                 {
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_MsgDelete, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, "", TopicID, list.ListID, "", "", "", true);
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM, "", TopicID, list.ListID, "", "", "", true);
                     m_list.RemoveAll(l => l.ListID.EqualsInsensitive(list.ListID));
                 }
                 catch (Exception ex)
@@ -321,7 +318,7 @@ namespace NorneVio
                     sourceList.RemoveItemFromList(item);
                     targetList.AddItem(item);
 
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_Item_MSgSetTitleOrSubject, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, targetList.ListID, TopicID, item.ItemID, "", "", "", true);
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMMoveItem, MessagesPCL.MessageSubTypes.PJM, targetList.ListID, TopicID, item.ItemID, "", "", "", true);
                 }
                 catch (Exception ex)
                 {
@@ -337,7 +334,7 @@ namespace NorneVio
                 try
                 {
                     m_list.Remove(list);
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_Item_PrivilegeSetDelete, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, targetBoardID, TopicID, list.ListID, "", "", "", true);
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMMoveList, MessagesPCL.MessageSubTypes.PJM, targetBoardID, TopicID, list.ListID, "", "", "", true);
                 }
                 catch (Exception ex)
                 {
@@ -362,7 +359,7 @@ namespace NorneVio
                     m_list[sourceIndex] = tmp;
                     string newSortOrder = m_list.Select(qry => qry.ListID).ToList().ToCSV();
 
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_List_SortOrder, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, newSortOrder, TopicID, BoardID, "", "", "", true);
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMRearrangeList, MessagesPCL.MessageSubTypes.PJM, newSortOrder, TopicID, BoardID, "", "", "", true);
                 }
                 catch (Exception ex)
                 {
@@ -383,7 +380,7 @@ namespace NorneVio
         {
             using (MethodLoggerX.Log(""))
             {
-                var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_MsgDelete, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, "", TopicID, BoardID, "", "", "", true);
+                var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM, "", TopicID, BoardID, "", "", "", true);
             }
         }
     }
@@ -414,7 +411,7 @@ namespace NorneVio
                     m_boardID = parentBoardID;
                     ListName = listName;
 
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_Board_InitialModified, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, ListName, TopicID, m_boardID, "", "", "", true);
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMList, MessagesPCL.MessageSubTypes.PJM, ListName, TopicID, m_boardID, "", "", "", true);
                     LoadFromMsg(msg);
                     m_listID = MsgID;
                 }
@@ -454,7 +451,7 @@ namespace NorneVio
                 try
                 {
                     ListName = listName;
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_MsgEdit, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, listName, TopicID, m_listID, "", "", "", true);
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageMarkupTextEdited, MessagesPCL.MessageSubTypes.PJM, listName, TopicID, m_listID, "", "", "", true);
                 }
                 catch (Exception ex)
                 {
@@ -488,7 +485,7 @@ namespace NorneVio
             {
                 try
                 {
-                    var s = new ProjectMgtFollower(m_host, TopicID, ListID, masterprofileid, MessagesPCL.MessageTypes.MMTPM_List_WatcherSetDelete);
+                    var s = new ProjectMgtFollower(m_host, TopicID, ListID, masterprofileid, MessagesPCL.MessageTypes.PJMListFollowerAdd);
                     m_followers.Add(s);
                     return s;
                 }
@@ -507,7 +504,7 @@ namespace NorneVio
             {
                 try
                 {
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_MsgDelete, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, "", TopicID, follower.MsgID, "", "", "", true);
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM, "", TopicID, follower.MsgID, "", "", "", true);
                     m_followers.RemoveAll(f => f.FollowerID.EqualsInsensitive(follower.FollowerID));
                 }
                 catch (Exception ex)
@@ -553,7 +550,7 @@ namespace NorneVio
             {
                 try
                 {
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_MsgDelete, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction,"", TopicID, item.ItemID, "", "", "", true);
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM,"", TopicID, item.ItemID, "", "", "", true);
                     RemoveItemFromList(item);
                 }
                 catch (Exception ex)
@@ -574,7 +571,7 @@ namespace NorneVio
                     Items[sourceIndex] = tmp;
                     string newSortOrder = Items.Select(qry => qry.ItemID).ToList().ToCSV();
 
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MMTPM_Board_SetVisiblilityPolicy, MessagesPCL.MessageSubTypes.ProjectManagementMsgAction, newSortOrder, TopicID, ListID, "", "", "", true);
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMRearrangeItem, MessagesPCL.MessageSubTypes.PJM, newSortOrder, TopicID, ListID, "", "", "", true);
                 }
                 catch (Exception ex)
                 {

@@ -47,13 +47,13 @@ namespace NorneVio
         }
 
         /// <summary>
-        /// Returns stillWaitingForConfirmation when the job should be polled again, complete once
-        /// the group is joined or was already joined, and failed with detailsText set otherwise.
-        /// Any exception becomes failed with the exception message.
+        /// Returns PENDING when the job should be polled again, SUCCESS once
+        /// the group is joined or was already joined, and FAILED with detailsText set otherwise.
+        /// Any exception becomes FAILED with the exception message.
         /// </summary>
         public RAVStatusType CheckJob(InviteRequestJob job, out string detailsText)
         {
-            RAVStatusType ret = RAVStatusType.stillWaitingForConfirmation;
+            RAVStatusType ret = RAVStatusType.PENDING;
             detailsText = string.Empty;
             try
             {
@@ -65,7 +65,7 @@ namespace NorneVio
                 {
                     if (!m.OwnsMutex)
                     {
-                        return RAVStatusType.stillWaitingForConfirmation;
+                        return RAVStatusType.PENDING;
                     }
 
                     string wsresult;
@@ -78,14 +78,14 @@ namespace NorneVio
                     if (result.Result)
                     {
                         var ravStatus = ((JObject)result.ObjectData1).ToObject<RAVStatus>();
-                        if (ravStatus.Result == RAVStatusType.stillWaitingForConfirmation)
+                        if (ravStatus.Result == RAVStatusType.PENDING)
                         {
-                            return RAVStatusType.stillWaitingForConfirmation;
+                            return RAVStatusType.PENDING;
                         }
-                        else if (ravStatus.Result == RAVStatusType.failed)
+                        else if (ravStatus.Result == RAVStatusType.FAILED)
                         {
                             log.WarnFormat("{0} had a failure checking ravID {1} --> {2}", new System.Diagnostics.StackFrame().GetMethod().Name, job.RequestAuthVerificationID, ravStatus.Details);
-                            ret = RAVStatusType.failed;
+                            ret = RAVStatusType.FAILED;
                             detailsText = ravStatus.Details;
                         }
                         else
@@ -104,7 +104,7 @@ namespace NorneVio
                                 {
                                     detailsText = string.Format($"Unable to get invite details.  Invite:{job.InviteID}");
                                     log.Error(detailsText);
-                                    return RAVStatusType.failed;
+                                    return RAVStatusType.FAILED;
                                 }
 
                                 dtoInvite inviteDetails = JsonConvert.DeserializeObject<dtoInvite>(resultGetInviteDetails.StringData1);
@@ -139,7 +139,7 @@ namespace NorneVio
                                     {
                                         detailsText = "You have already joined the circle.";
                                         log.WarnFormat("{0} {1}", detailsText, circleID);
-                                        ret = RAVStatusType.complete;
+                                        ret = RAVStatusType.SUCCESS;
                                     }
                                     else
                                     {
@@ -191,7 +191,7 @@ namespace NorneVio
                                         ClientShared.Instance.LoadCirclesFromConfiguration(true);
                                         log.InfoFormat("{0} added circle to config: {1}", new System.Diagnostics.StackFrame().GetMethod().Name, circleID);
 
-                                        ret = RAVStatusType.complete;
+                                        ret = RAVStatusType.SUCCESS;
 
                                         // The group's key pair arrives AES-encrypted with the
                                         // group key; it is decrypted here and then rewrapped with
@@ -224,13 +224,13 @@ namespace NorneVio
                                 else
                                 {
                                     log.ErrorFormat("{0} failed to GetCircleKey, it was blank for job.InviteID {1}", new System.Diagnostics.StackFrame().GetMethod().Name, job.InviteID);
-                                    ret = RAVStatusType.failed;
+                                    ret = RAVStatusType.FAILED;
                                     detailsText = string.Format($"Could not get circle details for this inviteID: {job.InviteID}");
                                 }
                             }
                             else
                             {
-                                ret = RAVStatusType.failed;
+                                ret = RAVStatusType.FAILED;
                                 detailsText = resultGetCircleKeyID.MessageText;
                             }
                         }
@@ -238,7 +238,7 @@ namespace NorneVio
                     else
                     {
                         log.ErrorFormat("{0} failed to GetRAVStatus for job.InviteID {1}   {2}", new System.Diagnostics.StackFrame().GetMethod().Name, job.InviteID, result.MessageText);
-                        ret = RAVStatusType.failed;
+                        ret = RAVStatusType.FAILED;
                         detailsText = "Could not get authentication status";
                     }
                 }
@@ -246,7 +246,7 @@ namespace NorneVio
             catch (Exception x)
             {
                 EH.StdLogException(log, x, ReflectionHelper.PrintNameVal(() => job.InviteID, false));
-                ret = RAVStatusType.failed;
+                ret = RAVStatusType.FAILED;
                 detailsText = string.Format($"There was a problem checking authentication: {x.Message}");
             }
             return ret;

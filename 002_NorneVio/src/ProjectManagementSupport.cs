@@ -188,41 +188,41 @@ namespace NorneVio
                 try
                 {
                     // Find all the boards.
-                    List<MessageWithUserID> retBoards = msgs.FindAll(msg => msg.MsgType == MessageTypes.PA_PMCREATEBOARD);
+                    List<MessageWithUserID> retBoards = msgs.FindAll(msg => msg.MsgType == (int)MessageTypes.PJMBoard);
                     foreach (MessageWithUserID m in retBoards)
                     {
                         ProjectMgtBoard brd = new ProjectMgtBoard(host, m);
 
                         // Find followers of this board.
                         List<MessageWithUserID> retFollowers = msgs.FindAll(
-                            msg => msg.Context.EqualsInsensitive(brd.BoardID) && (msg.MsgType == MessageTypes.PAC_PMBOARDFOLLOW || msg.MsgType == MessageTypes.PAC_PMBOARDUNFOLLOW));
+                            msg => msg.Context.EqualsInsensitive(brd.BoardID) && (msg.MsgType == (int)MessageTypes.PJMBoardFollowerAdd || msg.MsgType == (int)MessageTypes.PJMBoardFollowerRemove));
                         foreach (MessageWithUserID m2 in retFollowers)
                         {
                             brd.AddFollower(new ProjectMgtFollower(host, m2));
                         }
 
                         // Find all the lists and process those.
-                        List<MessageWithUserID> retLists = msgs.FindAll(msg => msg.Context.EqualsInsensitive(brd.BoardID) && (msg.MsgType == MessageTypes.PA_PMCREATELIST || msg.MsgType == MessageTypes.PAC_PMRE_ARRANGELISTS));
+                        List<MessageWithUserID> retLists = msgs.FindAll(msg => msg.Context.EqualsInsensitive(brd.BoardID) && (msg.MsgType == (int)MessageTypes.PJMList || msg.MsgType == (int)MessageTypes.PJMRearrangeList));
                         foreach (MessageWithUserID m2 in retLists)
                         {
-                            if (m2.MsgType == MessageTypes.PA_PMCREATELIST)
+                            if (m2.MsgType == (int)MessageTypes.PJMList)
                             {
                                 ProjectMgtList list = new ProjectMgtList(host, m2);
                                 brd.AddList(list);
 
                                 // Find all the items that belong to this list.
                                 List<MessageWithUserID> retItems = msgs.FindAll(
-                                    msg => msg.Context.EqualsInsensitive(list.ListID) && (msg.MsgType == MessageTypes.PAC_PMADDITEM || msg.MsgType == MessageTypes.PAC_PMRE_ARRANGEITEMS));
+                                    msg => msg.Context.EqualsInsensitive(list.ListID) && (msg.MsgType == (int)MessageTypes.PJMItem || msg.MsgType == (int)MessageTypes.PJMRearrangeItem));
 
                                 foreach (MessageWithUserID m3 in retItems)
                                 {
-                                    if (m3.MsgType == MessageTypes.PAC_PMADDITEM)
+                                    if (m3.MsgType == (int)MessageTypes.PJMItem)
                                     {
                                         ProjectMgtItem item = new ProjectMgtItem(host, m3);
                                         list.AddItem(item);
 
                                         // Get comments.
-                                        List<MessageWithUserID> retComments = msgs.FindAll(msg => msg.MsgType == MessageTypes.PAC_PMADDCOMMENT && msg.Context.EqualsInsensitive(item.ItemID));
+                                        List<MessageWithUserID> retComments = msgs.FindAll(msg => msg.MsgType == (int)MessageTypes.PJMComment && msg.Context.EqualsInsensitive(item.ItemID));
                                         foreach (MessageWithUserID m4 in retComments)
                                         {
                                             ProjectMgtComment comm = new ProjectMgtComment(host, m4);
@@ -230,7 +230,7 @@ namespace NorneVio
                                         }
 
                                         // Find all checklist.
-                                        List<MessageWithUserID> retChecklists = msgs.FindAll(msg => msg.MsgType == MessageTypes.PAC_PMADDCHECKLIST && msg.Context.EqualsInsensitive(item.ItemID));
+                                        List<MessageWithUserID> retChecklists = msgs.FindAll(msg => msg.MsgType == (int)MessageTypes.PJMChecklist && msg.Context.EqualsInsensitive(item.ItemID));
                                         foreach (MessageWithUserID m4 in retChecklists)
                                         {
                                             ProjectMgtChecklist checkList = new ProjectMgtChecklist(host, m4);
@@ -238,30 +238,30 @@ namespace NorneVio
 
                                             // Find all check items.
                                             List<MessageWithUserID> retCheckItems = msgs.FindAll(
-                                                msg => msg.Context.EqualsInsensitive(checkList.CheckListID) && (msg.MsgType == MessageTypes.PAC_PMADDCHECKITEM || msg.MsgType == MessageTypes.PAC_PMRE_ARRANGECHECKITEMS));
+                                                msg => msg.Context.EqualsInsensitive(checkList.CheckListID) && (msg.MsgType == (int)MessageTypes.PJMChecklistItem || msg.MsgType == (int)MessageTypes.PJMRearrangeCheckListItem));
                                             foreach (MessageWithUserID m5 in retCheckItems)
                                             {
-                                                if (m5.MsgType == MessageTypes.PAC_PMADDCHECKITEM)
+                                                if (m5.MsgType == (int)MessageTypes.PJMChecklistItem)
                                                 {
                                                     ProjectMgtCheckItem checkItem = new ProjectMgtCheckItem(host, m5);
                                                     checkList.AddCheckItem(checkItem);
 
                                                     // Check for how many times the item was checked.
-                                                    List<MessageWithUserID> retChecks = msgs.FindAll(msg => (msg.MsgType == MessageTypes.PAC_PMNEWCHECKITEMCHECKED || msg.MsgType == MessageTypes.PAC_PMNEWCHECKITEMUNCHECKED) && msg.Context.EqualsInsensitive(checkItem.CheckItemID));
+                                                    List<MessageWithUserID> retChecks = msgs.FindAll(msg => (msg.MsgType == (int)MessageTypes.PJMChecked || msg.MsgType == (int)MessageTypes.PJMUnchecked) && msg.Context.EqualsInsensitive(checkItem.CheckItemID));
                                                     // Only the last checked or unchecked message counts.
                                                     // With none, the check item keeps whatever state its
                                                     // constructor gave it.
                                                     if (retChecks.Count > 0)
                                                     {
-                                                        if (retChecks.Last().MsgType == MessageTypes.PAC_PMNEWCHECKITEMCHECKED)
+                                                        if (retChecks.Last().MsgType == (int)MessageTypes.PJMChecked)
                                                             checkItem.SetChecked(true);
-                                                        if (retChecks.Last().MsgType == MessageTypes.PAC_PMNEWCHECKITEMUNCHECKED)
+                                                        if (retChecks.Last().MsgType == (int)MessageTypes.PJMUnchecked)
                                                             checkItem.SetChecked(false);
                                                     }
                                                 }
 
                                                 // If we moved them around, rearrange them.
-                                                if (m5.MsgType == MessageTypes.PAC_PMRE_ARRANGECHECKITEMS)
+                                                if (m5.MsgType == (int)MessageTypes.PJMRearrangeCheckListItem)
                                                 {
                                                     // OK, we must rearrange the check items.
                                                     List<ProjectMgtCheckItem> brds = new List<ProjectMgtCheckItem>(checkList.Items);
@@ -299,7 +299,7 @@ namespace NorneVio
                                         }
 
                                         // Create followers.
-                                        List<MessageWithUserID> retFlwrs = msgs.FindAll(msg => msg.Context.EqualsInsensitive(item.ItemID) && (msg.MsgType == MessageTypes.PAC_PMSTARITEM || msg.MsgType == MessageTypes.PAC_PMUNSTARITEM));
+                                        List<MessageWithUserID> retFlwrs = msgs.FindAll(msg => msg.Context.EqualsInsensitive(item.ItemID) && (msg.MsgType == (int)MessageTypes.PJMItemFollowerAdd || msg.MsgType == (int)MessageTypes.PJMItemFollowerRemove));
                                         foreach (MessageWithUserID m4 in retFlwrs)
                                         {
                                             item.AddFollower(new ProjectMgtFollower(host, m4));
@@ -307,7 +307,7 @@ namespace NorneVio
                                     }
 
                                     // If we moved items around, reorganize them.
-                                    if (m3.MsgType == MessageTypes.PAC_PMRE_ARRANGEITEMS)
+                                    if (m3.MsgType == (int)MessageTypes.PJMRearrangeItem)
                                     {
                                         // OK, we must rearrange the items.
                                         List<ProjectMgtItem> items = new List<ProjectMgtItem>(list.Items);
@@ -341,7 +341,7 @@ namespace NorneVio
                             }
 
                             // If we moved lists around, rearrange them.
-                            if (m2.MsgType == MessageTypes.PAC_PMRE_ARRANGELISTS)
+                            if (m2.MsgType == (int)MessageTypes.PJMRearrangeList)
                             {
                                 // OK, we must rearrange the lists.
                                 List<ProjectMgtList> list = new List<ProjectMgtList>(brd.Lists);
@@ -378,10 +378,10 @@ namespace NorneVio
                     }
 
                     // Find all moves.
-                    List<MessageWithUserID> moves = msgs.FindAll(msg => msg.MsgType == MessageTypes.PAC_PMRE_MOVEITEM || msg.MsgType == MessageTypes.PAC_PMRE_MOVELIST);
+                    List<MessageWithUserID> moves = msgs.FindAll(msg => msg.MsgType == (int)MessageTypes.PJMMoveItem || msg.MsgType == (int)MessageTypes.PJMMoveList);
                     foreach (MessageWithUserID m in moves)
                     {
-                        if (m.MsgType == MessageTypes.PAC_PMRE_MOVELIST)
+                        if (m.MsgType == (int)MessageTypes.PJMMoveList)
                         {
                             // Reparent data.
                             string targetBoardID = m.MarkupText;
@@ -400,7 +400,7 @@ namespace NorneVio
                                 destBoard.Lists.Add(list);
                             }
                         }
-                        else if (m.MsgType == MessageTypes.PAC_PMRE_MOVEITEM)
+                        else if (m.MsgType == (int)MessageTypes.PJMMoveItem)
                         {
                             // Reparent data.
                             string targetListID = m.MarkupText;

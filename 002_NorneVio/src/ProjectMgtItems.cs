@@ -79,14 +79,14 @@ namespace NorneVio
                     string json = JsonConvert.SerializeObject(details);
                     // The message is saved and sent before the item exists locally; if this
                     // throws, the catch only logs it and the object is left with no item ID.
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_ADD, MessageSubTypes.PROJECT, this.Name, 
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PJMItem, MessageSubTypes.PJM, this.Name, 
                         TopicID, m_listID, Const.c_CommonStr_Empty, json, Const.c_CommonStr_Empty, true);
 
                     // LoadFromMsg fills the base fields from the message just sent, and only
                     // afterwards is MsgID the new item's identity; the item ID must be taken after
                     // this call, not before.
                     LoadFromMsg(msg);
-                    // The item ID is the ID of the PROJMGT_ADD message, so every child message
+                    // The item ID is the ID of the PJMItem message, so every child message
                     // (comment, checklist, follower) later names this ID as its context to point
                     // back at the item.
                     m_itemID = base.MsgID;
@@ -188,7 +188,7 @@ namespace NorneVio
                 try
                 {
                     var userProfile = m_host.PeerCache.GetMasterProfileCurrentUser();
-                    ProjectMgtFollower follower = new ProjectMgtFollower(m_host, TopicID, m_itemID, userProfile.MasterProfileID, MessageTypes.FOLLOW);
+                    ProjectMgtFollower follower = new ProjectMgtFollower(m_host, TopicID, m_itemID, userProfile.MasterProfileID, MessageTypes.PJMItemFollowerAdd);
                     AddFollower(follower);
                 }
                 catch (Exception ex)
@@ -236,8 +236,8 @@ namespace NorneVio
 
                     // A rename message carries the new text and the ID of the renamed object as
                     // context; receivers find the target by that ID alone.
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_CHANGENAME,
-                                               MessageSubTypes.PROJECT,
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.MessageMarkupTextEdited,
+                                               MessageSubTypes.PJM,
                                                newName,
                                                TopicID,
                                                m_itemID);
@@ -255,7 +255,7 @@ namespace NorneVio
             {
                 try
                 {
-                    // Building the comment already sends its PROJMGT_COMMENT message, so the
+                    // Building the comment already sends its PJMComment message, so the
                     // overload below only records it locally.
                     AddComment(new ProjectMgtComment(m_host, TopicID, ItemID, commentTxt));
                 }
@@ -317,7 +317,7 @@ namespace NorneVio
         }
 
         /// <summary>
-        /// Sends a FOLLOW message on behalf of the given profile, not necessarily the current user.
+        /// Sends a PJMItemFollowerAdd message on behalf of the given profile, not necessarily the current user.
         /// </summary>
         public void AddFollower(string masterprofileid)
         {
@@ -325,7 +325,7 @@ namespace NorneVio
             {
                 try
                 {
-                    ProjectMgtFollower follower = new ProjectMgtFollower(m_host, TopicID, ItemID, masterprofileid, MessageTypes.FOLLOW);
+                    ProjectMgtFollower follower = new ProjectMgtFollower(m_host, TopicID, ItemID, masterprofileid, MessageTypes.PJMItemFollowerAdd);
                     AddFollower(follower);
                 }
                 catch (Exception ex)
@@ -359,10 +359,10 @@ namespace NorneVio
             {
                 try
                 {
-                    // The delete message names the follower's own message ID, i.e. the FOLLOW
+                    // The delete message names the follower's own message ID, i.e. the PJMItemFollowerAdd
                     // message, so receivers remove that record.
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_DELETE,
-                                MessageSubTypes.PROJECT,
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.MessageDeleted,
+                                MessageSubTypes.PJM,
                                 Const.c_CommonStr_Empty,
                                 TopicID,
                                 follower.MsgID);
@@ -386,8 +386,8 @@ namespace NorneVio
                 {
                     // Sent before the local removal; if sending throws, the comment stays in the
                     // list.
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_DELETE,
-                                                MessageSubTypes.PROJECT,
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.MessageDeleted,
+                                                MessageSubTypes.PJM,
                                                 Const.c_CommonStr_Empty,
                                                 TopicID,
                                                 cmt.CommentID);
@@ -409,8 +409,8 @@ namespace NorneVio
             {
                 try
                 {
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_DELETE,
-                                                MessageSubTypes.PROJECT,
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.MessageDeleted,
+                                                MessageSubTypes.PJM,
                                                 Const.c_CommonStr_Empty,
                                                 TopicID,
                                                 clist.CheckListID);
@@ -454,10 +454,10 @@ namespace NorneVio
 
                     // The comment's context is the item ID it belongs to, and its message text is
                     // the comment body.
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_COMMENT, MessageSubTypes.PROJECT, Comment, TopicID, m_itemID);
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PJMComment, MessageSubTypes.PJM, Comment, TopicID, m_itemID);
 
                     LoadFromMsg(msg);
-                    // The comment ID is the ID of the PROJMGT_COMMENT message, which later rename
+                    // The comment ID is the ID of the PJMComment message, which later rename
                     // and delete messages target.
                     m_commentID = base.MsgID;
                 }
@@ -498,8 +498,8 @@ namespace NorneVio
                 try
                 {
                     Comment = comment;
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_CHANGENAME,
-                                                    MessageSubTypes.PROJECT,
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.MessageMarkupTextEdited,
+                                                    MessageSubTypes.PJM,
                                                     Comment,
                                                     TopicID,
                                                     m_commentID);
@@ -545,8 +545,8 @@ namespace NorneVio
                     m_items = new List<ProjectMgtCheckItem>();
                     CheckedListName = checkListName;
 
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_ADDCHCEKLIST,
-                                                MessageSubTypes.PROJECT,
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PJMChecklist,
+                                                MessageSubTypes.PJM,
                                                 CheckedListName,
                                                 TopicID,
                                                 m_itemID);
@@ -632,8 +632,8 @@ namespace NorneVio
             {
                 try
                 {
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_DELETE,
-                                                MessageSubTypes.PROJECT,
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.MessageDeleted,
+                                                MessageSubTypes.PJM,
                                                 Const.c_CommonStr_Empty,
                                                 TopicID,
                                                 clitem.CheckItemID);
@@ -657,8 +657,8 @@ namespace NorneVio
                 {
                     CheckedListName = newName;
 
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_CHANGENAME,
-                                                                            MessageSubTypes.PROJECT,
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.MessageMarkupTextEdited,
+                                                                            MessageSubTypes.PJM,
                                                                             newName,
                                                                             TopicID,
                                                                             m_checkListID);
@@ -688,8 +688,8 @@ namespace NorneVio
                     // full order rather than replaying the move.
                     string csv = (from qry in m_items select qry.CheckItemID).ToList().ToCSV();
 
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_REORDER,
-                                                MessageSubTypes.PROJECT, csv,
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PJMRearrangeCheckListItem,
+                                                MessageSubTypes.PJM, csv,
                                                 TopicID,
                                                 CheckListID);
 
@@ -713,8 +713,8 @@ namespace NorneVio
                 {
                     string csv = (from qry in m_items select qry.CheckItemID).ToList().ToCSV();
 
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_REORDER,
-                                                MessageSubTypes.PROJECT, csv,
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PJMRearrangeCheckListItem,
+                                                MessageSubTypes.PJM, csv,
                                                 TopicID,
                                                 CheckListID);
 
@@ -774,8 +774,8 @@ namespace NorneVio
 
                     // The check item's context is its checklist ID and its message text is the
                     // item's name.
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_ADDCHECKITEM,
-                                                MessageSubTypes.PROJECT,
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PJMChecklistItem,
+                                                MessageSubTypes.PJM,
                                                 checkItemName,
                                                 TopicID,
                                                 m_checkListID);
@@ -818,11 +818,11 @@ namespace NorneVio
                 try
                 {
                     // Nothing is sent when already checked, so repeated calls produce one
-                    // PROJMGT_CHECK message.
+                    // PJMChecked message.
                     if (IsChecked)
                         return;
 
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_CHECK, MessageSubTypes.PROJECT,
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PJMChecked, MessageSubTypes.PJM,
                           Const.c_CommonStr_Empty, TopicID, CheckItemID);
                     // The flag is set only after sending succeeds; a failed send leaves the item
                     // unchecked locally.
@@ -844,7 +844,7 @@ namespace NorneVio
                     if (!IsChecked)
                         return;
 
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_UNCHECK, MessageSubTypes.PROJECT,
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PJMUnchecked, MessageSubTypes.PJM,
                                                                     Const.c_CommonStr_Empty, TopicID, CheckItemID);
                     IsChecked = false;
                 }
@@ -869,8 +869,8 @@ namespace NorneVio
                 try
                 {
                     Name = newName;
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PROJMGT_CHANGENAME,
-                                                                    MessageSubTypes.PROJECT,
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.MessageMarkupTextEdited,
+                                                                    MessageSubTypes.PJM,
                                                                     newName,
                                                                     TopicID,
                                                                     m_checkItemID);
@@ -911,7 +911,7 @@ namespace NorneVio
 
                     // A follower message carries the follower's profile ID as text and the
                     // followed object's ID as context.
-                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(FollowingMsgType, MessageSubTypes.PROJECT, m_followerID, TopicID, m_parent);
+                    MessageWithUserID msg = m_host.SaveMessageSendEncrypted(FollowingMsgType, MessageSubTypes.PJM, m_followerID, TopicID, m_parent);
 
                     LoadFromMsg(msg);
                 }

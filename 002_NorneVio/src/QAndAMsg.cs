@@ -91,20 +91,20 @@ namespace NorneVio
         /// Hold the messages we consider to be QA type messages.
         /// </summary>
         public static List<MessageTypes> QAndAMessageTypes = new List<MessageTypes>() {
-			MessageTypes.PAC_QACREATEDISCUSSSION,
-            MessageTypes.PAC_QADELETEDISCUSSSION,
-            MessageTypes.PAC_QADISCUSSEMOJIADD,
-            MessageTypes.PAC_QADISCUSSEMOJINEWVOTE,
-            MessageTypes.PAC_QADISCUSSEMOJIREMOVE,
-            MessageTypes.PAC_QADISCUSSEMOJIUNDOVOTE,
-            MessageTypes.PAC_QALIKEDISCUSSADD,
-            MessageTypes.PAC_QALIKEDISCUSSREMOVE,
-            MessageTypes.PAC_QARESPONSEADD,
-            MessageTypes.PAC_QARESPONSEDELETE,
-            MessageTypes.PAC_QARESPONSEEMOJIADD,
-            MessageTypes.PAC_QARESPONSEEMOJINEWVOTE,
-            MessageTypes.PAC_QARESPONSEEMOJIREMOVE,
-            MessageTypes.PAC_QARESPONSEEMOJIUNDOVOTE
+			MessageTypes.Question,
+            MessageTypes.QuestionComment,
+            MessageTypes.QuestionAnswer,
+            MessageTypes.Answer,
+            MessageTypes.AnswerComment,
+            MessageTypes.QuestionVoteUp,
+            MessageTypes.QuestionVoteDown,
+            MessageTypes.AnswerVoteUp,
+            MessageTypes.AnswerVoteDown,
+            MessageTypes.QuestionFollowerAdd,
+            MessageTypes.QuestionFollowerRemove,
+            MessageTypes.QandATopicFollowerAdd,
+            MessageTypes.QandATopicFollowerRemove,
+            MessageTypes.UnSelectQuestionAnswer
         };
     }
 }

@@ -72,9 +72,9 @@ namespace NorneVio
                 int Vote = 0;
                 foreach (QandAVote v in m_votes)
                 {
-                    if (v.MsgType == (int)MessageTypes.QandAAnswerIncreaseVote)
+                    if (v.MsgType == (int)MessageTypes.AnswerVoteUp)
                         Vote += 1;
-                    else if (v.MsgType == (int)MessageTypes.QandAAnswerDecreaseVote)
+                    else if (v.MsgType == (int)MessageTypes.AnswerVoteDown)
                         Vote += -1;
                     else
                         log.Warn("Unknown type in Answer voting collection.");
@@ -123,7 +123,7 @@ namespace NorneVio
 
         public void LoadItUp(List<MessageWithUserID> msgs)
         {
-            var answerCommentMsgs = msgs.Where(m => (m.MsgType == (int)MessageTypes.QandAAnswerComment) && (m.Context == AnswerID)).ToList();
+            var answerCommentMsgs = msgs.Where(m => (m.MsgType == (int)MessageTypes.AnswerComment) && (m.Context == AnswerID)).ToList();
             foreach (MessageWithUserID answerCommentMsg in answerCommentMsgs)
             {
                 QandAComment commentObj = new QandAComment(answerCommentMsg);
@@ -132,8 +132,8 @@ namespace NorneVio
                 m_comments.Add(commentObj);
             }
 
-            var answerVotesMsgs = msgs.Where(m => ((m.MsgType == (int)MessageTypes.QandAAnswerDecreaseVote) 
-                                                || (m.MsgType == (int)MessageTypes.QandAAnswerIncreaseVote))
+            var answerVotesMsgs = msgs.Where(m => ((m.MsgType == (int)MessageTypes.AnswerVoteDown) 
+                                                || (m.MsgType == (int)MessageTypes.AnswerVoteUp))
                                                 && (m.Context == AnswerID)).ToList();
             foreach (MessageWithUserID answerVoteMsg in answerVotesMsgs)
             {
@@ -197,10 +197,10 @@ namespace NorneVio
                     {
                         switch ((MessageTypes)v.MsgType)
                         {
-                            case MessageTypes.QandAAnswerIncreaseVote:
+                            case MessageTypes.AnswerVoteUp:
                                 CurrentUserVoteTally += 1;
                                 break;
-                            case MessageTypes.QandAAnswerDecreaseVote:
+                            case MessageTypes.AnswerVoteDown:
                                 CurrentUserVoteTally += -1;
                                 break;
                         }

@@ -56,13 +56,13 @@ namespace NorneVio
 
                 foreach (QandAFollower followerMsgWith in m_followerMsgs)
                 {
-                    if (followerMsgWith.MsgType == (int)MessageTypes.QandAFollower)
+                    if (followerMsgWith.MsgType == (int)MessageTypes.QuestionFollowerAdd)
                     {
                         if (!FollowersByMasterProfileId.Contains(followerMsgWith.FollowerID))
                             FollowersByMasterProfileId.Add(followerMsgWith.FollowerID);
                     }
 
-                    if (followerMsgWith.MsgType == (int)MessageTypes.QandAUnfollow)
+                    if (followerMsgWith.MsgType == (int)MessageTypes.QuestionFollowerRemove)
                     {
                         if (FollowersByMasterProfileId.Contains(followerMsgWith.FollowerID))
                             FollowersByMasterProfileId.Remove(followerMsgWith.FollowerID);
@@ -143,9 +143,9 @@ namespace NorneVio
                 int VoteTally = 0;
                 foreach (QandAVote v in m_votes)
                 {
-                    if (v.MsgType == (int)MessageTypes.QandAIncreaseVote)
+                    if (v.MsgType == (int)MessageTypes.QuestionVoteUp)
                         VoteTally += 1;
-                    else if (v.MsgType == (int)MessageTypes.QandADecreaseVote)
+                    else if (v.MsgType == (int)MessageTypes.QuestionVoteDown)
                         VoteTally += -1;
                     else
                         log.Warn("Unknown type in Question voting collection.");
@@ -172,8 +172,8 @@ namespace NorneVio
             m_title = additionalDataStructure.Title;
             m_keywords = additionalDataStructure.Keywords;
 
-            MessageWithUserID qandaQuestionMsg = m_host.SaveMessageSendEncrypted(MessageTypes.QandAQuestion,
-                                               MessageSubTypes.IM,
+            MessageWithUserID qandaQuestionMsg = m_host.SaveMessageSendEncrypted(MessageTypes.Question,
+                                               MessageSubTypes.QAndA,
                                                description,
                                                topicID, "",
                                                "",
@@ -203,7 +203,7 @@ namespace NorneVio
                 var msgForCommentId = msgs.Where(qry => qry.MsgID == descendantMsgId).SingleOrDefault();
                 if (msgForCommentId != null)
                 {
-                    if (msgForCommentId.MsgType == (int)MessageTypes.QandAQuestion)
+                    if (msgForCommentId.MsgType == (int)MessageTypes.Question)
                     {
                         parentQuestionId = descendantMsgId;
                     }
@@ -288,7 +288,7 @@ namespace NorneVio
         public void LoadItUp(List<MessageWithUserID> msgs)
         {
             //load question comments
-            var questionCommentMsgs = msgs.Where(m => (m.MsgType == (int)MessageTypes.QandAQuestionComment) && (m.Context == QuestionID)).ToList();
+            var questionCommentMsgs = msgs.Where(m => (m.MsgType == (int)MessageTypes.QuestionComment) && (m.Context == QuestionID)).ToList();
             foreach (MessageWithUserID questionCommentMsg in questionCommentMsgs)
             {
                 QandAComment commentObj = new QandAComment(questionCommentMsg);
@@ -298,8 +298,8 @@ namespace NorneVio
             }
 
             // load question votes
-            var questionVotesMsgs = msgs.Where(m => ((m.MsgType == (int)MessageTypes.QandAIncreaseVote)
-                                    || (m.MsgType == (int)MessageTypes.QandADecreaseVote))
+            var questionVotesMsgs = msgs.Where(m => ((m.MsgType == (int)MessageTypes.QuestionVoteUp)
+                                    || (m.MsgType == (int)MessageTypes.QuestionVoteDown))
                                     && (m.Context == QuestionID)).ToList();
             foreach (MessageWithUserID questionVoteMsg in questionVotesMsgs)
             {
@@ -310,7 +310,7 @@ namespace NorneVio
             }
 
             //load answers
-            var answerMsgs = msgs.Where(m => (m.MsgType == (int)MessageTypes.QandAAnswer) && (m.Context == QuestionID)).ToList();
+            var answerMsgs = msgs.Where(m => (m.MsgType == (int)MessageTypes.Answer) && (m.Context == QuestionID)).ToList();
             foreach (MessageWithUserID answerMsg in answerMsgs)
             {
                 QandAAnswer answerObj = new QandAAnswer(m_host, answerMsg);
@@ -320,18 +320,18 @@ namespace NorneVio
             }
 
             //load selected answer
-            var answerConfirmedMsgs = msgs.Where(m => ((m.MsgType == (int)MessageTypes.QandAConfirmAnswer)
-                                          || (m.MsgType == (int)MessageTypes.QandAUnconfirmAnswer))
+            var answerConfirmedMsgs = msgs.Where(m => ((m.MsgType == (int)MessageTypes.QuestionAnswer)
+                                          || (m.MsgType == (int)MessageTypes.UnSelectQuestionAnswer))
                                           && (m.Context == QuestionID)).ToList();
             foreach (MessageWithUserID answerConfirmedMsg in answerConfirmedMsgs)
             {
-                if (answerConfirmedMsg.MsgType == (int)MessageTypes.QandAConfirmAnswer)
+                if (answerConfirmedMsg.MsgType == (int)MessageTypes.QuestionAnswer)
                 {
                     m_answerID = answerConfirmedMsg.MarkupText;
                     Answer = m_answers.Where(a => a.MsgID == m_answerID).FirstOrDefault();
                 }
 
-                if (answerConfirmedMsg.MsgType == (int)MessageTypes.QandAUnconfirmAnswer)
+                if (answerConfirmedMsg.MsgType == (int)MessageTypes.UnSelectQuestionAnswer)
                 {
                     if ((Answer != null) && (Answer.AnswerID.EqualsInsensitive(answerConfirmedMsg.MarkupText)))
                     {
@@ -343,8 +343,8 @@ namespace NorneVio
             }
 
             //load followers
-            var followersMsgs = msgs.Where(m => ((m.MsgType == (int)MessageTypes.QandAFollower)
-                                 || (m.MsgType == (int)MessageTypes.QandAUnfollow))
+            var followersMsgs = msgs.Where(m => ((m.MsgType == (int)MessageTypes.QuestionFollowerAdd)
+                                 || (m.MsgType == (int)MessageTypes.QuestionFollowerRemove))
                                  && (m.Context == QuestionID)).ToList();
             foreach (MessageWithUserID followersMsg in followersMsgs)
             {
@@ -410,8 +410,8 @@ namespace NorneVio
         {
             MessageWithUserID retVal;
 
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandAQuestionComment,
-                MessageSubTypes.IM,
+            retVal = host.SaveMessageSendEncrypted(MessageTypes.QuestionComment,
+                MessageSubTypes.QAndA,
                 comment,
                 channelID,
                 questionID,
@@ -425,8 +425,8 @@ namespace NorneVio
         {
             MessageWithUserID retVal;
 
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandAAnswer,
-                MessageSubTypes.IM,
+            retVal = host.SaveMessageSendEncrypted(MessageTypes.Answer,
+                MessageSubTypes.QAndA,
                 answer,
                 channelID,
                 questionID,
@@ -439,8 +439,8 @@ namespace NorneVio
         {
             MessageWithUserID retVal;
 
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandAConfirmAnswer,
-                MessageSubTypes.IM,
+            retVal = host.SaveMessageSendEncrypted(MessageTypes.QuestionAnswer,
+                MessageSubTypes.QAndA,
                 answerID,
                 channelID,
                 questionID,
@@ -453,8 +453,8 @@ namespace NorneVio
         {
             MessageWithUserID retVal;
 
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandAUnconfirmAnswer,
-                MessageSubTypes.IM,
+            retVal = host.SaveMessageSendEncrypted(MessageTypes.UnSelectQuestionAnswer,
+                MessageSubTypes.QAndA,
                 answerID, // but whichever it is, it's now in the message body!
                 channelID,
                 questionID,
@@ -467,8 +467,8 @@ namespace NorneVio
         {
             MessageWithUserID retVal;
 
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandAIncreaseVote,
-                MessageSubTypes.IM,
+            retVal = host.SaveMessageSendEncrypted(MessageTypes.QuestionVoteUp,
+                MessageSubTypes.QAndA,
                 "", // empty because nothing needed to be here, it's a pure vote at any level within the thread.
                 channelID,
                 questionID,
@@ -481,8 +481,8 @@ namespace NorneVio
         {
             MessageWithUserID retVal;
 
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandADecreaseVote,
-                MessageSubTypes.IM,
+            retVal = host.SaveMessageSendEncrypted(MessageTypes.QuestionVoteDown,
+                MessageSubTypes.QAndA,
                 "",
                 channelID,
                 questionID,
@@ -495,8 +495,8 @@ namespace NorneVio
         {
             MessageWithUserID retVal;
 
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandAAnswerComment,
-                MessageSubTypes.IM,
+            retVal = host.SaveMessageSendEncrypted(MessageTypes.AnswerComment,
+                MessageSubTypes.QAndA,
                 comment,
                 channelID,
                 answerID,
@@ -509,8 +509,8 @@ namespace NorneVio
         {
             MessageWithUserID retVal;
 
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandAAnswerIncreaseVote,
-                MessageSubTypes.IM,
+            retVal = host.SaveMessageSendEncrypted(MessageTypes.AnswerVoteUp,
+                MessageSubTypes.QAndA,
                 "", // empty because nothing needed to be here, it's a pure vote at any level within the thread.
                 channelID,
                 answerID,
@@ -523,8 +523,8 @@ namespace NorneVio
         {
             MessageWithUserID retVal;
 
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandAAnswerDecreaseVote,
-                MessageSubTypes.IM,
+            retVal = host.SaveMessageSendEncrypted(MessageTypes.AnswerVoteDown,
+                MessageSubTypes.QAndA,
                 "", // empty because nothing needed to be here, it's a pure vote at any level within the thread.
                 channelID,
                 answerID,
@@ -537,8 +537,8 @@ namespace NorneVio
         {
             MessageWithUserID retVal;
 
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandAFollower,
-                MessageSubTypes.IM,
+            retVal = host.SaveMessageSendEncrypted(MessageTypes.QuestionFollowerAdd,
+                MessageSubTypes.QAndA,
                 followerMasterID,
                 channelID,
                 questionID,
@@ -551,8 +551,8 @@ namespace NorneVio
         {
             MessageWithUserID retVal;
 
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandAUnfollow,
-                MessageSubTypes.IM,
+            retVal = host.SaveMessageSendEncrypted(MessageTypes.QuestionFollowerRemove,
+                MessageSubTypes.QAndA,
                 followerMasterID,
                 channelID,
                 questionID,
@@ -565,8 +565,8 @@ namespace NorneVio
         {
             MessageWithUserID retVal;
 
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandAFollowTopic,
-                MessageSubTypes.IM,
+            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandATopicFollowerAdd,
+                MessageSubTypes.QAndA,
                 followerMasterID,
                 channelID,
                 "",
@@ -579,8 +579,8 @@ namespace NorneVio
         {
             MessageWithUserID retVal;
 
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandAUnfollowTopic,
-                MessageSubTypes.IM,
+            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandATopicFollowerRemove,
+                MessageSubTypes.QAndA,
                 followerMasterID,
                 channelID,
                 "",
@@ -667,10 +667,10 @@ namespace NorneVio
                     {
                         switch ((MessageTypes)v.MsgType)
                         {
-                            case MessageTypes.QandAIncreaseVote:
+                            case MessageTypes.QuestionVoteUp:
                                 CurrentUserVoteTally += 1;
                                 break;
-                            case MessageTypes.QandADecreaseVote:
+                            case MessageTypes.QuestionVoteDown:
                                 CurrentUserVoteTally += -1;
                                 break;
                         }

@@ -55,9 +55,9 @@ namespace NorneVio
 		public string DeviceProfileId { get; set; }
 
 		public int MsgType { get; set; }
-		public int MsgSubType { get; set; } = (int)MessagesPCL.MsgSubType.Normal;
+		public int MsgSubType { get; set; } = (int)MessagesPCL.MessageSubTypes.NoSubType;
 
-		public MessagesPCL.MessageTypes MsgTypePreTransform { get; set; } = MessagesPCL.MessageTypes.Undefined;
+		public MessagesPCL.MessageTypes MsgTypePreTransform { get; set; } = MessagesPCL.MessageTypes.SameSourceType;
 
 		[Collation ("NOCASE")]
 		public string TopicID { get; set; }
@@ -254,7 +254,7 @@ namespace NorneVio
 		[PrimaryKey()]
 		[ Collation("NOCASE") ]
 		public string ScopeID { get; set; } = string.Empty;
-		public int ScopeMessageSubType { get; set; } = (int)MessagesPCL.MsgSubType.Normal;
+		public int ScopeMessageSubType { get; set; } = (int)MessagesPCL.MessageSubTypes.NoSubType;
 		public DateTime LastReadCutoffUTC { get; set; } = DateTime.MinValue;
 	}
 }

@@ -157,7 +157,7 @@ namespace NorneVio
 				}
 				else
 				{
-					if (contextType == PaObjectType.Host)
+					if (contextType == PaObjectType.ContextCircle)
 					{
 						var ctxt = host.SoMgr.GetSecuritySettingsCopy(hostId, string.Empty);
 						if (ctxt != null)
@@ -172,14 +172,14 @@ namespace NorneVio
 																				// else something went badly wrong.  Retv may well be null here
 																				// if we dont have one
 					}
-					else if (contextType == PaObjectType.Channel || contextType == PaObjectType.Folder)
+					else if (contextType == PaObjectType.ContextChannel || contextType == PaObjectType.ContextFolder)
 					{
 						// Inefficiency #1,  only return this ACL if the ctxid is blank - else get anchestor again!!
 						var ctxt = host.SoMgr.GetSecuritySettingsCopy(hostId, channelId);
 
 						if (ctxt == null)
 						{
-							retv = GetACLForContextOrMaybeAncestor(hostId, string.Empty, PaObjectType.Host, hostId, recurseIfNotFound);
+							retv = GetACLForContextOrMaybeAncestor(hostId, string.Empty, PaObjectType.ContextCircle, hostId, recurseIfNotFound);
 						}
 						else
 						{
@@ -192,7 +192,7 @@ namespace NorneVio
 									contextVars: new object[] { ReflectionHelper.PrintNameVal(() => channelId, false), ReflectionHelper.PrintNameVal(() => contextType, false) });
 								// An empty contextID is resolved by treating it as the channel
 								// itself.
-								if(recurseIfNotFound && channelId.NotNullEmpty()) retv = GetACLForContextOrMaybeAncestor(hostId, channelId, PaObjectType.Channel, channelId, true);
+								if(recurseIfNotFound && channelId.NotNullEmpty()) retv = GetACLForContextOrMaybeAncestor(hostId, channelId, PaObjectType.ContextChannel, channelId, true);
 							}
 							else
 							{
@@ -212,11 +212,11 @@ namespace NorneVio
 										{
 											// The context is the channel itself, so the next level
 											// up is the host.
-											retv = GetACLForContextOrMaybeAncestor(hostId, string.Empty, PaObjectType.Host, hostId);
+											retv = GetACLForContextOrMaybeAncestor(hostId, string.Empty, PaObjectType.ContextCircle, hostId);
 										}
 										else
 										{
-											retv = GetACLForContextOrMaybeAncestor(hostId, channelId, PaObjectType.Channel, channelId);
+											retv = GetACLForContextOrMaybeAncestor(hostId, channelId, PaObjectType.ContextChannel, channelId);
 										}
 									}
 								}
@@ -262,7 +262,7 @@ namespace NorneVio
 			}
 
 			// An empty context ID passed with the Host type still uses hostId for the lookup.
-			var ctxACL = GetACLForContextOrMaybeAncestor(host.AppID, "", PaObjectType.Host, "");
+			var ctxACL = GetACLForContextOrMaybeAncestor(host.AppID, "", PaObjectType.ContextCircle, "");
 
 			SecurityACE retv = null;
 

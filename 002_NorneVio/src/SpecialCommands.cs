@@ -289,7 +289,7 @@ namespace NorneVio
         {
           info.DidProcess = true;
 
-          if (ClientShared.Instance.PlatformSpecificHandler.GetPlatform() == DevicePlatform.Android)
+          if (ClientShared.Instance.PlatformSpecificHandler.GetPlatform() == DevicePlatform.PLATFORM_ANDROID)
           {
             bool newState = false;
             using (new PaMutex(ClientSettings.MOD_SETTINGS_MUTEX, PaConstants.Threading.MUTEX_MEDIUM_WAIT, true))
@@ -357,8 +357,8 @@ namespace NorneVio
                 string simpleMessageText = string.Format("entry #{0} --> {1}", i + 1, GetRandomPhrase());
 
                 var savedMsg = host.SaveMessageSendEncrypted(
-                  MessageTypes.MtCommunication,
-                  MessageSubTypes.ChatText,
+                  MessageTypes.MarkupText,
+                  MessageSubTypes.ChannelMessaging,
                   simpleMessageText,
                   channelID,
                   string.Empty,

@@ -44,27 +44,27 @@ namespace NorneVio
 
                 // Both sides are compared as int because MsgType is stored as an int while the
                 // event kinds are enum members.
-                if ((int)msg.MsgType == (int)MessageTypes.PAAddedFile)
+                if ((int)msg.MsgType == (int)MessageTypes.FileAdd)
                 {
                     newMarkupText = string.Format("'{0}' added a file: '{1}'.", userName, GetFileNameFromAddtlData(msg));
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.PADeletedFile)
+                else if ((int)msg.MsgType == (int)MessageTypes.FileDelete)
                 {
                     newMarkupText = string.Format("'{0}' deleted a file: '{1}'.", userName, GetFileNameFromAddtlData(msg));
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.PAAddedFileRevision)
+                else if ((int)msg.MsgType == (int)MessageTypes.FileNewRevision)
                 {
                     newMarkupText = string.Format("'{0}' added a new revision of file: '{1}'.", userName, GetFileNameFromAddtlData(msg));
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.PAWorkItemMarkedAsOpenIssue)
+                else if ((int)msg.MsgType == (int)MessageTypes.IssueOpened)
                 {
                     newMarkupText = string.Format("'{0}' marked this as an open issue.", userName);
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.PAWorkItemMarkedAsResolved)
+                else if ((int)msg.MsgType == (int)MessageTypes.IssueResolved)
                 {
                     newMarkupText = string.Format("'{0}' marked this issue as resolved.", userName);
                     transformed = true;
@@ -80,7 +80,7 @@ namespace NorneVio
                     // The original type is kept in MsgTypePreTransform so later code can still
                     // tell what event produced this display line.
                     clone.MsgTypePreTransform = (MessageTypes)msg.MsgType;
-                    clone.MsgType = (int)MessageTypes.CHAT_TO_DISPLAY;
+                    clone.MsgType = (int)MessageTypes.MarkupText;
                     msg = clone;
                 }
 
@@ -104,27 +104,27 @@ namespace NorneVio
                 bool transformed = false;
                 string newMarkupText = string.Empty;
 
-                if ((int)msg.MsgType == (int)MessageTypes.PAAddedFile)
+                if ((int)msg.MsgType == (int)MessageTypes.FileAdd)
                 {
                     newMarkupText = string.Format("'{0}' added a file: '{1}'.", userName, GetFileNameFromAddtlData(msg));
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.PADeletedFile)
+                else if ((int)msg.MsgType == (int)MessageTypes.FileDelete)
                 {
                     newMarkupText = string.Format("'{0}' deleted a file: '{1}'.", userName, GetFileNameFromAddtlData(msg));
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.PAAddedFileRevision)
+                else if ((int)msg.MsgType == (int)MessageTypes.FileNewRevision)
                 {
                     newMarkupText = string.Format("'{0}' added a new revision of file: '{1}'.", userName, GetFileNameFromAddtlData(msg));
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.PAWorkItemMarkedAsOpenIssue)
+                else if ((int)msg.MsgType == (int)MessageTypes.IssueOpened)
                 {
                     newMarkupText = string.Format("'{0}' marked this as an open issue.", userName);
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.PAWorkItemMarkedAsResolved)
+                else if ((int)msg.MsgType == (int)MessageTypes.IssueResolved)
                 {
                     newMarkupText = string.Format("'{0}' marked this issue as resolved.", userName);
                     transformed = true;
@@ -136,7 +136,7 @@ namespace NorneVio
                     PaSqlMsgWithUserID clone = msg.GetClone() as PaSqlMsgWithUserID;
                     clone.MarkupText = newMarkupText;
                     clone.MsgTypePreTransform = (MessageTypes)msg.MsgType;
-                    clone.MsgType = (int)MessageTypes.CHAT_TO_DISPLAY;
+                    clone.MsgType = (int)MessageTypes.MarkupText;
                     msg = clone;
                 }
 
@@ -209,7 +209,7 @@ namespace NorneVio
                 bool isSendable = true;
                 // Only the two displayable chat types are checked for blank text; other types are
                 // sent even with empty markup.
-                if ((int)msgType == (int)MessageTypes.CHAT_HIGHLIGHTED || (int)msgType == (int)MessageTypes.CHAT_TO_DISPLAY)
+                if ((int)msgType == (int)MessageTypes.ChatHighlighted || (int)msgType == (int)MessageTypes.MarkupText)
                 {
                     // A null markup throws here and is caught below, so the method returns null
                     // rather than sending.
@@ -266,23 +266,23 @@ namespace NorneVio
 
         /// <summary>
         /// Maps the chat host type to the message subtype; any other host type falls back to
-        /// NORMAL.
+        /// NoSubType.
         /// </summary>
         public static MessageSubTypes GetMsgSubType(ChatHostType hostType)
         {
-            MessageSubTypes retval = MessageSubTypes.NORMAL;
+            MessageSubTypes retval = MessageSubTypes.NoSubType;
 
-            if (hostType == ChatHostType.TOPIC)
+            if (hostType == ChatHostType.ChatHostTypeChannelMessaging)
             {
-                retval = MessageSubTypes.SUB_WORKITEM;
+                retval = MessageSubTypes.ChannelMessaging;
             }
-            else if (hostType == ChatHostType.DM)
+            else if (hostType == ChatHostType.ChatHostTypeDirectMessaging)
             {
-                retval = MessageSubTypes.SUB_SOCIAL;
+                retval = MessageSubTypes.SocialMessaging;
             }
-            else if (hostType == ChatHostType.CIRCLE)
+            else if (hostType == ChatHostType.ChatHostTypeCircleMessaging)
             {
-                retval = MessageSubTypes.SUB_CIRCLE;
+                retval = MessageSubTypes.CirclePost;
             }
 
             return retval;
@@ -409,7 +409,7 @@ namespace NorneVio
 
         /// <summary>
         /// The user may edit or delete only their own messages, only when the message was
-        /// transformed from CHAT_EDITED, and only within 60 minutes of its timestamp.
+        /// transformed from MessageMarkupTextEdited, and only within 60 minutes of its timestamp.
         /// </summary>
         public static bool CanEditDeleteMessage(ChatEntryForJS msg, FendaDorHost host)
         {
@@ -418,7 +418,7 @@ namespace NorneVio
             {
                 if (IsMyMasterProfileId(host, msg.MasterProfileID))
                 {
-                    if (msg.MsgTypePreTransform == (int)MessageTypes.CHAT_EDITED)
+                    if (msg.MsgTypePreTransform == (int)MessageTypes.MessageMarkupTextEdited)
                     {
                         // editing is allowed if the chat is not older than 1 hour
                         var ts = DateTime.UtcNow.Subtract(msg.MessageDateTime);
@@ -700,7 +700,7 @@ namespace NorneVio
 
                     FendaDorHost host = ClientShared.Instance.GetFendadorHostByID(msg.AppID);
 
-                    if (msg.MsgType == (int)MessageTypes.PA_PTT_AUDIO_RECORDING)
+                    if (msg.MsgType == (int)MessageTypes.PaPttAudioRecording)
                     {
                         log.Info($"PaPtt Audio recording received");
 

@@ -17,16 +17,16 @@ namespace NorneVio
 
 		public static string ROBOT_PERSON_IMAGE = "robot.png";
 
-		[PaObjTypeAttribute(PaObjectType.Doc)]
+		[PaObjTypeAttribute(PaObjectType.ContextDocument)]
 		public static string DOC_IMAGE = "001-doc_1.png";
 
-		[PaObjTypeAttribute(PaObjectType.DocComment)]
+		[PaObjTypeAttribute(PaObjectType.ContextDocumentComment)]
 		public static string DOC_COMMENT_IMAGE = "003150-document-task-edit.png";
 
-		[PaObjTypeAttribute(PaObjectType.Message)]
+		[PaObjTypeAttribute(PaObjectType.ContextChannelMessage)]
 		public static string MESSAGING_IMAGE = "081-message.png";
 
-		[PaObjTypeAttribute(PaObjectType.QandA)]
+		[PaObjTypeAttribute(PaObjectType.ContextQuestionAnswer)]
 		public static string QANDA_IMAGE = "2018.08.28-baseline-qanda.png";
  
 		public static string DEFAULT_IMAGE = "801577-sphere-question.png";
@@ -68,7 +68,7 @@ namespace NorneVio
 
 				foreach (var fi in fieldInfos)
 				{
-					PaObjectType paObjType = PaObjectType.Invalid;
+					PaObjectType paObjType = PaObjectType.ContextNotSet;
 					// The attribute does not allow multiple use, so at most one entry is returned.
 					// Fields without it stay Invalid.
 					PaObjTypeAttribute[] paObjTypeAttribute = fi.GetCustomAttributes(typeof(PaObjTypeAttribute), false) as PaObjTypeAttribute[];
@@ -105,13 +105,13 @@ namespace NorneVio
 			return ret;
 		}
 
-		static void RegisterKnownImageMD5Path(string imageFileNameOnly, PaObjectType paObjectType = PaObjectType.Invalid)
+		static void RegisterKnownImageMD5Path(string imageFileNameOnly, PaObjectType paObjectType = PaObjectType.ContextNotSet)
 		{
 			// Needs ClientShared.Instance.PlatformSpecificHandler to be set already.
 			// Re-registering a name overwrites its path rather than throwing.
 			WellKnownImagesToThumbnailMD5PlatformSpecificPath[imageFileNameOnly] = 
 				ClientShared.Instance.PlatformSpecificHandler.GetThumbnailPlatformPathForImageFile(imageFileNameOnly, true);
-			if (paObjectType != PaObjectType.Invalid)
+			if (paObjectType != PaObjectType.ContextNotSet)
 			{
 				PaObjectTypeToWellKnownImage[paObjectType] = imageFileNameOnly;
 			}
@@ -142,7 +142,7 @@ namespace NorneVio
 				// initialization has not run, this lookup throws, the error is logged and an empty
 				// string is returned.
 				ret = WellKnownImagesToThumbnailMD5PlatformSpecificPath[WellKnownImages.DEFAULT_IMAGE];
-				if (paObjectType != PaObjectType.Invalid)
+				if (paObjectType != PaObjectType.ContextNotSet)
 				{
 					var wellKnownImageAsString = string.Empty;
 					if (PaObjectTypeToWellKnownImage.TryGetValue(paObjectType, out wellKnownImageAsString))

@@ -8,5 +8,7 @@ namespace MessagesPCL
         ChatHostTypeChannelMessaging = 1,
         ChatHostTypeDocCommenting,
         ChatHostTypeFileLevelCommenting,
+        ChatHostTypeDirectMessaging,
+        ChatHostTypeCircleMessaging,
     }
 }

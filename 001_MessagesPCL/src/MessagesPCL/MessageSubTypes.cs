@@ -45,6 +45,39 @@ namespace MessagesPCL
         MetaDataMsg = 110,
 
         [StringValue("CryptoData")]
-        CryptoData = 120
+        CryptoData = 120,
+
+        [StringValue("SocialMessaging")]
+        SocialMessaging = 130,
+
+        [StringValue("CirclePost")]
+        CirclePost = 140,
+
+        [StringValue("DemandSpecificDevicesAsRecipients")]
+        DemandSpecificDevicesAsRecipients = 150,
+
+        [StringValue("ObjectStatusRequest")]
+        ObjectStatusRequest = 160,
+
+        [StringValue("CircleStatus")]
+        CircleStatus = 170,
+
+        [StringValue("MasterStatusRequested")]
+        MasterStatusRequested = 180,
+
+        [StringValue("ControlSignal")]
+        ControlSignal = 190,
+
+        [StringValue("ContactUpdate")]
+        ContactUpdate = 200,
+
+        [StringValue("GeneralQueryResult")]
+        GeneralQueryResult = 210,
+
+        [StringValue("RequestAlert")]
+        RequestAlert = 220,
+
+        [StringValue("SharingUpdate")]
+        SharingUpdate = 230
     }
 }

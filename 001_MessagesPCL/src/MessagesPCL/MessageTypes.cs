@@ -89,8 +89,11 @@ namespace MessagesPCL
         [StringValue("ImageBase64")]
         ImageBase64 = 101,
 
+        [StringValue("ChatHighlighted")]
+        ChatHighlighted = 102,
+
         /// <summary>
-        /// Channel, circle and member management occupy 2000 to 2005.
+        /// Channel, circle and member management occupy 2000 to 2008.
         /// </summary>
         [StringValue("ChannelAddUpdate")]
         ChannelAddUpdate = 2000,
@@ -110,8 +113,17 @@ namespace MessagesPCL
         [StringValue("HistoricalMpfIdFound")]
         HistoricalMpfIdFound = 2005,
 
+        [StringValue("TopicJoinReject")]
+        TopicJoinReject = 2006,
+
+        [StringValue("ProfileColorChat")]
+        ProfileColorChat = 2007,
+
+        [StringValue("ProfileTextChat")]
+        ProfileTextChat = 2008,
+
         /// <summary>
-        /// Question and answer actions occupy 2100 to 2113.
+        /// Question and answer actions occupy 2100 to 2114.
         /// </summary>
         [StringValue("Question")]
         Question = 2100,
@@ -154,6 +166,9 @@ namespace MessagesPCL
 
         [StringValue("UnSelectQuestionAnswer")]
         UnSelectQuestionAnswer = 2113,
+
+        [StringValue("QandAFileMessage")]
+        QandAFileMessage = 2114,
 
         /// <summary>
         /// PJM actions occupy 2200 to 2218.
@@ -233,8 +248,14 @@ namespace MessagesPCL
         [StringValue("SetMetaData")]
         SetMetaData = 2400,
 
+        [StringValue("CategoryChange")]
+        CategoryChange = 2401,
+
         [StringValue("PaPttAudioRecording")]
         PaPttAudioRecording = 3000,
+
+        [StringValue("VoiceCallStart")]
+        VoiceCallStart = 3001,
 
         /// <summary>
         /// Issue state and message edit or delete actions occupy 5000 to 5004.

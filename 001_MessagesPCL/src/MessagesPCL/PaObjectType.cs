@@ -24,6 +24,14 @@ namespace MessagesPCL
         [StringValue("ContextProjectManagement")]
         ContextProjectManagement = 70,
         [StringValue("ContextThread")]
-        ContextThread = 80
+        ContextThread = 80,
+        [StringValue("ContextFolder")]
+        ContextFolder = 90,
+        [StringValue("ContextContact")]
+        ContextContact = 100,
+        [StringValue("ContextTopicSettings")]
+        ContextTopicSettings = 110,
+        [StringValue("ContextVault")]
+        ContextVault = 120
     }
 }

@@ -25,6 +25,7 @@ namespace MessagesPCL
     {
         FAILED,
         SUCCESS,
-        PENDING
+        PENDING,
+        ORIGINAL_CONNECTION
     }
 }
