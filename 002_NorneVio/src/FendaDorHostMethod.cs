@@ -31,7 +31,7 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[1] = string.Join("|", tags);
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.ObjectMetadata, MessageSubTypes.ObjectMetadataUpdate, "", topicID, objectId, "", "",
+            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
             return savedMessage;
         }
@@ -51,7 +51,7 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[3] = string.Join("|", tags);
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.ObjectMetadata, MessageSubTypes.ObjectMetadataUpdate, "", topicID, objectId, "", "",
+            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
             return savedMessage;
         }
@@ -71,7 +71,7 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[2] = iStarLevel.ToString();
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.ObjectMetadata, MessageSubTypes.ObjectMetadataUpdate, "", topicID, objectId, "", "",
+            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
             return savedMessage;
         }
@@ -91,7 +91,7 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[4] = iStarLevel.ToString();
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.ObjectMetadata, MessageSubTypes.ObjectMetadataUpdate, "", topicID, objectId, "", "",
+            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
             return savedMessage;
         }
