@@ -21,9 +21,9 @@ namespace NorneVio
         }
 
         /// <summary>
-        /// Private, so serializers that only write public members do not persist it. A reloaded job
-        /// would then run as QCUJT_Unknown.
+        /// Private, but marked for JSON so a reloaded job keeps its type.
         /// </summary>
+        [Newtonsoft.Json.JsonProperty]
         private QueuedCloudUpdateJobType JobType = QueuedCloudUpdateJobType.QCUJT_Unknown;
         public DateTime DateCreatedUTC = DateTime.MinValue;
         public string CircleID = string.Empty;
