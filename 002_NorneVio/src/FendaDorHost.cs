@@ -17,7 +17,7 @@ namespace NorneVio
         /// entry, even a stale one, is left untouched. Failures are logged and swallowed, so the
         /// caller's list simply lacks that entry.
         /// </summary>
-        private static void EnsureTopicKeyForDevice(List<DeviceKeysManage> txnDataList, TopicMergedSettings cms, byte[] aesByte, string deviceID, string pubFile, MasterProfileSettings mpf)
+        internal static void EnsureTopicKeyForDevice(List<DeviceKeysManage> txnDataList, TopicMergedSettings cms, byte[] aesByte, string deviceID, string pubFile, MasterProfileSettings mpf)
         {
             try
             {
