@@ -4,7 +4,7 @@
 using CircleSupportServer;
 using SoapCore;
 
-var builder = WebApplication.CreateBuilder(args);
+var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
 builder.Services.AddSoapCore();
 builder.Services.AddSingleton<ICircleSupport>(new CircleSupportService(builder.Configuration.GetSection("CircleSupport")));
 
