@@ -76,7 +76,7 @@ namespace NorneVio
             }
             Logging.AppLogger?.SetLevel(settings.PaConfiguredLogLevel);
             EnsureDeviceKeyPair();
-            m_webService = new PAWebServiceClient();
+            m_webService = new CircleSupportWebService();
             m_webService.SetURI(settings.CloudWebServiceUri_v3);
             LoadCirclesFromConfiguration(false);
             m_periodicWork = new Thread(PeriodicWork) { IsBackground = true, Name = "ClientShared.PeriodicWork" };

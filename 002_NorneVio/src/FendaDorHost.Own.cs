@@ -75,7 +75,7 @@ namespace NorneVio
             m_HasCompletedPvmSyncEver = GetHasCompletedPvmSyncEver(true);
             EnsureCircleKeys();
             WebService = ClientShared.Instance.m_webService.Clone();
-            CloudFS = new AzureRemoteFileSystem();
+            CloudFS = new AzureBlobFileSystem();
             m_msgPusher = new BlobMessagePushPop();
             PaSql = new PaSqlHost(this);
             SoMgr = new SharedSettingManager(this);
@@ -92,7 +92,6 @@ namespace NorneVio
         /// </summary>
         internal void Start()
         {
-            SoMgr.LoadSettingsFromDisk(null);
             CloudFS.Initialize(m_appFolder, FendaDorConfig.DeviceProfileID, AppID, FendaDorConfig.PublicKey, CirclePublicKey, CustomerID, m_customerToken, true).Wait();
             m_msgPusher.Initialize(m_appFolder, FendaDorConfig.DeviceProfileID, AppID);
             m_msgPusher.SetNewCloudRealTimeMessageCallback(NewCloudRealTimeMessageCallback);
@@ -212,44 +211,12 @@ namespace NorneVio
             get { return SoMgr.CircleSettingsContainer.CircleSettings; }
         }
 
-        public UserProfileCustomSchema GetCustomSchema()
-        {
-            return SoMgr.CircleSettingsContainer.CircleUserProfileCustomSchema ?? new UserProfileCustomSchema();
-        }
-
         public TopicMergedSettings GetMergedTopicByID(string topicID)
         {
             TopicPublicSettings topic;
             if (topicID == null || !SoMgr.CircleSettingsContainer.Channels.TryGetValue(topicID, out topic))
                 return null;
             return TopicMergedSettings.GetTopicMergedSettingsOptimized(topic, this);
-        }
-
-        public TopicPrivateSettings GetPrivateChannelSettingsByID(string topicID)
-        {
-            return GetMergedTopicByID(topicID)?.PrivateSettings;
-        }
-
-        /// <summary>
-        /// Master profiles of a topic's members: everyone joined to the circle for a public topic.
-        /// </summary>
-        public List<string> GetMemberMasterProfileIDs(TopicPublicSettings topic)
-        {
-            if (topic.IsPublicTopic.NullSafeToBool())
-                return SoMgr.GetJoinedMembers().Select(m => m.MasterProfileID).ToList();
-            return topic.MembersMasterProfileIDs ?? new List<string>();
-        }
-
-        /// <summary>
-        /// Topics not deleted whose members include this user.
-        /// </summary>
-        public List<TopicMergedSettings> GetTopicsUserIsJoinedTo()
-        {
-            string me = GetMasterID();
-            return SoMgr.CircleSettingsContainer.Channels.Values
-                .Where(t => !t.IsDeleted.NullSafeToBool() && GetMemberMasterProfileIDs(t).Contains(me, true))
-                .Select(t => TopicMergedSettings.GetTopicMergedSettingsOptimized(t, this))
-                .ToList();
         }
 
         public string GetChannelOrCircleFolder(string topicID)
