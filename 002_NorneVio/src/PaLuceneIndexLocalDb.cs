@@ -11,6 +11,7 @@ namespace NorneVio
         /// Created lazily on first use and then shared by every instance.
         /// </summary>
         private static IPALog log { get { if (m_log == null) m_log = Logging.GetClassLogger("");  return m_log; } }
+        public System.Collections.Generic.List<PaSearchIndexWorkItem> WorkItems = new System.Collections.Generic.List<PaSearchIndexWorkItem>();
 
         /// <summary>
         /// c'tor - set some global attributes, like: JsonFileName, JsonFilePath
