@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using prot3g;
 using Newtonsoft.Json;
 
 namespace NorneVio

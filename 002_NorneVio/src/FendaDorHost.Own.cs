@@ -80,7 +80,7 @@ namespace NorneVio
             PaSql = new PaSqlHost(this);
             SoMgr = new SharedSettingManager(this);
             PeerCache = new PeerCache(this);
-            PaGroupCache = new PaGroupMgr();
+            PaGroupCache = new PaGroupMgr(this);
             FileMapManager = new FileMapManager(this);
             NotificationHub = new NotificationHub(this);
             m_unread = new UnreadTracker(this);
@@ -95,7 +95,6 @@ namespace NorneVio
             CloudFS.Initialize(m_appFolder, FendaDorConfig.DeviceProfileID, AppID, FendaDorConfig.PublicKey, CirclePublicKey, CustomerID, m_customerToken, true).Wait();
             m_msgPusher.Initialize(m_appFolder, FendaDorConfig.DeviceProfileID, AppID);
             m_msgPusher.SetNewCloudRealTimeMessageCallback(NewCloudRealTimeMessageCallback);
-            FileMapManager.SyncStatusChanged += (s, e) => HandlePvmEverSynced(e);
             MasterProfileSettings.GetMasterProfileSettingsForThisDevice(this, GetMasterID());
             NotificationHub.LoadOnDiskNTF();
             ReplicateUserFile("User.pub");

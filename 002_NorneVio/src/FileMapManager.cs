@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using MessagesPCL;
+using prot3g;
 using Newtonsoft.Json;
 
 namespace NorneVio

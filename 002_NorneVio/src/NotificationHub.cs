@@ -30,13 +30,14 @@ namespace NorneVio
     /// </summary>
     static readonly List<MessageTypes> NotificationWorthyMessageTypes = new List<MessageTypes>()
     {
-      MessageTypes.OrdinaryMessage,
-      MessageTypes.QandAQuestionMessage,
-      MessageTypes.QandAAnswerMessage,
-      MessageTypes.QandACommentMessage,
-      MessageTypes.QandAfileMessage,
-      MessageTypes.AcceptedQandAAnswerMessage,
-      MessageTypes.FileMessage,
+      MessageTypes.MarkupText,
+      MessageTypes.Question,
+      MessageTypes.Answer,
+      MessageTypes.QuestionComment,
+      MessageTypes.AnswerComment,
+      MessageTypes.QandAFileMessage,
+      MessageTypes.QuestionAnswer,
+      MessageTypes.ImageBase64,
     };
 
     static readonly char[] KEYWORD_SEPARATORS = new char[] { ',', ';', '\r', '\n' };
@@ -118,7 +119,7 @@ namespace NorneVio
       var settings = me.GetNotificationSettingForContext(context);
 
       var platform = DeviceProfileInfo.GetDevicePlatform();
-      if (platform == DevicePlatform.iOS || platform == DevicePlatform.Android)
+      if (platform == DevicePlatform.PLATFORM_IOS || platform == DevicePlatform.PLATFORM_ANDROID)
         return settings.MobileKeywordMatch;
 
       return settings.ComputerKeywordMatch;

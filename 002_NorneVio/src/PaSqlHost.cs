@@ -131,7 +131,7 @@ namespace NorneVio
 
         private void StoreSavedMessage(SQLiteConnection db, SavedMessage sm, string deviceProfileId)
         {
-            if (sm.MessageType == (int)MessageTypes.ObjectMetadata)
+            if (sm.MessageType == (int)MessageTypes.SetMetaData)
             {
                 StoreObjectMetadata(db, sm, deviceProfileId);
             }
