@@ -244,8 +244,8 @@ namespace NorneVio
         }
 
         /// <summary>
-        /// Messages of the topic, oldest first. A null filter does not filter; an empty objectPath or
-        /// contextId matches messages that have none.
+        /// Messages of the topic that are not deleted, oldest first. A null filter does not filter; an
+        /// empty objectPath or contextId matches messages that have none.
         /// </summary>
         public List<MessageWithUserID> GetMessagesWithUserIdForObjectContext(string topicID, List<MessageTypes> msgTypes, ElapsedTimer et, string objectPath = null, string contextId = null, List<MessageSubTypes> msgSubTypes = null)
         {
@@ -255,7 +255,8 @@ namespace NorneVio
                 var where = new List<string>();
                 var args = new List<object>();
                 AddFilters(where, args, topicID, msgTypes, objectPath, contextId, msgSubTypes);
-                var sql = "SELECT * FROM PaSqlMsgWithUserID" + (where.Count > 0 ? " WHERE " + string.Join(" AND ", where) : string.Empty) + " ORDER BY MsgTimeUTC";
+                where.Add("Deleted = 0");
+                var sql = "SELECT * FROM PaSqlMsgWithUserID WHERE " + string.Join(" AND ", where) + " ORDER BY MsgTimeUTC";
                 var rows = RunLocked(db => db.Query<PaSqlMsgWithUserID>(sql, args.ToArray()));
                 ret = rows.Select(ToMessage).ToList();
                 et?.ElapsedMs("GetMessagesWithUserIdForObjectContext", 200);

@@ -317,6 +317,7 @@ namespace NorneVio
                     var targetList = m_list.Find(l => l.ListID.EqualsInsensitive(targetListID));
                     sourceList.RemoveItemFromList(item);
                     targetList.AddItem(item);
+                    item.ParentListID = targetList.ListID;
 
                     var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMMoveItem, MessagesPCL.MessageSubTypes.PJM, targetList.ListID, TopicID, item.ItemID, "", "", "", true);
                 }

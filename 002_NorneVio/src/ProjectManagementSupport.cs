@@ -417,6 +417,7 @@ namespace NorneVio
                                 ownerList.Items.Remove(item);
                                 // The moved item is placed last in the destination list.
                                 destBoard.Items.Add(item);
+                                item.ParentListID = destBoard.ListID;
                             }
                         }
                     }

@@ -21,7 +21,7 @@ namespace NorneVio
         //////////////////////////// PROPERTIES //////////////////////////////////
         #region Properties
         public string                   ItemID                  { get { return m_itemID; } }
-        public string                   ParentListID            { get { return m_listID; } }
+        public string                   ParentListID            { get { return m_listID; } internal set { m_listID = value; } }
         public string                   Name                    { get; private set; }
         public string                   Description             { get; private set; }
         public string                   Keywords                { get; private set; }
@@ -79,7 +79,7 @@ namespace NorneVio
                     // The message is saved and sent before the item exists locally; if this
                     // throws, the catch only logs it and the object is left with no item ID.
                     MessageWithUserID msg = m_host.SaveMessageSendEncrypted(MessageTypes.PJMItem, MessageSubTypes.PJM, this.Name, 
-                        TopicID, m_listID, Const.c_CommonStr_Empty, json, Const.c_CommonStr_Empty, true);
+                        TopicID, m_listID, Const.c_CommonStr_Empty, Const.c_CommonStr_Empty, json, true);
 
                     // LoadFromMsg fills the base fields from the message just sent, and only
                     // afterwards is MsgID the new item's identity; the item ID must be taken after

@@ -269,7 +269,13 @@ namespace NorneVio
 			SecurityACE secACEEveryone = null;
 			SecurityACE secACEOwner = null;
 
-			string mpfDevice = host.PeerCache.GetMasterProfileForDeviceID(deviceId).MasterProfileID;
+			var mpf = host.PeerCache.GetMasterProfileForDeviceID(deviceId);
+			if (mpf == null)
+			{
+				log.WarnFormat("{0} could not find device {1}", new System.Diagnostics.StackFrame().GetMethod().Name, deviceId);
+				return null;
+			}
+			string mpfDevice = mpf.MasterProfileID;
 
 			foreach (var ace in ctxACL.SecurityACEs)
 			{

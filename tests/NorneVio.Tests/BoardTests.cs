@@ -1,0 +1,73 @@
+using MessagesPCL;
+using Xunit;
+
+namespace NorneVio.Tests;
+
+public class BoardTests
+{
+    const string Topic = "87654321-a314-4202-b959-c981a6bc3c24";
+
+    static List<ProjectMgtBoard> Rebuild(FendaDorHost host)
+    {
+        var msgs = host.GetMessagesWithUserIdForObjectContext(Topic, BoardConstants.ProjectManagementMessageTypes, null);
+        return ProjectManagementSupport.BuildProjectManagementBoards(host, msgs);
+    }
+
+    static string Shape(IEnumerable<ProjectMgtBoard> boards)
+    {
+        return string.Join(" | ", boards.Select(b => b.Title + ":" + b.Followers.Count + "[" + string.Join("; ", b.Lists.Select(l => l.ListName + "(" + string.Join(", ", l.Items.Select(i =>
+            i.Name + "/" + i.ParentListID + "/" + i.Description + "/" + i.Keywords + "/" + i.DueDate.Ticks + "/f" + i.Followers.Count
+            + "/c:" + string.Join("+", i.Comments.Select(c => c.Comment))
+            + "/k:" + string.Join("+", i.CheckLists.Select(k => k.CheckedListName + "=" + string.Join("&", k.Items.Select(ci => ci.Name + (ci.IsChecked ? "*" : ""))))))) + ")")) + "]"));
+    }
+
+    [Fact]
+    public void J21_BoardRebuildsFromStoredMessagesAsBuilt()
+    {
+        var host = TestClient.NewCircle("J21 board " + Guid.NewGuid().ToString("N"));
+        var board = new ProjectMgtBoard(host, Topic, "Plan");
+        var todo = board.AddList("To do");
+        var done = board.AddList("Done");
+        var item = new ProjectMgtItem(host, Topic, todo.ListID, "Write", "the details", "kw");
+        todo.AddItem(item);
+        var gone = todo.AddItem("Gone");
+        todo.AddItem("Stays");
+        item.AddComment("first comment");
+        item.AddCheckList("Steps");
+        item.CheckLists[0].AddCheckItem("one");
+        item.CheckLists[0].AddCheckItem("two");
+        item.CheckLists[0].Items[1].Check();
+        item.AddCurrentUserAsFollower();
+        todo.DeleteItem(gone);
+        board.MoveItem(item, done.ListID);
+        done.SetListName("Finished");
+
+        var rebuilt = Rebuild(host);
+        Assert.Equal(Shape(new[] { board }), Shape(rebuilt));
+        Assert.Equal("Write", Assert.Single(rebuilt[0].Lists[1].Items).Name);
+        Assert.Equal(done.ListID, rebuilt[0].Lists[1].Items[0].ParentListID);
+    }
+
+    [Fact]
+    public void J21_UnfollowRearrangeMoveBackAndDeletedBoardRebuild()
+    {
+        var host = TestClient.NewCircle("J21 unfollow " + Guid.NewGuid().ToString("N"));
+        var board = new ProjectMgtBoard(host, Topic, "Plan");
+        var list = board.AddList("List");
+        var a = list.AddItem("a");
+        list.AddItem("b");
+        a.AddCurrentUserAsFollower();
+        a.RemoveCurrentUserAsFollower();
+        board.AddCurrentUserAsFollower();
+        board.RemoveCurrentUserAsFollower();
+        var other = board.AddList("Other");
+        list.MoveItemOnList(0, 1);
+        board.MoveItem(a, other.ListID);
+        board.MoveItem(a, list.ListID);
+        new ProjectMgtBoard(host, Topic, "Dropped").DeleteBoard();
+
+        var rebuilt = Assert.Single(Rebuild(host));
+        Assert.Equal(Shape(new[] { board }), Shape(new[] { rebuilt }));
+        Assert.Equal(new[] { "b", "a" }, rebuilt.Lists[0].Items.Select(i => i.Name));
+    }
+}
