@@ -269,13 +269,8 @@ namespace NorneVio
 			SecurityACE secACEEveryone = null;
 			SecurityACE secACEOwner = null;
 
-			var mpf = host.PeerCache.GetMasterProfileForDeviceID(deviceId);
-			if (mpf == null)
-			{
-				log.WarnFormat("{0} could not find device {1}", new System.Diagnostics.StackFrame().GetMethod().Name, deviceId);
-				return null;
-			}
-			string mpfDevice = mpf.MasterProfileID;
+			string mpfDevice = host.PeerCache.GetMasterProfileForDeviceID(deviceId)?.MasterProfileID;
+			if (mpfDevice == null) return null;
 
 			foreach (var ace in ctxACL.SecurityACEs)
 			{
