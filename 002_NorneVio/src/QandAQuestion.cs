@@ -595,6 +595,7 @@ namespace NorneVio
             MessageWithUserID commentMsg = AddQuestionComment(m_host, ChannelID, QuestionID, comment);
             QandAComment commentObj = new QandAComment(commentMsg);
             commentObj.Parent = this;
+            commentObj.SetIsOwner(m_host);
             m_comments.Add(commentObj);
             return commentObj;
         }

@@ -1,0 +1,165 @@
+using System.Reflection;
+using MessagesPCL;
+using NorneVio.Platform;
+using Xunit;
+
+namespace NorneVio.Tests;
+
+/// <summary>
+/// Messages from other devices are delivered here as the real-time channel hands them on
+/// (BackendProcessNewMessage, already decrypted) after the sender's master profile file has
+/// arrived; a device joined through the invite flow can take their place once it exists.
+/// </summary>
+public class NotificationTests
+{
+    const string General = "87654321-a314-4202-b959-c981a6bc3c24";
+
+    static NotificationHubLocalDb LocalDb => NotificationHubGlobal.Instance.LocalDb;
+
+    static FendaDorHost NewSyncedCircle(string name)
+    {
+        var host = TestClient.NewCircle(name);
+        var deadline = DateTime.UtcNow.AddSeconds(60);
+        while (!host.GetHasCompletedPvmSyncEver(false) && DateTime.UtcNow < deadline) Thread.Sleep(200);
+        Assert.True(host.GetHasCompletedPvmSyncEver(false));
+        return host;
+    }
+
+    /// <summary>
+    /// Another member's device: its master profile file arrives in the circle's SysFiles folder.
+    /// </summary>
+    static (string deviceID, string mpfID) Member(FendaDorHost host, string userName)
+    {
+        var mpf = new MasterProfileSettings { MasterProfileID = Guid.NewGuid().ToString(), MasterProfileUserName = userName, DateLastWrittenUTC = DateTime.UtcNow };
+        mpf.MasterProfileDeviceProfiles.Add(new DeviceProfileInfo { DeviceProfileID = Guid.NewGuid().ToString(), DeviceJoinStatus = MemberJoinStatus.Member_Joined });
+        var path = Path.Combine(PaConverters.GetSysFolderForCircleOrTopic(host, string.Empty), MasterProfileSettings.GetMasterProfileFileName(mpf.MasterProfileID));
+        mpf.SetJsonFilePath(path);
+        mpf.Save();
+        host.PeerCache.ProfileFileArrived(path);
+        return (mpf.MasterProfileDeviceProfiles[0].DeviceProfileID, mpf.MasterProfileID);
+    }
+
+    static MessageWithUserID Deliver(FendaDorHost host, string deviceID, MessageTypes type, string text, string context = "", string json = "")
+    {
+        var msg = new MessageWithUserID { MsgID = Guid.NewGuid().ToString(), AppID = host.AppID, ChannelID = General, UserID = deviceID, MsgType = (int)type, MsgSubType = (int)(QandAConstants.IsQAMsg(type) ? MessageSubTypes.QAndA : MessageSubTypes.ChannelMessaging), MarkupText = text, Context = context, ObjectPath = context, AdditionalDataJson = json, MsgTime = DateTime.UtcNow };
+        host.BackendProcessNewMessage(msg);
+        return msg;
+    }
+
+    static bool Notified(MessageWithUserID msg) => LocalDb.AllNotifications.ContainsKey(msg.MsgID);
+
+    [Fact]
+    public void J20_AnswerFromAnotherDevice_NotifiesAsker_DismissalHidesAndSurvivesRestart()
+    {
+        var host = NewSyncedCircle("J20 circle");
+        var bob = Member(host, "bob");
+        var question = new QandAQuestion(host, General, "Where are the logs?", "Where does it write its logs?", "logs");
+
+        var answer = Deliver(host, bob.deviceID, MessageTypes.Answer, "in the temp folder", question.QuestionID);
+        var entry = LocalDb.AllNotifications[answer.MsgID];
+        Assert.Equal(("in the temp folder", host.AppID, bob.mpfID), (entry.paqre_NotifEntryMessage, entry.paqre_AppID, entry.paqre_SourceMPFID));
+        Assert.Contains(App.Handler.Toasts, t => t.paqre_SourceMsgID == answer.MsgID);
+
+        LocalDb.RecordMpnWorkItemAndSave(new NotificationHubMpnWorkItemRecord { psnhubr_NotificationID = answer.MsgID, psnhubr_AppID = host.AppID, psnhubr_NeedsCloudUpSync = true, psnhubr_SourceCreateDateUTC = DateTime.UtcNow, DeviceIDs = new List<string> { bob.deviceID } });
+        typeof(NotificationHubLocalDb).GetMethod("RecordMpnWorkItemsAsCompleteAndSave", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(LocalDb, new object[] { new List<NotificationHubMpnWorkItemRecord> { new NotificationHubMpnWorkItemRecord { psnhubr_NotificationID = answer.MsgID } } });
+
+        LocalDb.RecordLocalDismissalAndSave(entry);
+        Assert.True(entry.paqre_Dismissed_transient);
+        Assert.Contains(answer.MsgID, File.ReadAllText(NotificationHubSharedDb.GetMasterProfileNTFFilePath(host, host.GetMasterID())));
+        Assert.False(LocalDb.LocalDismissals[answer.MsgID].psnhubr_NeedsCloudUpSync);
+
+        var restarted = BasePersistedJson.LoadJsonObject<NotificationHubLocalDb>();
+        Assert.Equal("in the temp folder", restarted.AllNotifications[answer.MsgID].paqre_NotifEntryMessage);
+        Assert.True(restarted.LocalDismissals.ContainsKey(answer.MsgID));
+        Assert.False(restarted.LocalMpnWorkItems[answer.MsgID].psnhubr_NeedsCloudUpSync);
+        Assert.Equal(bob.deviceID, Assert.Single(restarted.LocalMpnWorkItems[answer.MsgID].DeviceIDs));
+
+        // once dismissed, the same message delivered again is not recorded again
+        using (new PaMutex(NotificationHubGlobal.NOTIF_HUB_MUTEX, PaConstants.Threading.MUTEX_MEDIUM_WAIT)) LocalDb.AllNotifications.Remove(answer.MsgID);
+        host.BackendProcessNewMessage(answer);
+        Assert.False(Notified(answer));
+    }
+
+    [Fact]
+    public void NotificationHubQandA_NotifiesStakeholdersAndFollowersOnly()
+    {
+        var host = NewSyncedCircle("J20 who is interested");
+        var bob = Member(host, "bob");
+        var carol = Member(host, "carol");
+        var me = host.PeerCache.GetMasterProfileCurrentUser().MasterProfileID;
+        string Title(string title) => "{\"Title\":\"" + title + "\"}";
+
+        // someone else's question: only topic followers hear of it
+        var theirs = Deliver(host, bob.deviceID, MessageTypes.Question, "?", json: Title("VPN?"));
+        Assert.False(Notified(theirs));
+        QandAQuestion.FollowTopic(host, General, me);
+        var next = Deliver(host, bob.deviceID, MessageTypes.Question, "?", json: Title("Printer?"));
+        Assert.Equal("Printer?", LocalDb.AllNotifications[next.MsgID].paqre_NotifEntryMessage);
+
+        // an answer to it: not to us until we follow the question
+        Assert.False(Notified(Deliver(host, carol.deviceID, MessageTypes.Answer, "use the VPN app", theirs.MsgID)));
+        QandAQuestion.FollowerAdd(host, General, theirs.MsgID, me);
+        Assert.True(Notified(Deliver(host, carol.deviceID, MessageTypes.Answer, "or the web portal", theirs.MsgID)));
+
+        // our own question: we hear of comments, unless we unfollowed it
+        var mine = new QandAQuestion(host, General, "Disk full?", "The disk is full", "");
+        Assert.True(Notified(Deliver(host, bob.deviceID, MessageTypes.QuestionComment, "same here", mine.QuestionID)));
+        mine.AddFollower();
+        mine.RemoveFollower();
+        Assert.False(Notified(Deliver(host, bob.deviceID, MessageTypes.Answer, "clean the temp folder", mine.QuestionID)));
+
+        // nothing from another device of our own
+        var myOther = Guid.NewGuid().ToString();
+        host.PeerCache.GetMasterProfileCurrentUser().MasterProfileDeviceProfiles.Add(new DeviceProfileInfo { DeviceProfileID = myOther });
+        Assert.False(Notified(Deliver(host, myOther, MessageTypes.Question, "?", json: Title("Mine?"))));
+    }
+
+    [Fact]
+    public void TopicKeywords_DecideForChat()
+    {
+        var host = NewSyncedCircle("J20 keywords");
+        var bob = Member(host, "bob");
+        host.PeerCache.GetMasterProfileCurrentUser().NotificationSettings = new Dictionary<string, NotificationSettingsForContext>
+        {
+            [General] = new NotificationSettingsForContext { ComputerKeywordMatch = "deploy; Release" },
+        };
+
+        var hit = Deliver(host, bob.deviceID, MessageTypes.MarkupText, "the release is out");
+        Assert.Equal("the release is out", LocalDb.AllNotifications[hit.MsgID].paqre_NotifEntryMessage);
+        Assert.False(Notified(Deliver(host, bob.deviceID, MessageTypes.MarkupText, "lunch?")));
+    }
+
+    /// <summary>
+    /// Another device of ours writes its dismissals into the circle's SYS.mpf.NTF file; when the file
+    /// arrives (handed on as file sync hands on a download) they hide our entries, and ours are
+    /// merged into the same file without losing theirs. Shared dismissals older than the age limit
+    /// are groomed out of the file.
+    /// </summary>
+    [Fact]
+    public void SharedDismissals_FromOurOtherDevice_HideEntries_AndMergeWithOurs()
+    {
+        var host = NewSyncedCircle("J20 shared dismissals");
+        var bob = Member(host, "bob");
+        var question = new QandAQuestion(host, General, "Coffee?", "Where is the coffee?", "");
+        var first = Deliver(host, bob.deviceID, MessageTypes.Answer, "kitchen", question.QuestionID);
+        var second = Deliver(host, bob.deviceID, MessageTypes.Answer, "second floor", question.QuestionID);
+
+        var path = NotificationHubSharedDb.GetMasterProfileNTFFilePath(host, host.GetMasterID());
+        var shared = new NotificationHubSharedDb();
+        shared.SetJsonFilePath(path);
+        shared.AllEntries[first.MsgID] = new NotificationHubDismissalRecord { psnhubr_NotificationID = first.MsgID, psnhubr_AppID = host.AppID, psnhubr_SourceCreateDateUTC = DateTime.UtcNow };
+        shared.AllEntries["old"] = new NotificationHubDismissalRecord { psnhubr_NotificationID = "old", psnhubr_AppID = host.AppID, psnhubr_SourceCreateDateUTC = DateTime.UtcNow.AddDays(-40) };
+        shared.Save();
+        typeof(FendaDorHost).GetMethod("FireEvents", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(host, new object[] { path, string.Empty });
+        Assert.True(LocalDb.AllNotifications[first.MsgID].paqre_Dismissed_transient);
+        Assert.False(LocalDb.LocalDismissals[first.MsgID].psnhubr_NeedsCloudUpSync);
+        Assert.False(LocalDb.AllNotifications[second.MsgID].paqre_Dismissed_transient);
+
+        LocalDb.RecordLocalDismissalAndSave(LocalDb.AllNotifications[second.MsgID]);
+        var text = File.ReadAllText(path);
+        Assert.Contains(first.MsgID, text);
+        Assert.Contains(second.MsgID, text);
+        Assert.DoesNotContain("\"old\"", text);
+    }
+}
