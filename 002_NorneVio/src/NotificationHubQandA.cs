@@ -208,9 +208,11 @@ namespace NorneVio
         var question = QandAQuestion.GetQandaObjectGraph(host, msg.ChannelID, questionObj);
         if (question != null)
         {
-          if(question.Answer != null)
+          // the answer this message selects: the message itself reaches the store only later, with its sender's PVM file
+          var selected = question.Answers.FirstOrDefault(a => a.AnswerID.EqualsInsensitive(msg.MarkupText));
+          if(selected != null)
           {
-            var questionAuthor = host.PeerCache.GetMasterProfileForDeviceID(question.Answer.UserID);
+            var questionAuthor = host.PeerCache.GetMasterProfileForDeviceID(selected.UserID);
             if (questionAuthor != null) activeMPFs.Add(questionAuthor.MasterProfileID);
           }
         }

@@ -58,7 +58,9 @@ public class NotificationTests
         var answer = Deliver(host, bob.deviceID, MessageTypes.Answer, "in the temp folder", question.QuestionID);
         var entry = LocalDb.AllNotifications[answer.MsgID];
         Assert.Equal(("in the temp folder", host.AppID, bob.mpfID), (entry.paqre_NotifEntryMessage, entry.paqre_AppID, entry.paqre_SourceMPFID));
-        Assert.Contains(App.Handler.Toasts, t => t.paqre_SourceMsgID == answer.MsgID);
+        Assert.Equal(("J20 circle", "General", question.QuestionID), (entry.paqre_CircleName, entry.paqre_ChannelName, entry.paqre_Context));
+        host.BackendProcessNewMessage(answer);
+        Assert.Single(App.Handler.Toasts, t => t.paqre_SourceMsgID == answer.MsgID);
 
         LocalDb.RecordMpnWorkItemAndSave(new NotificationHubMpnWorkItemRecord { psnhubr_NotificationID = answer.MsgID, psnhubr_AppID = host.AppID, psnhubr_NeedsCloudUpSync = true, psnhubr_SourceCreateDateUTC = DateTime.UtcNow, DeviceIDs = new List<string> { bob.deviceID } });
         typeof(NotificationHubLocalDb).GetMethod("RecordMpnWorkItemsAsCompleteAndSave", BindingFlags.Instance | BindingFlags.NonPublic)
@@ -108,6 +110,13 @@ public class NotificationTests
         mine.AddFollower();
         mine.RemoveFollower();
         Assert.False(Notified(Deliver(host, bob.deviceID, MessageTypes.Answer, "clean the temp folder", mine.QuestionID)));
+
+        // their question (stored from their PVM file) with our answer: we hear when they accept it
+        var stored = new SavedMessage(DateTime.UtcNow, MessageTypes.Question, MessageSubTypes.QAndA, General, "", "", "?", "", Title("Toner?"));
+        QandATests.PvmArrives(host, bob.deviceID, stored);
+        var ours = QandAQuestion.AddAnswer(host, General, stored.MsgID, "in the cupboard");
+        var accepted = Deliver(host, bob.deviceID, MessageTypes.QuestionAnswer, ours.MsgID, stored.MsgID);
+        Assert.Equal("An answer was accepted for: 'Toner?'", LocalDb.AllNotifications[accepted.MsgID].paqre_NotifEntryMessage);
 
         // nothing from another device of our own
         var myOther = Guid.NewGuid().ToString();
