@@ -6,7 +6,8 @@ namespace NorneVio.Tests;
 /// <summary>
 /// A second device of the client inside the test process. Its own load context gives it its own
 /// copy of the project's assemblies and so its own statics (settings, base folder, hosts);
-/// packages are shared. Its objects are reached through dynamic, its statics and enums here.
+/// packages are shared, but for the WCF client's, whose generated proxies are cached per context.
+/// Its objects are reached through dynamic, its statics and enums here.
 /// </summary>
 public sealed class PeerDevice
 {
@@ -19,7 +20,7 @@ public sealed class PeerDevice
 
         protected override Assembly Load(AssemblyName name)
         {
-            return Own.Contains(name.Name) ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
+            return Own.Contains(name.Name) || name.Name.StartsWith("System.ServiceModel") ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
         }
     }
 
