@@ -76,7 +76,7 @@ namespace NorneVio
 				var channelsFolder = Path.Combine(m_host.GetAppFolder(), "channels");
 				if (Directory.Exists(channelsFolder))
 				{
-					foreach (var topicFile in Directory.GetFiles(channelsFolder, SHARED_SETTINGS_FILE_NAME + ".CH.*", SearchOption.AllDirectories))
+					foreach (var topicFile in Directory.GetFiles(channelsFolder, SHARED_SETTINGS_FILE_NAME + ".CH.*", SearchOption.AllDirectories).Where(qry => Path.GetFileName(Path.GetDirectoryName(qry)) == "SysFiles"))
 					{
 						LoadSettingsFile(topicFile);
 					}

@@ -10,7 +10,7 @@ namespace NorneVio.Tests;
 /// </summary>
 public sealed class PeerDevice
 {
-    static readonly string[] Own = { "NorneVio", "MessagesPCL", "Platform", "Jdenticon" };
+    static readonly string[] Own = { "NorneVio", "MessagesPCL", "Platform", "Jdenticon", "System.ServiceModel.Primitives", "System.ServiceModel.Http", "SQLite-net" };
     readonly AssemblyLoadContext m_context = new PeerContext();
 
     class PeerContext : AssemblyLoadContext
