@@ -81,7 +81,9 @@ public class StoreTests
         host.SaveMessageSendEncrypted(MessageTypes.MarkupText, MessageSubTypes.NoSubType, "index me", DefaultTopicID);
         host.SaveMessageSendEncrypted(MessageTypes.MarkupText, MessageSubTypes.NoSubType, "index me too", DefaultTopicID);
         string pvm = Path.Combine(host.GetChannelOrCircleFolder(DefaultTopicID), FendaDorConfig.DeviceProfileID + ".pvm");
-        var queued = BasePersistedJson.LoadJsonObject<PaLuceneIndexLocalDb>().WorkItems;
+        List<PaSearchIndexWorkItem> queued;
+        using (new PaMutex(new PaLuceneIndexLocalDb().GetJsonFilePath(), PaConstants.Threading.MUTEX_SHORT_WAIT))
+            queued = BasePersistedJson.LoadJsonObject<PaLuceneIndexLocalDb>().WorkItems;
         Assert.Single(queued, w => w.PvmFilePath == pvm && w.AppId == host.AppID);
 
         var tracker = new SysObjectTrackerHost(host);

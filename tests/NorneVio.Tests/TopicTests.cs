@@ -18,6 +18,7 @@ public class TopicTests
         var created = host.TopicCreate2(" Plans ", "the plans", FendaDorConfig.DeviceProfileID, false, (int)TopicType.NormalTopic, null);
         Assert.True(created.Result, created.MessageText);
         var topic = (TopicPublicSettings)created.ObjectData1;
+        Assert.Equal("Plans", host.GetMergedTopicByID(topic.ID).PrivateSettings.Name);
         Assert.True(File.Exists(Path.Combine(host.GetChannelOrCircleFolder(topic.ID), "topic.aes")));
         Assert.Contains(FendaDorConfig.DeviceProfileID, host.GetMergedTopicByID(topic.ID).PublicSettings.DeviceAESKeys.Keys);
 
