@@ -7,7 +7,8 @@ namespace NorneVio.Tests;
 /// A second device of the client inside the test process. Its own load context gives it its own
 /// copy of the project's assemblies and so its own statics (settings, base folder, hosts);
 /// packages are shared, except WCF (its channel proxies are built in the context of its own
-/// assembly) and sqlite-net (it maps tables by type name). Its objects are reached through dynamic, its statics and enums here.
+/// assembly) and sqlite-net (its table mappings would mix the devices' types). Its objects are
+/// reached through dynamic, its statics and enums here.
 /// </summary>
 public sealed class PeerDevice
 {
