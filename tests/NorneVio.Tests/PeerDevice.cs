@@ -6,12 +6,13 @@ namespace NorneVio.Tests;
 /// <summary>
 /// A second device of the client inside the test process. Its own load context gives it its own
 /// copy of the project's assemblies and so its own statics (settings, base folder, hosts);
-/// packages are shared, but for the WCF client's, whose generated proxies are cached per context.
-/// Its objects are reached through dynamic, its statics and enums here.
+/// packages are shared, except WCF (its channel proxies are built in the context of its own
+/// assembly) and sqlite-net (its table mappings would mix the devices' types). Its objects are
+/// reached through dynamic, its statics and enums here.
 /// </summary>
 public sealed class PeerDevice
 {
-    static readonly string[] Own = { "NorneVio", "MessagesPCL", "Platform", "Jdenticon" };
+    static readonly string[] Own = { "NorneVio", "MessagesPCL", "Platform", "Jdenticon", "System.ServiceModel.Primitives", "System.ServiceModel.Http", "SQLite-net" };
     readonly AssemblyLoadContext m_context = new PeerContext();
 
     class PeerContext : AssemblyLoadContext
@@ -20,7 +21,7 @@ public sealed class PeerDevice
 
         protected override Assembly Load(AssemblyName name)
         {
-            return Own.Contains(name.Name) || name.Name.StartsWith("System.ServiceModel") ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
+            return Own.Contains(name.Name) ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
         }
     }
 
