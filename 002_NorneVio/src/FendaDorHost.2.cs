@@ -95,10 +95,10 @@ namespace NorneVio
 
                         if (wasStandAlone)
                         {
-                            // The value passed as optionalDoNotEncryptOutbound is false only for
-                            // User.pub and true for any other file name.
+                            // User.pub goes out in clear, so peers can read the public key;
+                            // any other file is encrypted.
                             var encrypt = userFileToReplicate != "User.pub";
-                            FileMapManager.RecordPrivateFile(string.Empty, replicatedUserFile, fullFeatureAttachment: false, userCircleAttachment: false, revisionable: false, localStoreAsCloudName: false, optionalDoNotEncryptOutbound: encrypt);
+                            FileMapManager.RecordPrivateFile(string.Empty, replicatedUserFile, fullFeatureAttachment: false, userCircleAttachment: false, revisionable: false, localStoreAsCloudName: false, optionalDoNotEncryptOutbound: !encrypt);
                         }
                     }
                 }
