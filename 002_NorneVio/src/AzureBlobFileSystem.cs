@@ -52,9 +52,23 @@ namespace NorneVio
             m_customerToken = customerToken;
             if (callEnsureSASKeys)
             {
+                EnsureSASKeys();
                 m_container = GetContainer(appFolder);
             }
             return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// A device that joined the circle has no CircleSAS-2.json yet: the web service hands the
+        /// circle's SAS to a device of the circle.
+        /// </summary>
+        void EnsureSASKeys()
+        {
+            var sasFile = Path.Combine(m_appFolder, SAS_FILE_NAME);
+            if (File.Exists(sasFile))
+                return;
+            var sas = JsonConvert.DeserializeObject<CircleSAS>(ClientShared.Instance.m_webService.JoinCircle(m_circleID, m_deviceID, true, true, m_customerID));
+            File.WriteAllText(sasFile, JsonConvert.SerializeObject(sas, Formatting.Indented));
         }
 
         public void Shutdown()

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.ServiceModel;
 using MessagesPCL;
+using Newtonsoft.Json;
 using ServiceReference1;
 
 namespace NorneVio
@@ -96,10 +97,10 @@ namespace NorneVio
         public string ValidateToken(string appKey, string token) { return Client.ValidateToken(appKey, token); }
 
         /// <summary>
-        /// Sending an invite and its SMS go to the invite site, not this service; they come with
-        /// the invite work.
+        /// Sending an invite and its SMS go to the invite site (InviteClient), not this service;
+        /// both answer a dtoResult as JSON.
         /// </summary>
-        public string SendInvite(string dtoInvite) { throw new NotImplementedException(); }
-        public string SendSMS(string inviteID) { throw new NotImplementedException(); }
+        public string SendInvite(string dtoInvite) { return JsonConvert.SerializeObject(InviteClient.SendInvite(JsonConvert.DeserializeObject<dtoInvite>(dtoInvite))); }
+        public string SendSMS(string inviteID) { return JsonConvert.SerializeObject(InviteClient.SendSMS(inviteID)); }
     }
 }

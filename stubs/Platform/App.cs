@@ -1,6 +1,7 @@
 // Stand-in for the platform app's start-up: what the app does before and around the client. It
 // hands in the logger, the platform handler, the data protector and the app folder, loads the
-// settings, points them at the web service and starts ClientShared.
+// settings, points them at the web service (and the invite site on the same address) and starts
+// ClientShared.
 using System.IO;
 
 namespace NorneVio.Platform
@@ -27,6 +28,11 @@ namespace NorneVio.Platform
             if (FendaDorConfig.Settings.CloudWebServiceUri_v3.IsNullEmpty())
             {
                 FendaDorConfig.Settings.CloudWebServiceUri_v3 = webServiceUri;
+                FendaDorConfig.Settings.Save();
+            }
+            if (FendaDorConfig.Settings.CloudWebsiteHost_v3.IsNullEmpty())
+            {
+                FendaDorConfig.Settings.CloudWebsiteHost_v3 = new System.Uri(webServiceUri).Authority;
                 FendaDorConfig.Settings.Save();
             }
             client.Start();

@@ -6,11 +6,14 @@ namespace NorneVio.Tests;
 /// <summary>
 /// A second device of the client inside the test process. Its own load context gives it its own
 /// copy of the project's assemblies and so its own statics (settings, base folder, hosts);
-/// packages are shared. Its objects are reached through dynamic, its statics and enums here.
+/// packages are shared, except WCF's (its client proxies are generated in the load context of
+/// WCF's own assembly and must see the peer's service contract) and sqlite-net's (it caches its
+/// table mappings by type name). Its objects are reached through dynamic, its statics and enums
+/// here.
 /// </summary>
 public sealed class PeerDevice
 {
-    static readonly string[] Own = { "NorneVio", "MessagesPCL", "Platform", "Jdenticon" };
+    static readonly string[] Own = { "NorneVio", "MessagesPCL", "Platform", "Jdenticon", "SQLite-net" };
     readonly AssemblyLoadContext m_context = new PeerContext();
 
     class PeerContext : AssemblyLoadContext
@@ -19,7 +22,7 @@ public sealed class PeerDevice
 
         protected override Assembly Load(AssemblyName name)
         {
-            return Own.Contains(name.Name) ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
+            return Own.Contains(name.Name) || name.Name.StartsWith("System.ServiceModel") ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
         }
     }
 

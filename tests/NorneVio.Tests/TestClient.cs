@@ -7,7 +7,7 @@ namespace NorneVio.Tests;
 /// Device A: the client started once in the test process, as the platform app starts it, against
 /// the stand-in web service and Azurite that .ci/run starts (README: "Services for the tests").
 /// </summary>
-public static class TestClient
+public static partial class TestClient
 {
     public static readonly string WebServiceUrl = Environment.GetEnvironmentVariable("CIRCLE_SUPPORT_URL") ?? "http://127.0.0.1:5089/CircleSupport.asmx";
     public const string Customer = "testcustomer";
