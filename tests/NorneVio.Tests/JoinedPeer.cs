@@ -11,7 +11,7 @@ public static partial class TestClient
     /// the peer asks to join with the invite and auth codes (the app's InviteRequestJob), A
     /// verifies the request, the peer's pending job completes with a host for the circle
     /// (peer.Host(hostA.AppID)). Both sides are driven here rather than by their periodic work;
-    /// waits are bounded.
+    /// waits are bounded. The caller stops the peer (peer.Stop()).
     /// </summary>
     public static PeerDevice JoinedPeer(FendaDorHost hostA)
     {
