@@ -42,8 +42,8 @@ public class InviteTests
         Assert.True(File.Exists(Path.Combine(folderB, "circle.aes")));
         Assert.True(File.Exists(Path.Combine(folderB, "CircleSAS-2.json")));
         Assert.Equal(hostA.CirclePrivateKey, (string)hostB.CirclePrivateKey);
+        Eventually(() => hostA.SoMgr.CircleSettingsContainer.InviteRegistry.Single().Completed);
         var invite = hostA.SoMgr.CircleSettingsContainer.InviteRegistry.Single();
-        Assert.True(invite.Completed);
         Assert.True(Recorded("email", "peer@example.test", invite.InviteID));
 
         var sent = hostA.SaveMessageSendEncrypted(MessageTypes.MarkupText, MessageSubTypes.NoSubType, "hello " + invite.InviteID, string.Empty);
