@@ -523,7 +523,7 @@ namespace NorneVio
         if (place == 0)
         {
           result = true;
-          var remainder = markup.Substring( place + command.Length );
+          var remainder = markup.TrimStart().Substring( place + command.Length );
           // A bare command such as "/dumpcfg" leaves parameter empty.
           if (remainder.Length > 0)
           {
