@@ -39,7 +39,7 @@ namespace NorneVio
         public long FileReplicationThresholdForAlwaysReplicateKB_v2 { get; set; } = 2048;
         public List<InviteRequestJob> InviteRequestJobs { get; set; } = new List<InviteRequestJob>();
         public List<QueuedCloudUpdateJob> QueuedCloudUpdates { get; set; } = new List<QueuedCloudUpdateJob>();
-        public MasterProfileSettings MostRecentMasterProfileSettings { get; set; }
+        public MasterProfileSettings MostRecentMasterProfileSettings { get; set; } = new MasterProfileSettings();
         public int MAX_NOTIF_AGE_IN_DAYS { get; set; } = 30;
         public string OverrideWorkingFolderForEditView { get; set; } = string.Empty;
         public int PaConfiguredLogLevel { get; set; } = PALogLevel.Info;

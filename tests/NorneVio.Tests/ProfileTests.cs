@@ -1,0 +1,75 @@
+using MessagesPCL;
+using Newtonsoft.Json;
+using NorneVio.Platform;
+using Xunit;
+
+namespace NorneVio.Tests;
+
+public class ProfileTests
+{
+    static void AssertPng(byte[] png, int size)
+    {
+        Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, png.Take(8));
+        Assert.Equal("IHDR", System.Text.Encoding.ASCII.GetString(png, 12, 4));
+        Assert.Equal(size, (png[16] << 24) | (png[17] << 16) | (png[18] << 8) | png[19]);
+        Assert.Equal("IEND", System.Text.Encoding.ASCII.GetString(png, png.Length - 8, 4));
+    }
+
+    [Fact]
+    public void J24_ProfilePropertiesAreSavedInTheMpfAndShown()
+    {
+        var host = TestClient.NewCircle("J24 " + Guid.NewGuid().ToString("N").Substring(0, 6));
+        Assert.True(host.SetCustomSchema("colour|Favourite colour|text").Result);
+
+        var before = (Dictionary<string, object>)UserInterfaceShared.GetSchemaAndUserProfile("", host).ObjectData1;
+        Assert.Equal(host.GetMasterID(), before[MasterProfileSettings.USER_PROFILE_ID]);
+        Assert.Equal(new[] { "builtin-fullname", "builtin-username", "builtin-email", "builtin-phone", "colour" }, ((UserProfileCustomSchema)before[MasterProfileSettings.CUSTOM_PROPERTY_SCHEMA]).Properties.Select(p => p.Key));
+        if ((bool)before[MasterProfileSettings.IS_DEFAULT_PROFILE_IMAGE])
+            Assert.Equal(UserInterfaceShared.GenerateIdenticon(), File.ReadAllBytes((string)before[MasterProfileSettings.USER_PROFILE_IMAGE]));
+
+        byte[] image = ClientShared.Instance.ImageRelated.GetDefaultAvatarBytes();
+        image[^20] ^= 1;
+        var saved = UserInterfaceShared.SetCurrentUserProfileProperties(host, new Dictionary<string, object>
+        {
+            ["builtin-fullname"] = "Ada Lovelace", ["builtin-username"] = "ada", ["builtin-email"] = "ada@example.org", ["builtin-phone"] = "1815",
+            ["colour"] = "teal", ["UserProfileImgCropped"] = Convert.ToBase64String(image),
+        });
+        Assert.True(saved.Result, saved.MessageText);
+
+        var mpf = JsonConvert.DeserializeObject<MasterProfileSettings>(File.ReadAllText(Path.Combine(PaConverters.GetSysFolderForCircleOrTopic(host, ""), MasterProfileSettings.GetMasterProfileFileName(host.GetMasterID()))));
+        Assert.Equal("Ada Lovelace", mpf.MasterProfileDisplayName);
+        Assert.Equal("teal", mpf.ExtendedProperties["colour"]);
+        var device = Assert.Single(mpf.MasterProfileDeviceProfiles);
+        Assert.Equal((FendaDorConfig.DeviceProfileID, MemberJoinStatus.Member_Joined), (device.DeviceProfileID, device.DeviceJoinStatus));
+
+        var after = (Dictionary<string, object>)UserInterfaceShared.GetSchemaAndUserProfile(host.GetMasterID(), host).ObjectData1;
+        Assert.Equal(("Ada Lovelace", "teal", false), ((string)after["builtin-fullname"], (string)after["colour"], (bool)after[MasterProfileSettings.IS_DEFAULT_PROFILE_IMAGE]));
+        Assert.Equal(image, File.ReadAllBytes((string)after[MasterProfileSettings.USER_PROFILE_IMAGE]));
+        Assert.Equal(image, UserInterfaceShared.GetMPF_ImageBytesForDeviceProfileID(host, FendaDorConfig.DeviceProfileID));
+        Assert.Equal("ada", ((Dictionary<string, object>)UserInterfaceShared.GetSchemaAndUserProfile(null, null).ObjectData1)["builtin-username"]);
+
+        Assert.True(UserInterfaceShared.IsMyMasterProfileId(host, host.GetMasterID().ToUpper()));
+        Assert.False(UserInterfaceShared.IsMyMasterProfileId(host, Guid.NewGuid().ToString()));
+        Assert.False(UserInterfaceShared.GetSchemaAndUserProfile(Guid.NewGuid().ToString(), host).Result);
+        AssertPng(UserInterfaceShared.GetMPF_ImageBytesForDeviceProfileID(host, "unknown-device"), 64);
+    }
+
+    [Fact]
+    public void J24_IdenticonIsAPngOfTheDeviceThatDiffersBetweenDevices()
+    {
+        TestClient.Start();
+        var peer = new PeerDevice("nornevio-test-peer-" + Guid.NewGuid().ToString("N"));
+        try
+        {
+            byte[] mine = UserInterfaceShared.GenerateIdenticon(), theirs = (byte[])peer.Call("NorneVio.UserInterfaceShared", "GenerateIdenticon");
+            AssertPng(mine, 200);
+            AssertPng(theirs, 200);
+            Assert.Equal(mine, UserInterfaceShared.GenerateIdenticon());
+            Assert.NotEqual(mine, theirs);
+        }
+        finally
+        {
+            peer.Stop();
+        }
+    }
+}
