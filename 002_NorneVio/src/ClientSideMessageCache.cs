@@ -108,6 +108,7 @@ namespace NorneVio
                 {
                     var msgs = Host.PaSql.GetMessagesFillOutMasterProfileDetails(Host.PaSql, topicId, msgTypes, et, objectPath, contextId, msgSubTypes, pagedResultInfo);
                     m_CurrentMessages.AddRange(msgs);
+                    m_SeenMessages.UnionWith(msgs.Select(qry => qry.MsgID));
                     EnsureAvatarThumbnailAndGroupByUser(et);
                     EnsureDayDividers();
                 }

@@ -36,6 +36,8 @@ public class ChatTests
 
         var third = host.SaveMessageSendEncrypted(MessageTypes.MarkupText, MessageSubTypes.ChannelMessaging, "third", topic);
         cache.HandleChatStreamRelatedMessage(third);
+        cache.HandleChatStreamRelatedMessage(first);
+        Assert.Single(Texts(cache), "first");
         Assert.Equal("third", Texts(cache).Single(t => t == "third"));
 
         Assert.True(cache.SaveEditedMessage(host, topic, ChatHostType.ChatHostTypeChannelMessaging, "", "second, edited", second.MsgID).Result);

@@ -27,8 +27,7 @@ public class ProfileTests
         if ((bool)before[MasterProfileSettings.IS_DEFAULT_PROFILE_IMAGE])
             Assert.Equal(UserInterfaceShared.GenerateIdenticon(), File.ReadAllBytes((string)before[MasterProfileSettings.USER_PROFILE_IMAGE]));
 
-        byte[] image = ClientShared.Instance.ImageRelated.GetDefaultAvatarBytes();
-        image[^20] ^= 1;
+        byte[] image = Guid.NewGuid().ToByteArray();
         var saved = UserInterfaceShared.SetCurrentUserProfileProperties(host, new Dictionary<string, object>
         {
             ["builtin-fullname"] = "Ada Lovelace", ["builtin-username"] = "ada", ["builtin-email"] = "ada@example.org", ["builtin-phone"] = "1815",
@@ -51,7 +50,7 @@ public class ProfileTests
         Assert.True(UserInterfaceShared.IsMyMasterProfileId(host, host.GetMasterID().ToUpper()));
         Assert.False(UserInterfaceShared.IsMyMasterProfileId(host, Guid.NewGuid().ToString()));
         Assert.False(UserInterfaceShared.GetSchemaAndUserProfile(Guid.NewGuid().ToString(), host).Result);
-        AssertPng(UserInterfaceShared.GetMPF_ImageBytesForDeviceProfileID(host, "unknown-device"), 64);
+        Assert.Equal(ClientShared.Instance.ImageRelated.GetDefaultAvatarBytes(), UserInterfaceShared.GetMPF_ImageBytesForDeviceProfileID(host, "unknown-device"));
     }
 
     [Fact]
