@@ -74,6 +74,7 @@ public class ChatCommandTests
             while (!Encoding.UTF8.GetString(listener.Receive(ref from)).Contains(marker)) { }
             Assert.Equal("UDP logging is now off", Type("/udplogging:off"));
 
+            Assert.NotNull(m_host.SaveMessageSendEncrypted(MessageTypes.MarkupText, MessageSubTypes.ChannelMessaging, "try /dumpcfg", m_topic));
             Type("/gochatcrazy1");
             Type("/gochatcrazy3");
             var deadline = DateTime.UtcNow.AddSeconds(15);

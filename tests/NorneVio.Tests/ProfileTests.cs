@@ -28,12 +28,16 @@ public class ProfileTests
             Assert.Equal(UserInterfaceShared.GenerateIdenticon(), File.ReadAllBytes((string)before[MasterProfileSettings.USER_PROFILE_IMAGE]));
 
         byte[] image = Guid.NewGuid().ToByteArray();
-        var saved = UserInterfaceShared.SetCurrentUserProfileProperties(host, new Dictionary<string, object>
+        var properties = new Dictionary<string, object>
         {
-            ["builtin-fullname"] = "Ada Lovelace", ["builtin-username"] = "ada", ["builtin-email"] = "ada@example.org", ["builtin-phone"] = "1815",
+            ["builtin-fullname"] = "Ada", ["builtin-username"] = "ada", ["builtin-email"] = "ada@example.org", ["builtin-phone"] = "1815",
             ["colour"] = "teal", ["UserProfileImgCropped"] = Convert.ToBase64String(image),
-        });
+        };
+        var saved = UserInterfaceShared.SetCurrentUserProfileProperties(host, properties);
         Assert.True(saved.Result, saved.MessageText);
+        properties["builtin-fullname"] = "Ada Lovelace";
+        properties["UserProfileImgCropped"] = "not an image";
+        Assert.True(UserInterfaceShared.SetCurrentUserProfileProperties(host, properties).Result);
 
         var mpf = JsonConvert.DeserializeObject<MasterProfileSettings>(File.ReadAllText(Path.Combine(PaConverters.GetSysFolderForCircleOrTopic(host, ""), MasterProfileSettings.GetMasterProfileFileName(host.GetMasterID()))));
         Assert.Equal("Ada Lovelace", mpf.MasterProfileDisplayName);
@@ -51,6 +55,7 @@ public class ProfileTests
         Assert.False(UserInterfaceShared.IsMyMasterProfileId(host, Guid.NewGuid().ToString()));
         Assert.False(UserInterfaceShared.GetSchemaAndUserProfile(Guid.NewGuid().ToString(), host).Result);
         Assert.Equal(ClientShared.Instance.ImageRelated.GetDefaultAvatarBytes(), UserInterfaceShared.GetMPF_ImageBytesForDeviceProfileID(host, "unknown-device"));
+        Assert.Equal(ClientShared.Instance.ImageRelated.GetDefaultAvatarBytes(), UserInterfaceShared.GetMasterProfileImageBytesSafe(new MasterProfileSettings { MasterProfileImageThumbnailBase64 = "%%" }));
     }
 
     [Fact]
