@@ -269,7 +269,8 @@ namespace NorneVio
 			SecurityACE secACEEveryone = null;
 			SecurityACE secACEOwner = null;
 
-			string mpfDevice = host.PeerCache.GetMasterProfileForDeviceID(deviceId).MasterProfileID;
+			string mpfDevice = host.PeerCache.GetMasterProfileForDeviceID(deviceId)?.MasterProfileID;
+			if (mpfDevice == null) return null;
 
 			foreach (var ace in ctxACL.SecurityACEs)
 			{
