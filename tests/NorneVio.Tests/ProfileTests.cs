@@ -76,4 +76,34 @@ public class ProfileTests
             peer.Stop();
         }
     }
+
+    [Fact]
+    public void J24_AProfilePropertySetOnDeviceAIsSeenOnDeviceB()
+    {
+        var host = TestClient.NewCircle("J24 shared " + Guid.NewGuid().ToString("N").Substring(0, 6));
+        Assert.True(host.SetCustomSchema("colour").Result);
+        var peer = TestClient.JoinedPeer(host);
+        try
+        {
+            string colour = Guid.NewGuid().ToString("N");
+            byte[] image = Guid.NewGuid().ToByteArray();
+            Assert.True(UserInterfaceShared.SetCurrentUserProfileProperties(host, new Dictionary<string, object> { ["builtin-fullname"] = "Grace", ["colour"] = colour, ["UserProfileImgCropped"] = Convert.ToBase64String(image) }).Result);
+
+            dynamic hostB = peer.Host(host.AppID);
+            dynamic seen = null;
+            var deadline = DateTime.UtcNow.AddSeconds(60);
+            while ((seen = peer.Call("NorneVio.UserInterfaceShared", "GetSchemaAndUserProfile", host.GetMasterID(), hostB)).Result != true || !((Dictionary<string, object>)seen.ObjectData1).Contains(new KeyValuePair<string, object>("colour", colour)))
+            {
+                Assert.True(DateTime.UtcNow < deadline, "device B did not see the profile");
+                Thread.Sleep(300);
+            }
+            Assert.Equal("Grace", (string)seen.ObjectData1["builtin-fullname"]);
+            Assert.Equal(image, (byte[])peer.Call("NorneVio.UserInterfaceShared", "GetMPF_ImageBytesForDeviceProfileID", hostB, FendaDorConfig.DeviceProfileID));
+            Assert.False((bool)peer.Call("NorneVio.UserInterfaceShared", "IsMyMasterProfileId", hostB, host.GetMasterID()));
+        }
+        finally
+        {
+            peer.Stop();
+        }
+    }
 }
