@@ -59,26 +59,7 @@ public class ProfileTests
     }
 
     [Fact]
-    public void J24_IdenticonIsAPngOfTheDeviceThatDiffersBetweenDevices()
-    {
-        TestClient.Start();
-        var peer = new PeerDevice("nornevio-test-peer-" + Guid.NewGuid().ToString("N"));
-        try
-        {
-            byte[] mine = UserInterfaceShared.GenerateIdenticon(), theirs = (byte[])peer.Call("NorneVio.UserInterfaceShared", "GenerateIdenticon");
-            AssertPng(mine, 200);
-            AssertPng(theirs, 200);
-            Assert.Equal(mine, UserInterfaceShared.GenerateIdenticon());
-            Assert.NotEqual(mine, theirs);
-        }
-        finally
-        {
-            peer.Stop();
-        }
-    }
-
-    [Fact]
-    public void J24_AProfilePropertySetOnDeviceAIsSeenOnDeviceB()
+    public void J24_AProfileSetOnDeviceAIsSeenOnDeviceBAndIdenticonsDiffer()
     {
         var host = TestClient.NewCircle("J24 shared " + Guid.NewGuid().ToString("N").Substring(0, 6));
         Assert.True(host.SetCustomSchema("colour").Result);
@@ -100,6 +81,12 @@ public class ProfileTests
             Assert.Equal("Grace", (string)seen.ObjectData1["builtin-fullname"]);
             Assert.Equal(image, (byte[])peer.Call("NorneVio.UserInterfaceShared", "GetMPF_ImageBytesForDeviceProfileID", hostB, FendaDorConfig.DeviceProfileID));
             Assert.False((bool)peer.Call("NorneVio.UserInterfaceShared", "IsMyMasterProfileId", hostB, host.GetMasterID()));
+
+            byte[] mine = UserInterfaceShared.GenerateIdenticon(), theirs = (byte[])peer.Call("NorneVio.UserInterfaceShared", "GenerateIdenticon");
+            AssertPng(mine, 200);
+            AssertPng(theirs, 200);
+            Assert.Equal(mine, UserInterfaceShared.GenerateIdenticon());
+            Assert.NotEqual(mine, theirs);
         }
         finally
         {
