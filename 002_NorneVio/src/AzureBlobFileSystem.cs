@@ -130,6 +130,7 @@ namespace NorneVio
             var ret = new dtoResult();
             var localFile = NewDownloadFileName();
             m_activeDownloads[cancelTokenSource] = true;
+            FileMapManagerBandwidthTracker.MonitorFileDownloadProgress(localFile, fmapIDForDownloadProgressTracking, m_circleID);
             try
             {
                 await m_container.GetBlockBlobReference(remoteFileName).DownloadToFileAsync(localFile, FileMode.Create, null, null, null, cancelTokenSource.Token);

@@ -243,14 +243,16 @@ namespace NorneVio
         }
 
         /// <summary>
-        /// Replaces the global map's records of that FMAP with its current ones. This device's
-        /// maps are taken from memory once loaded, the peers' maps are read from disk.
+        /// Replaces the global map's records of that FMAP with its current ones, and the store's
+        /// FMAP rows with them. This device's maps are taken from memory once loaded, the peers'
+        /// maps are read from disk.
         /// </summary>
         public void UpdateGlobalFmapSingleFile(string fmapPath)
         {
             try
             {
                 var fmapFileName = Path.GetFileName(fmapPath);
+                List<FileRecord> fileRecs;
                 lock (m_lock)
                 {
                     FileMap fmap = null;
@@ -273,7 +275,9 @@ namespace NorneVio
                         m_globalFmap[fileRec.FmapID] = fileRec;
                     }
                     m_fmaps[fmapFileName] = fmap;
+                    fileRecs = fmap.Files.Values.ToList();
                 }
+                m_host.PaSql.PaSqlFmap.SyncFileRecordsForFmap(fmapFileName, fileRecs);
             }
             catch (Exception ex)
             {

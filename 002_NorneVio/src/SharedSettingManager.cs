@@ -109,14 +109,23 @@ namespace NorneVio
 
 		/// <summary>
 		/// Replaces the circle's or the topic's container with the file's content, then checks
-		/// whether this device or its member has been removed (unless deferred).
+		/// whether this device or its member has been removed (unless deferred). A copy outside
+		/// SysFiles is the one recorded in the FMAP, encrypted with its topic's key.
 		/// </summary>
 		public void LoadSettingsFromDisk(string fullPath)
 		{
 			try
 			{
 				log.InfoFormat("{0} loading {1}", EH.MethodName("LoadSettingsFromDisk"), fullPath);
-				LoadSettingsFile(fullPath);
+				if (Path.GetFileName(Path.GetDirectoryName(fullPath)) != "SysFiles")
+				{
+					var plainPath = m_host.GetCircleInternalTempForFileName(Path.GetFileName(fullPath));
+					if (FendaDorEncryption.DecryptAESFileToFileEasyOnMemory(m_host, GetTopicIDFromSettingsFileName(fullPath), fullPath, plainPath))
+						LoadSettingsFile(plainPath);
+					Paths.SafeDelete(plainPath);
+				}
+				else
+					LoadSettingsFile(fullPath);
 				if (!DeferProfileKickoutDetection)
 				{
 					CheckIfLocalDeviceOrMPFIsRemoved(true, false);
