@@ -506,7 +506,9 @@ namespace NorneVio
         }
 
         /// <summary>
-        /// Each system file on either side whose MD5 differs: this device's own go up, the other
+        /// System files travel encrypted with their topic's key (the circle's for the circle's
+        /// files) and are kept in clear here; a file this device has no key for yet waits. Each
+        /// file whose encrypted form differs from the cloud's: this device's own go up, the other
         /// devices' come down, and a file every device writes goes up when it changed here since
         /// this device last wrote or transferred it (or the cloud lacks it) and comes down
         /// otherwise. Downloads go to host.FireEvents.
@@ -520,12 +522,20 @@ namespace NorneVio
             // messages of those topics arrive; then the maps.
             foreach (var remoteName in names.OrderBy(qry => Path.GetFileName(qry).StartsWith(SHARED_SETTINGS_FILE_PREFIX, StringComparison.CurrentCultureIgnoreCase) ? 0 : PaFileTypeUtil.GetPaFileType(qry) == PaFileType.SysFmap ? 1 : 2).ToList())
             {
+                string sealedPath = null;
                 try
                 {
                     var fileName = Path.GetFileName(remoteName);
                     var localPath = GetLocalPathForRemoteName(remoteName);
+                    var topicID = PaConverters.GetTopicIDFromFullPathUsingTopicsSubfolderName(localPath);
                     var localExists = File.Exists(localPath);
-                    var localMD5 = localExists ? HashCrc32.GetAzureMD5(localPath) : string.Empty;
+                    if (localExists)
+                    {
+                        sealedPath = SealSysFile(localPath, topicID);
+                        if (sealedPath == null)
+                            continue;
+                    }
+                    var localMD5 = localExists ? HashCrc32.GetAzureMD5(sealedPath) : string.Empty;
                     FileDetails fd;
                     remote.TryGetValue(remoteName, out fd);
 
@@ -554,11 +564,11 @@ namespace NorneVio
 
                     if (upload)
                     {
-                        UploadSysFile(localPath, remoteName);
+                        UploadSysFile(sealedPath, localPath, remoteName);
                     }
                     else if (fd != null)
                     {
-                        if (DownloadToLocal(remoteName, localPath, string.Empty))
+                        if (DownloadToLocal(remoteName, localPath, string.Empty, topicID))
                         {
                             RememberMD5(fileName, fd.ContentMD5);
                             m_host.FireEvents(localPath, string.Empty);
@@ -569,31 +579,41 @@ namespace NorneVio
                 {
                     EH.StdLogException(log, ex, ReflectionHelper.PrintNameVal(() => remoteName, false));
                 }
+                finally
+                {
+                    if (sealedPath != null)
+                        Paths.SafeDelete(sealedPath);
+                }
             }
         }
 
         /// <summary>
-        /// Uploads a copy taken under the file's mutex, so writers are not held up by the upload
-        /// and the cloud gets one consistent version.
+        /// An encrypted copy taken under the file's mutex, so writers are not held up by the
+        /// upload and the cloud gets one consistent version; null where this device has no key
+        /// for the file's topic.
         /// </summary>
-        void UploadSysFile(string localPath, string remoteName)
+        string SealSysFile(string localPath, string topicID)
         {
             var job = new UploadFmapJob { FmapFullPath = localPath, TempCopyFmapFullPath = m_host.GetCircleInternalTempFileName() };
             Paths.EnsureFolderExistsForFile(job.TempCopyFmapFullPath);
-            bool copied;
+            bool sealedCopy;
             using (new PaMutex(job.FmapFullPath, PaConstants.Threading.MUTEX_SHORT_WAIT, true))
             {
-                copied = Paths.SafeCopy(job.FmapFullPath, job.TempCopyFmapFullPath, true);
+                sealedCopy = FendaDorEncryption.EncryptAESFileToFileEasyOnMemory(m_host, topicID, job.FmapFullPath, job.TempCopyFmapFullPath);
             }
-            if (copied)
-            {
-                var md5 = HashCrc32.GetAzureMD5(job.TempCopyFmapFullPath);
-                if (Upload(job.TempCopyFmapFullPath, remoteName))
-                {
-                    RememberMD5(Path.GetFileName(localPath), md5);
-                }
-            }
+            if (sealedCopy)
+                return job.TempCopyFmapFullPath;
             Paths.SafeDelete(job.TempCopyFmapFullPath);
+            return null;
+        }
+
+        void UploadSysFile(string sealedPath, string localPath, string remoteName)
+        {
+            var md5 = HashCrc32.GetAzureMD5(sealedPath);
+            if (Upload(sealedPath, remoteName))
+            {
+                RememberMD5(Path.GetFileName(localPath), md5);
+            }
         }
 
         void RememberMD5(string fileName, string md5)
@@ -620,9 +640,10 @@ namespace NorneVio
 
         /// <summary>
         /// CloudFS downloads into a file of its own (StringData1), which is then copied to
-        /// localPath under that file's mutex.
+        /// localPath under that file's mutex; with decryptTopicID it is decrypted with that topic's key
+        /// first.
         /// </summary>
-        bool DownloadToLocal(string remoteName, string localPath, string fmapID)
+        bool DownloadToLocal(string remoteName, string localPath, string fmapID, string decryptTopicID = null)
         {
             dtoResult result;
             using (var cts = new CancellationTokenSource())
@@ -635,12 +656,23 @@ namespace NorneVio
                 return false;
             }
             var ret = false;
-            Paths.EnsureFolderExistsForFile(localPath);
-            using (new PaMutex(localPath, PaConstants.Threading.MUTEX_SHORT_WAIT, true))
+            var downloaded = result.StringData1;
+            if (decryptTopicID != null)
             {
-                ret = Paths.SafeCopy(result.StringData1, localPath, true);
+                downloaded = result.StringData1 + ".clear";
+                if (!FendaDorEncryption.DecryptAESFileToFileEasyOnMemory(m_host, decryptTopicID, result.StringData1, downloaded))
+                    downloaded = null;
+                Paths.SafeDelete(result.StringData1);
             }
-            Paths.SafeDelete(result.StringData1);
+            if (downloaded != null)
+            {
+                Paths.EnsureFolderExistsForFile(localPath);
+                using (new PaMutex(localPath, PaConstants.Threading.MUTEX_SHORT_WAIT, true))
+                {
+                    ret = Paths.SafeCopy(downloaded, localPath, true);
+                }
+                Paths.SafeDelete(downloaded);
+            }
             return ret;
         }
 

@@ -163,16 +163,24 @@ public class FileSyncTests
     }
 
     [Fact]
-    public void EncryptedCopyOfTheCircleSettingsLoadsInClear()
+    public void SystemFilesTravelEncrypted_NoMessageOrSettingInClearInTheCloud()
     {
-        var name = NewName("settings copy");
+        var name = NewName("sealed");
         var host = TestClient.NewCircle(name);
-        var copy = Path.Combine(host.GetAppFolder(), SharedSettingManager.SHARED_SETTINGS_FILE_NAME);
-        Assert.NotEqual('{', File.ReadAllText(copy).TrimStart().FirstOrDefault());
+        var marker = Guid.NewGuid().ToString("N");
+        host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MarkupText, MessagesPCL.MessageSubTypes.ChannelMessaging, "secret " + marker, "87654321-a314-4202-b959-c981a6bc3c24");
+        host.FileMapManager.SyncNow();
 
-        host.SoMgr.CircleSettingsContainer = new SharedCircleSettingsContainer();
-        host.SoMgr.LoadSettingsFromDisk(copy);
-        Assert.Equal(name, host.SoMgr.CircleSettingsContainer.CircleSettings.DisplayName);
+        var blobs = host.CloudFS.GetFileList(string.Empty).Result;
+        Assert.Contains(blobs, b => b.FileName.EndsWith(".pvm"));
+        Assert.Contains(blobs, b => b.FileName.Contains(SharedSettingManager.SHARED_SETTINGS_FILE_NAME));
+        foreach (var blob in blobs)
+        {
+            var got = host.CloudFS.DownloadFileWithCancelSupport(blob.FileName, string.Empty, new CancellationTokenSource()).Result;
+            var text = Encoding.UTF8.GetString(File.ReadAllBytes(got.StringData1));
+            Assert.DoesNotContain(marker, text);
+            Assert.DoesNotContain(name, text);
+        }
     }
 
     [Fact]
