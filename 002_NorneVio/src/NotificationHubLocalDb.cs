@@ -90,7 +90,7 @@ namespace NorneVio
         var topic = host.GetMergedTopicByID(msg.ChannelID);
 
         // filter deleted
-        if(!topic.PublicSettings.IsDeleted.NullSafeToBool())
+        if(!(topic?.PublicSettings.IsDeleted).NullSafeToBool())
         {
           entry.paqre_ChannelName = topic?.PrivateSettings?.Name;
           entry.paqre_NotifEntryMessage = GetNotifMessageForMsgType(msg, host, userName);

@@ -13,8 +13,8 @@ namespace NorneVio
 	/// Shared settings ("SO") of one circle: the circle's container (topics' public settings, circle
 	/// settings, groups, ACLs, invites, member roster) in appFolder/SysFiles/SYS.8888bead-...SETG and
 	/// one container per topic (its private settings) in appFolder/channels/{id}/SysFiles/...SETG.CH.{id}.
-	/// Each SCU_* transaction changes the settings, saves the file and records it in the FMAP so that
-	/// the next file sync carries it to the peers; messages from peers (HandleIncomingMessage) are
+	/// Each SCU_* transaction changes the settings and saves the file, which the next file sync
+	/// carries to the peers as a system file; messages from peers (HandleIncomingMessage) are
 	/// applied and saved locally only.
 	/// </summary>
 	public class SharedSettingManager
@@ -179,12 +179,11 @@ namespace NorneVio
 		}
 
 		/// <summary>
-		/// Records the saved file in the FMAP (encrypted outbound with the circle key, or the topic
-		/// key for a topic's file) and asks for a file sync that also tells the peers to sync.
+		/// Asks for a file sync, which carries the saved file to the cloud as a system file (no FMAP
+		/// record, whose encrypted copy peers would load as the settings) and tells the peers to sync.
 		/// </summary>
 		void PublishSettingsFile(string fullPath, string topicID, string reason)
 		{
-			m_host.FileMapManager.RecordPrivateFile(topicID, fullPath, fullFeatureAttachment: false, userCircleAttachment: false, revisionable: false, localStoreAsCloudName: false, optionalDoNotEncryptOutbound: false);
 			m_host.FileMapManager.DoFileSyncSoon(reason, true);
 		}
 
