@@ -486,10 +486,11 @@ namespace NorneVio
 
 		/// <summary>
 		/// An empty topic ID means the circle itself. The default topic has every member; any other
-		/// topic only those in its member list.
+		/// topic only those in its member list. A removed device or member is in none.
 		/// </summary>
 		public bool IsCurrentMemberOfTopic(string topicID)
 		{
+			if (IsRemoved(FendaDorConfig.DeviceProfileID) || IsRemoved(m_host.GetMasterID())) return false;
 			if (topicID.IsNullEmpty()) return true;
 
 			TopicPublicSettings topic;

@@ -96,6 +96,8 @@ public class MessagingTests
             Assert.Equal("new description", (string)hostB.Settings.Description);
             Assert.Equal("green", (string)hostB.Settings.StrValuePairs["color"]);
             Assert.Contains(name, File.ReadAllText((string)hostB.SoMgr.CircleSettingsContainer.PathOnDisk));
+            // Every settings file B was given is one it can load.
+            Assert.All(Directory.GetFiles((string)hostB.GetAppFolder(), "SYS.8888bead-*", SearchOption.AllDirectories), f => Assert.StartsWith("{", File.ReadAllText(f)));
         }
         finally
         {
