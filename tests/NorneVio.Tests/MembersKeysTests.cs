@@ -1,5 +1,4 @@
 using MessagesPCL;
-using NorneVio.Platform;
 using Xunit;
 using static NorneVio.Tests.MessagingTests;
 
@@ -69,7 +68,9 @@ public class MembersKeysTests
             Assert.True((bool)hostB.IsAESKeyMissingForTopic(asked.ID));
             Eventually(() => Checked(() => hostA.GetMergedTopicByID(asked.ID).PublicSettings.MembersMasterProfileIDs.Contains(masterB)));
             hostB.SendTransientEncrypted((dynamic)peer.Enum(MessageTypes.AESKeyNotFound), (dynamic)peer.Enum(MessageSubTypes.NoSubType), "", "", "", "", "", "[\"" + other.ID + "\"]");
-            hostB.BroadcastAESKeyNotFound();
+            hostB.TestForMissingAESKeysBroadcastIfNeeded();
+            // The throttled broadcast is due now rather than in 20 seconds.
+            ((dynamic)((object)hostB).GetType().GetField("m_broadcastAESKeyNotFound", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue((object)hostB)).RequestAction(true);
             Eventually(() => Checked(() => File.Exists(KeyFileOfB(asked.ID))));
             Assert.False((bool)hostB.IsAESKeyMissingForTopic(asked.ID));
             Assert.Equal(KeyOfA(asked.ID), KeyAndIV(peer.Client.ProtectDataType, KeyFileOfB(asked.ID)));
