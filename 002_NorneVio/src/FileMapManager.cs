@@ -446,7 +446,7 @@ namespace NorneVio
             foreach (var folder in folders)
             {
                 if (Directory.Exists(folder))
-                    ret.AddRange(Directory.GetFiles(folder));
+                    ret.AddRange(Directory.GetFiles(folder).Where(qry => PaFileTypeUtil.GetPaFileType(qry) == PaFileType.Pvm));
                 var sysFolder = Path.Combine(folder, "SysFiles");
                 if (Directory.Exists(sysFolder))
                     ret.AddRange(Directory.GetFiles(sysFolder));

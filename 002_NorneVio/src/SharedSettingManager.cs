@@ -109,23 +109,14 @@ namespace NorneVio
 
 		/// <summary>
 		/// Replaces the circle's or the topic's container with the file's content, then checks
-		/// whether this device or its member has been removed (unless deferred). A copy outside
-		/// SysFiles is the one recorded in the FMAP, encrypted with its topic's key.
+		/// whether this device or its member has been removed (unless deferred).
 		/// </summary>
 		public void LoadSettingsFromDisk(string fullPath)
 		{
 			try
 			{
 				log.InfoFormat("{0} loading {1}", EH.MethodName("LoadSettingsFromDisk"), fullPath);
-				if (Path.GetFileName(Path.GetDirectoryName(fullPath)) != "SysFiles")
-				{
-					var plainPath = m_host.GetCircleInternalTempForFileName(Path.GetFileName(fullPath));
-					if (FendaDorEncryption.DecryptAESFileToFileEasyOnMemory(m_host, GetTopicIDFromSettingsFileName(fullPath), fullPath, plainPath))
-						LoadSettingsFile(plainPath);
-					Paths.SafeDelete(plainPath);
-				}
-				else
-					LoadSettingsFile(fullPath);
+				LoadSettingsFile(fullPath);
 				if (!DeferProfileKickoutDetection)
 				{
 					CheckIfLocalDeviceOrMPFIsRemoved(true, false);
