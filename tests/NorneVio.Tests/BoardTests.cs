@@ -13,12 +13,16 @@ public class BoardTests
         return ProjectManagementSupport.BuildProjectManagementBoards(host, msgs);
     }
 
-    static string Shape(IEnumerable<ProjectMgtBoard> boards)
+    /// <summary>
+    /// The boards of either device, whatever its load context.
+    /// </summary>
+    static string Shape(IEnumerable<dynamic> boards)
     {
-        return string.Join(" | ", boards.Select(b => b.Title + ":" + b.Followers.Count + "[" + string.Join("; ", b.Lists.Select(l => l.ListName + "(" + string.Join(", ", l.Items.Select(i =>
+        IEnumerable<dynamic> All(dynamic list) => (IEnumerable<dynamic>)list;
+        return string.Join(" | ", boards.Select(b => b.Title + ":" + b.Followers.Count + "[" + string.Join("; ", All(b.Lists).Select(l => l.ListName + "(" + string.Join(", ", All(l.Items).Select(i =>
             i.Name + "/" + i.ParentListID + "/" + i.Description + "/" + i.Keywords + "/" + i.DueDate.Ticks + "/f" + i.Followers.Count
-            + "/c:" + string.Join("+", i.Comments.Select(c => c.Comment))
-            + "/k:" + string.Join("+", i.CheckLists.Select(k => k.CheckedListName + "=" + string.Join("&", k.Items.Select(ci => ci.Name + (ci.IsChecked ? "*" : ""))))))) + ")")) + "]"));
+            + "/c:" + string.Join("+", All(i.Comments).Select(c => c.Comment))
+            + "/k:" + string.Join("+", All(i.CheckLists).Select(k => k.CheckedListName + "=" + string.Join("&", All(k.Items).Select(ci => ci.Name + (ci.IsChecked ? "*" : ""))))))) + ")")) + "]"));
     }
 
     [Fact]
@@ -46,6 +50,23 @@ public class BoardTests
         Assert.Equal(Shape(new[] { board }), Shape(rebuilt));
         Assert.Equal("Write", Assert.Single(rebuilt[0].Lists[1].Items).Name);
         Assert.Equal(done.ListID, rebuilt[0].Lists[1].Items[0].ParentListID);
+
+        // device B rebuilds the same board from A's PVM file as file sync brings it
+        var peer = TestClient.JoinedPeer(host);
+        try
+        {
+            dynamic hostB = peer.Host(host.AppID);
+            host.DoFileSyncSoon(true);
+            var deadline = DateTime.UtcNow.AddSeconds(60);
+            string onB;
+            while ((onB = Shape(peer.Call("NorneVio.ProjectManagementSupport", "BuildProjectManagementBoards", hostB, hostB.GetMessagesWithUserIdForObjectContext(Topic, peer.Static("NorneVio.BoardConstants", "ProjectManagementMessageTypes"), null)))) != Shape(rebuilt) && DateTime.UtcNow < deadline)
+                Thread.Sleep(300);
+            Assert.Equal(Shape(rebuilt), onB);
+        }
+        finally
+        {
+            peer.Stop();
+        }
     }
 
     [Fact]

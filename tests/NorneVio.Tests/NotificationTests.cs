@@ -1,14 +1,16 @@
+using System.Collections.Concurrent;
 using System.Reflection;
 using MessagesPCL;
 using NorneVio.Platform;
+using ProtoBuf;
 using Xunit;
 
 namespace NorneVio.Tests;
 
 /// <summary>
-/// Messages from other devices are delivered here as the real-time channel hands them on
-/// (BackendProcessNewMessage, already decrypted) after the sender's master profile file has
-/// arrived; a device joined through the invite flow can take their place once it exists.
+/// The J20 test takes its messages from a device joined through the invite flow; the rule tests
+/// deliver other members' messages as the real-time channel hands them on (BackendProcessNewMessage,
+/// already decrypted) after the sender's master profile file has arrived.
 /// </summary>
 public class NotificationTests
 {
@@ -46,16 +48,60 @@ public class NotificationTests
         return msg;
     }
 
+    /// <summary>
+    /// Appends records to the device's PVM file of the topic (4-byte little-endian length, then the
+    /// protobuf message) and hands the file to the store as a download would.
+    /// </summary>
+    static void PvmArrives(FendaDorHost host, string deviceID, params SavedMessage[] messages)
+    {
+        var path = PaConverters.GetMessageFilePathForUserTopic(host, deviceID, General);
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        using (var file = new FileStream(path, FileMode.Append))
+        {
+            foreach (var sm in messages)
+            {
+                var body = new MemoryStream();
+                Serializer.Serialize(body, sm);
+                file.Write(BitConverter.GetBytes((int)body.Length));
+                file.Write(body.ToArray());
+            }
+        }
+        host.PaSql.PrivateMessageFileArrived(path);
+    }
+
     static bool Notified(MessageWithUserID msg) => LocalDb.AllNotifications.ContainsKey(msg.MsgID);
 
+    /// <summary>
+    /// Device B, joined through the invite flow, asks a question of its own (which A does not
+    /// follow) and answers A's question; both reach A over the real-time channel.
+    /// </summary>
     [Fact]
-    public void J20_AnswerFromAnotherDevice_NotifiesAsker_DismissalHidesAndSurvivesRestart()
+    public void J20_AnswerFromDeviceB_NotifiesAsker_NotANonFollower_DismissalHidesAndSurvivesRestart()
     {
         var host = NewSyncedCircle("J20 circle");
-        var bob = Member(host, "bob");
         var question = new QandAQuestion(host, General, "Where are the logs?", "Where does it write its logs?", "logs");
+        var peer = TestClient.JoinedPeer(host);
+        (string deviceID, string mpfID) bob;
+        var arrived = new ConcurrentDictionary<string, MessageWithUserID>();
+        host.OnNewMessage += (s, e) => arrived[e.Message.MsgID] = e.Message;
+        MessageWithUserID answer, theirs;
+        try
+        {
+            dynamic hostB = peer.Host(host.AppID);
+            bob = (peer.Static("NorneVio.FendaDorConfig", "DeviceProfileID"), hostB.GetMasterID());
+            var deadline = DateTime.UtcNow.AddSeconds(60);
+            while (host.PeerCache.GetMasterProfileForDeviceID(bob.deviceID) == null && DateTime.UtcNow < deadline) Thread.Sleep(300);
+            string theirsID = Activator.CreateInstance(hostB.GetType().Assembly.GetType("NorneVio.QandAQuestion"), hostB, General, "Lunch?", "Where is lunch?", "").QuestionID;
+            string answerID = peer.Call("NorneVio.QandAQuestion", "AddAnswer", hostB, General, question.QuestionID, "in the temp folder").MsgID;
+            while (!(arrived.TryGetValue(answerID, out answer) & arrived.TryGetValue(theirsID, out theirs)) && DateTime.UtcNow < deadline) Thread.Sleep(300);
+        }
+        finally
+        {
+            peer.Stop();
+        }
+        Assert.True(answer != null && theirs != null, "device B's messages did not reach A");
+        Assert.False(Notified(theirs));
 
-        var answer = Deliver(host, bob.deviceID, MessageTypes.Answer, "in the temp folder", question.QuestionID);
         var entry = LocalDb.AllNotifications[answer.MsgID];
         Assert.Equal(("in the temp folder", host.AppID, bob.mpfID), (entry.paqre_NotifEntryMessage, entry.paqre_AppID, entry.paqre_SourceMPFID));
         Assert.Equal(("J20 circle", "General", question.QuestionID), (entry.paqre_CircleName, entry.paqre_ChannelName, entry.paqre_Context));
@@ -113,7 +159,7 @@ public class NotificationTests
 
         // their question (stored from their PVM file) with our answer: we hear when they accept it
         var stored = new SavedMessage(DateTime.UtcNow, MessageTypes.Question, MessageSubTypes.QAndA, General, "", "", "?", "", Title("Toner?"));
-        QandATests.PvmArrives(host, bob.deviceID, stored);
+        PvmArrives(host, bob.deviceID, stored);
         var ours = QandAQuestion.AddAnswer(host, General, stored.MsgID, "in the cupboard");
         var accepted = Deliver(host, bob.deviceID, MessageTypes.QuestionAnswer, ours.MsgID, stored.MsgID);
         Assert.Equal("An answer was accepted for: 'Toner?'", LocalDb.AllNotifications[accepted.MsgID].paqre_NotifEntryMessage);

@@ -1,5 +1,4 @@
 using MessagesPCL;
-using ProtoBuf;
 using Xunit;
 
 namespace NorneVio.Tests;
@@ -44,63 +43,35 @@ public class QandATests
         Assert.True(read.RemoveFollower());
         Assert.False(QandAQuestion.GetQandaObjectGraph(host, General, question.QuestionID).CurrentUserIsFollowing);
         Assert.Equal(question.QuestionID, QandAQuestion.QandAQuestionByDescendantMsgId(host, General, read.Answers[0].Comments[0].MsgID).QuestionID);
-    }
 
-    /// <summary>
-    /// Another device's answer, comment and votes reach this device in its PVM file (as file sync
-    /// downloads it): they join the graph as not ours, and only our own votes make our vote status.
-    /// </summary>
-    [Fact]
-    public void QandAGraph_WithAnotherDevicesMessages_KeepsOwnershipAndOwnVoteStatusApart()
-    {
-        var host = TestClient.NewCircle("J19 two devices");
-        var question = new QandAQuestion(host, General, "Backups?", "Where are backups kept?", "");
-        var mine = question.AddAnswer("in the blob container");
-        Assert.True(question.VoteDown());
-
-        var other = Guid.NewGuid().ToString();
-        var answer = Saved(MessageTypes.Answer, "ask the admin", question.QuestionID, question.QuestionID);
-        PvmArrives(host, other, answer,
-            Saved(MessageTypes.AnswerComment, "agreed", answer.MsgID, question.QuestionID),
-            Saved(MessageTypes.QuestionVoteUp, "", question.QuestionID, question.QuestionID),
-            Saved(MessageTypes.QuestionVoteUp, "", question.QuestionID, question.QuestionID),
-            Saved(MessageTypes.AnswerVoteUp, "", mine.AnswerID, question.QuestionID),
-            Saved(MessageTypes.QuestionAnswer, answer.MsgID, question.QuestionID, question.QuestionID));
-
-        var read = QandAQuestion.GetQandaObjectGraph(host, General, question.QuestionID);
-        Assert.Equal(2, read.Answers.Count);
-        var theirs = read.Answers.Single(a => a.AnswerID == answer.MsgID);
-        Assert.Equal(other, theirs.UserID);
-        Assert.False(theirs.IsOwner);
-        Assert.False(theirs.Comments.Single().IsOwner);
-        Assert.Equal((1, VoteStatus.VotedDown), (read.VoteTally, read.CurrentUserVoteStatus));
-        Assert.Equal((1, VoteStatus.NoVotes), (read.Answers[0].Vote, read.Answers[0].CurrentUserVoteStatus));
-        Assert.True(theirs.IsAnswerConfirmedByOwner);
-    }
-
-    internal static SavedMessage Saved(MessageTypes type, string text, string context, string objectPath)
-    {
-        return new SavedMessage(DateTime.UtcNow, type, MessageSubTypes.QAndA, General, objectPath, context, text, "");
-    }
-
-    /// <summary>
-    /// Appends records to the device's PVM file of the topic (4-byte little-endian length, then the
-    /// protobuf message) and hands the file to the store as a download would.
-    /// </summary>
-    internal static void PvmArrives(FendaDorHost host, string deviceID, params SavedMessage[] messages)
-    {
-        var path = PaConverters.GetMessageFilePathForUserTopic(host, deviceID, General);
-        Directory.CreateDirectory(Path.GetDirectoryName(path));
-        using (var file = new FileStream(path, FileMode.Append))
+        // device B reads the graph whole from A's PVM file as file sync brings it; none of it is B's
+        var peer = TestClient.JoinedPeer(host);
+        try
         {
-            foreach (var sm in messages)
+            dynamic hostB = peer.Host(host.AppID);
+            host.DoFileSyncSoon(true);
+            dynamic onB = null;
+            var deadline = DateTime.UtcNow.AddSeconds(60);
+            while ((onB = peer.Call("NorneVio.QandAQuestion", "GetQandaObjectGraph", hostB, General, question.QuestionID)) == null || Shape(onB) != Shape(read))
             {
-                var body = new MemoryStream();
-                Serializer.Serialize(body, sm);
-                file.Write(BitConverter.GetBytes((int)body.Length));
-                file.Write(body.ToArray());
+                Assert.True(DateTime.UtcNow < deadline, "device B did not read the question whole");
+                Thread.Sleep(300);
             }
+            Assert.False(onB.IsOwner || onB.Comments[0].IsOwner || onB.Answers[0].IsOwner || onB.CurrentUserIsFollowing);
+            Assert.Equal(VoteStatus.NoVotes, (VoteStatus)(int)onB.CurrentUserVoteStatus);
+            Assert.Equal(VoteStatus.NoVotes, (VoteStatus)(int)onB.Answers[1].CurrentUserVoteStatus);
         }
-        host.PaSql.PrivateMessageFileArrived(path);
+        finally
+        {
+            peer.Stop();
+        }
+    }
+
+    static string Shape(dynamic q)
+    {
+        var answers = new List<string>();
+        foreach (var a in q.Answers)
+            answers.Add($"{a.AnswerID}/{a.UserID}/{a.MarkupText}/{a.Vote}/{a.IsAnswerConfirmedByOwner}/{string.Join("+", ((IEnumerable<dynamic>)a.Comments).Select(c => (string)c.MarkupText))}");
+        return $"{q.Title}/{q.Keywords}/{q.Description}/{q.UserID}/{q.VoteTally}/{q.AnswerID}/{string.Join("+", ((IEnumerable<dynamic>)q.Comments).Select(c => (string)c.MarkupText))}/{string.Join("+", (IEnumerable<string>)q.Followers)}[{string.Join("; ", answers)}]";
     }
 }
