@@ -132,8 +132,8 @@ namespace NorneVio
         }
 
         /// <summary>
-        /// Creates a host for each enabled circle of the settings that has none yet; with reload,
-        /// also for circles added since the last call.
+        /// Creates and starts a host for each enabled circle of the settings that has none yet, so
+        /// a reload after a join picks up the new circle.
         /// </summary>
         public void LoadCirclesFromConfiguration(bool reload)
         {
