@@ -511,7 +511,8 @@ namespace NorneVio
         /// file whose encrypted form differs from the cloud's: this device's own go up, the other
         /// devices' come down, and a file every device writes goes up when it changed here since
         /// this device last wrote or transferred it (or the cloud lacks it) and comes down
-        /// otherwise. Downloads go to host.FireEvents.
+        /// otherwise, unless this device is not (or no longer) a member of the file's topic, as
+        /// for a live message. Downloads go to host.FireEvents.
         /// </summary>
         void SyncSysFiles(Dictionary<string, FileDetails> remote)
         {
@@ -566,7 +567,7 @@ namespace NorneVio
                     {
                         UploadSysFile(sealedPath, localPath, remoteName);
                     }
-                    else if (fd != null)
+                    else if (fd != null && m_host.SoMgr.IsCurrentMemberOfTopic(topicID))
                     {
                         if (DownloadToLocal(remoteName, localPath, string.Empty, topicID))
                         {

@@ -112,6 +112,11 @@ public class MembersKeysTests
             CheckMessages((object)hostB);
             Assert.DoesNotContain(received, e => (string)e.Message.MsgID == after.MsgID);
             Assert.Single(changed);
+
+            // nor does file sync bring it: A's PVM file goes up, B's next sync leaves it out
+            hostA.FileMapManager.SyncNow();
+            hostB.FileMapManager.SyncNow();
+            Assert.Null(hostB.GetMessageByMsgId(after.MsgID));
         }
         finally
         {
