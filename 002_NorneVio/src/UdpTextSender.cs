@@ -58,8 +58,11 @@ namespace NorneVio
             var client = new UdpClient();
             client.Connect(param.Substring(0, colon), port);
             m_client = client;
-            m_worker = new Thread(() => SendLoop(client)) { IsBackground = true, Name = "UdpTextSender" };
-            m_worker.Start();
+            if (m_worker == null)
+            {
+                m_worker = new Thread(SendLoop) { IsBackground = true, Name = "UdpTextSender" };
+                m_worker.Start();
+            }
             info.EndUserMessage = string.Format("UDP logging is now sent to {0}", param);
         }
 
@@ -70,12 +73,13 @@ namespace NorneVio
             client?.Dispose();
         }
 
-        private void SendLoop(UdpClient client)
+        private void SendLoop()
         {
             foreach (string line in m_queue.GetConsumingEnumerable())
             {
-                if (client != m_client)
-                    return;
+                var client = m_client;
+                if (client == null)
+                    continue;
                 try
                 {
                     byte[] bytes = Encoding.UTF8.GetBytes(line);

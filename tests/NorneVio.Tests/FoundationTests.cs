@@ -44,6 +44,16 @@ public class FoundationTests
         listener.Client.ReceiveTimeout = 5000;
         IPEndPoint from = null;
         Assert.Equal("line " + marker, Encoding.UTF8.GetString(listener.Receive(ref from)));
+        // Turned off and on again, it still sends every line.
+        for (int i = 0; i < 3; i++)
+        {
+            sender.ProcessSpecialCommand("/udplogging:off", new SpecialCommandInfo());
+            sender.ProcessSpecialCommand("/udplogging:127.0.0.1:" + port, new SpecialCommandInfo());
+        }
+        for (int i = 0; i < 6; i++)
+            sender.QueueSendOperation("again " + i);
+        for (int i = 0; i < 6; i++)
+            Assert.Equal("again " + i, Encoding.UTF8.GetString(listener.Receive(ref from)));
 
         var bad = new SpecialCommandInfo();
         sender.ProcessSpecialCommand("/udplogging:nowhere", bad);
@@ -59,6 +69,13 @@ public class FoundationTests
             oracle.NetCallReportSuccess(false);
         Assert.False(oracle.IsDeviceLikelyOnline());
         oracle.NetCallReportSuccess(true);
+        Assert.True(oracle.IsDeviceLikelyOnline());
+        // The ratio is taken over the latest ten calls: 9 of them succeeded, the last one failed.
+        for (int i = 0; i < 20; i++)
+            oracle.NetCallReportSuccess(false);
+        for (int i = 0; i < 9; i++)
+            oracle.NetCallReportSuccess(true);
+        oracle.NetCallReportSuccess(false);
         Assert.True(oracle.IsDeviceLikelyOnline());
     }
 
