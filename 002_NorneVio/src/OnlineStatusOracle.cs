@@ -100,7 +100,7 @@ namespace NorneVio
                         }
                         else
                         {
-                            int num = contents.Skip(Math.Max(0, contents.Count() - 10)).Take(10).Where(qry => qry.NetCallSuccess == true).Count();
+                            int num = contents.Take(10).Where(qry => qry.NetCallSuccess == true).Count();
 
                             float ratioOfCallWithSuccesses = (float)num / (float)(10.0f) * 100.0f;
 
