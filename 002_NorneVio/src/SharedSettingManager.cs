@@ -898,14 +898,18 @@ namespace NorneVio
 			try
 			{
 				bool found = false;
+				var marked = new List<dtoInvite>();
 				bool saved = ChangeCircleSettings(EH.MethodName("SCU_MarkInviteCompleteCloudUpdate"), true, () =>
 				{
 					foreach (var entry in CircleSettingsContainer.InviteRegistry.Where(qry => qry.InviteID.EqualsInsensitive(invite.InviteID)))
 					{
+						if (!entry.Completed) marked.Add(entry);
 						entry.Completed = true;
 						found = true;
 					}
 				});
+				// unsaved, the entries stay as they are on disk, so the job is tried again
+				if (!saved) marked.ForEach(entry => entry.Completed = false);
 				retv = found && saved;
 			}
 			catch (Exception ex)

@@ -128,11 +128,18 @@ public class InviteTests
         invite.InviteeName = "later";
         string inviteID = host.SendInvite(invite).ObjectData2.InviteID;
 
-        // Queued while the client is down, so only the restarted client can run it.
-        first.Stop();
+        // Tried while the circle's settings cannot be saved (the file held by another process), the
+        // job stays queued however often it runs, so only the restarted client can complete it.
         dynamic job = Activator.CreateInstance(types.GetType("NorneVio.QueuedCloudUpdateJob"), first.Enum(QueuedCloudUpdateJobType.QCUJT_MarkInviteCompleted), circleID);
         job.Data1 = inviteID;
-        Assert.True((bool)first.Call("NorneVio.QueuedCloudUpdateJob", "AddJob", (object)job));
+        using (new FileStream((string)host.SoMgr.CircleSettingsContainer.PathOnDisk, FileMode.Open, FileAccess.Read, FileShare.None))
+        {
+            Assert.True((bool)first.Call("NorneVio.QueuedCloudUpdateJob", "AddJob", (object)job));
+            first.Call("NorneVio.QueuedCloudUpdateJob", "ProcessQueuedJobs", (object)host);
+            first.Call("NorneVio.QueuedCloudUpdateJob", "ProcessQueuedJobs", (object)host);
+            Assert.False((bool)job.Completed);
+            first.Stop();
+        }
 
         var second = new PeerDevice(folder);
         dynamic again = second.Host(circleID);
