@@ -70,7 +70,7 @@ namespace NorneVio
         if (source != null && source.MasterProfileID.EqualsInsensitive(me.MasterProfileID)) return;
 
         var localDb = NotificationHubGlobal.Instance.LocalDb;
-        if (localDb.LocalDismissals.ContainsKey(msg.MsgID)) return;
+        if (msg.MsgID == null || localDb.LocalDismissals.ContainsKey(msg.MsgID)) return;
 
         var notifyNeeded = false;
         var keywords = GetKeywordMatch(me, msg.ChannelID);

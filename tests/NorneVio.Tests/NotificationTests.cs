@@ -183,6 +183,11 @@ public class NotificationTests
         var hit = Deliver(host, bob.deviceID, MessageTypes.MarkupText, "the release is out");
         Assert.Equal("the release is out", LocalDb.AllNotifications[hit.MsgID].paqre_NotifEntryMessage);
         Assert.False(Notified(Deliver(host, bob.deviceID, MessageTypes.MarkupText, "lunch?")));
+
+        // chat sent without a MsgID (SendMarkupTextMessage) can be neither recorded nor dismissed: passed by
+        string marker = "deploy " + Guid.NewGuid().ToString("N");
+        host.BackendProcessNewMessage(new MessageWithUserID(bob.deviceID, host.AppID, marker) { ChannelID = General, MsgType = (int)MessageTypes.MarkupText });
+        Assert.DoesNotContain(marker, Logging.GetClassLogger("J20").GetMostRecentEntriesForLogLevel(1_000_000, PALogLevel.Error));
     }
 
     /// <summary>
