@@ -210,6 +210,14 @@ namespace NorneVio
                                 ProjectMgtList list = new ProjectMgtList(host, m2);
                                 brd.AddList(list);
 
+                                // Find followers of this list.
+                                List<MessageWithUserID> retListFollowers = msgs.FindAll(
+                                    msg => msg.Context.EqualsInsensitive(list.ListID) && (msg.MsgType == (int)MessageTypes.PJMListFollowerAdd || msg.MsgType == (int)MessageTypes.PJMListFollowerRemove));
+                                foreach (MessageWithUserID m3 in retListFollowers)
+                                {
+                                    list.Followers.Add(new ProjectMgtFollower(host, m3));
+                                }
+
                                 // Find all the items that belong to this list.
                                 List<MessageWithUserID> retItems = msgs.FindAll(
                                     msg => msg.Context.EqualsInsensitive(list.ListID) && (msg.MsgType == (int)MessageTypes.PJMItem || msg.MsgType == (int)MessageTypes.PJMRearrangeItem));

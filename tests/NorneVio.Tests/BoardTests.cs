@@ -19,7 +19,7 @@ public class BoardTests
     static string Shape(IEnumerable<dynamic> boards)
     {
         IEnumerable<dynamic> All(dynamic list) => (IEnumerable<dynamic>)list;
-        return string.Join(" | ", boards.Select(b => b.Title + ":" + b.Followers.Count + "[" + string.Join("; ", All(b.Lists).Select(l => l.ListName + "(" + string.Join(", ", All(l.Items).Select(i =>
+        return string.Join(" | ", boards.Select(b => b.Title + ":" + b.Followers.Count + "[" + string.Join("; ", All(b.Lists).Select(l => l.ListName + ":f" + l.Followers.Count + "(" + string.Join(", ", All(l.Items).Select(i =>
             i.Name + "/" + i.ParentListID + "/" + i.Description + "/" + i.Keywords + "/" + i.DueDate.Ticks + "/f" + i.Followers.Count
             + "/c:" + string.Join("+", All(i.Comments).Select(c => c.Comment))
             + "/k:" + string.Join("+", All(i.CheckLists).Select(k => k.CheckedListName + "=" + string.Join("&", All(k.Items).Select(ci => ci.Name + (ci.IsChecked ? "*" : ""))))))) + ")")) + "]"));
@@ -45,6 +45,7 @@ public class BoardTests
         todo.DeleteItem(gone);
         board.MoveItem(item, done.ListID);
         done.SetListName("Finished");
+        done.AddFollower(host.GetMasterID());
 
         var rebuilt = Rebuild(host);
         Assert.Equal(Shape(new[] { board }), Shape(rebuilt));
