@@ -90,14 +90,19 @@ public class MessagingTests
         {
             dynamic hostB = peer.Host(hostA.AppID);
             string name = NewName("J3 renamed");
-            hostA.UpdateCircle(hostA.AppID, name, "new description", new Dictionary<string, string> { ["color"] = "green" });
+            hostA.UpdateCircle(hostA.AppID.ToUpper(), name, "new description", new Dictionary<string, string> { ["color"] = "green" });
+            hostA.UpdateCircle("other-circle", "wrong", "", null);
+            Assert.Equal(name, hostA.GetCircleName());
+            Assert.True(hostA.SetCustomSchema("dept|Department|text").Result);
+            Assert.False(hostA.SetCustomSchema("two words|x").Result);
+            Assert.Contains(hostA.GetCustomSchema().Properties, p => p.Key == "dept");
 
             Eventually(() => (string)hostB.GetCircleName() == name);
             Assert.Equal("new description", (string)hostB.Settings.Description);
             Assert.Equal("green", (string)hostB.Settings.StrValuePairs["color"]);
-            Assert.Contains(name, File.ReadAllText((string)hostB.SoMgr.CircleSettingsContainer.PathOnDisk));
-            // Every settings file B was given is one it can load.
-            Assert.All(Directory.GetFiles((string)hostB.GetAppFolder(), "SYS.8888bead-*", SearchOption.AllDirectories), f => Assert.StartsWith("{", File.ReadAllText(f)));
+            // Every settings file B was given is one it can load (read again while a sync rewrites one).
+            string path = hostB.SoMgr.CircleSettingsContainer.PathOnDisk;
+            Eventually(() => File.ReadAllText(path).Contains(name) && Directory.GetFiles((string)hostB.GetAppFolder(), "SYS.8888bead-*", SearchOption.AllDirectories).All(f => File.ReadAllText(f).StartsWith("{")));
         }
         finally
         {

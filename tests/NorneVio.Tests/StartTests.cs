@@ -48,22 +48,4 @@ public class StartTests
             second.Stop();
         }
     }
-
-    [Fact]
-    public void J3_UpdateCircleAndSchema_ReachSharedSettings()
-    {
-        var host = TestClient.NewCircle("J3 circle");
-        host.UpdateCircle(host.AppID.ToUpper(), "J3 renamed", host.Settings.Description, new Dictionary<string, string> { ["color"] = "blue" });
-        Assert.Equal("J3 renamed", host.GetCircleName());
-        Assert.Equal("blue", host.Settings.StrValuePairs["color"]);
-        Assert.Contains("J3 renamed", File.ReadAllText(host.SoMgr.CircleSettingsContainer.PathOnDisk));
-
-        host.UpdateCircle("other-circle", "wrong", "", null);
-        Assert.Equal("J3 renamed", host.GetCircleName());
-
-        Assert.True(host.SetCustomSchema("dept|Department|text").Result);
-        Assert.Contains(host.GetCustomSchema().Properties, p => p.Key == "dept");
-        Assert.False(host.SetCustomSchema("two words|x").Result);
-        Assert.Contains(host.GetCustomSchema().Properties, p => p.Key == "dept");
-    }
 }
