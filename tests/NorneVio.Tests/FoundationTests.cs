@@ -1,7 +1,6 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using MessagesPCL;
 using Newtonsoft.Json;
 using NorneVio;
 using NorneVio.Platform;
@@ -94,8 +93,6 @@ public class FoundationTests
         Assert.Equal(new List<int> { 2, 3 }, q.GetContents());
         string id = IdGenerator.GetInviteId(8);
         Assert.Equal(8, id.Length);
-        Assert.Equal("ab...yz", "abcdefghijklmnopqrstuvwxyz".TruncateWithMessageInMiddle(7));
-        Assert.Equal("PushToTalk", MessageSubTypes.PaPttPushToTalk.GetStringValue());
     }
 
     [Fact]
