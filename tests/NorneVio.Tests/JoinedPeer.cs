@@ -1,4 +1,3 @@
-using System.Reflection;
 using MessagesPCL;
 using Xunit;
 
@@ -10,8 +9,8 @@ public static partial class TestClient
     /// A second device joined to hostA's circle through the real invite flow: A sends an invite,
     /// the peer asks to join with the invite and auth codes (the app's InviteRequestJob), A
     /// verifies the request, the peer's pending job completes with a host for the circle
-    /// (peer.Host(hostA.AppID)). Both sides are driven here rather than by their periodic work;
-    /// waits are bounded. The caller stops the peer (peer.Stop()).
+    /// (peer.Host(hostA.AppID)). The peer checks its job in its own periodic work; waits are
+    /// bounded. The caller stops the peer (peer.Stop()).
     /// </summary>
     public static PeerDevice JoinedPeer(FendaDorHost hostA)
     {
@@ -31,18 +30,15 @@ public static partial class TestClient
     }
 
     /// <summary>
-    /// Lets A verify and the peer check its job for inviteID until the job ends; its final status.
+    /// Lets A verify while the peer's periodic work checks its job for inviteID, until the job
+    /// ends; its final status.
     /// </summary>
     public static RAVStatusType DriveJoin(FendaDorHost hostA, PeerDevice peer, string inviteID)
     {
-        object client = peer.Client;
-        object pending = client.GetType().GetField("m_pendingInvites", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
-        var check = pending.GetType().GetMethod("CheckPendingJobs", BindingFlags.NonPublic | BindingFlags.Instance);
         var deadline = DateTime.UtcNow.AddSeconds(60);
         while (DateTime.UtcNow < deadline)
         {
             hostA.ProcessVerificationRequestsAndExternalObjectRequests();
-            check.Invoke(pending, null);
             dynamic job = Job(peer, inviteID);
             if (job == null)
                 return RAVStatusType.SUCCESS;

@@ -27,7 +27,6 @@ public class MembersKeysTests
             {
                 CheckMessages(hostA);
                 CheckMessages((object)hostB);
-                ((object)hostB).GetType().GetMethod("EnsureChannelAESFiles", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke((object)hostB, null);
                 return done();
             }
             byte[] KeyOfA(string topicID) => KeyAndIV(ClientShared.Instance.ProtectDataType, Path.Combine(hostA.GetChannelOrCircleFolder(topicID), topicID == "" ? "circle.aes" : "topic.aes"));

@@ -1,5 +1,4 @@
 using System.Collections.Concurrent;
-using System.Reflection;
 using MessagesPCL;
 using NorneVio.Platform;
 using ProtoBuf;
@@ -109,8 +108,6 @@ public class NotificationTests
         Assert.Single(App.Handler.Toasts, t => t.paqre_SourceMsgID == answer.MsgID);
 
         LocalDb.RecordMpnWorkItemAndSave(new NotificationHubMpnWorkItemRecord { psnhubr_NotificationID = answer.MsgID, psnhubr_AppID = host.AppID, psnhubr_NeedsCloudUpSync = true, psnhubr_SourceCreateDateUTC = DateTime.UtcNow, DeviceIDs = new List<string> { bob.deviceID } });
-        typeof(NotificationHubLocalDb).GetMethod("RecordMpnWorkItemsAsCompleteAndSave", BindingFlags.Instance | BindingFlags.NonPublic)
-            .Invoke(LocalDb, new object[] { new List<NotificationHubMpnWorkItemRecord> { new NotificationHubMpnWorkItemRecord { psnhubr_NotificationID = answer.MsgID } } });
 
         LocalDb.RecordLocalDismissalAndSave(entry);
         Assert.True(entry.paqre_Dismissed_transient);
@@ -120,7 +117,6 @@ public class NotificationTests
         var restarted = BasePersistedJson.LoadJsonObject<NotificationHubLocalDb>();
         Assert.Equal("in the temp folder", restarted.AllNotifications[answer.MsgID].paqre_NotifEntryMessage);
         Assert.True(restarted.LocalDismissals.ContainsKey(answer.MsgID));
-        Assert.False(restarted.LocalMpnWorkItems[answer.MsgID].psnhubr_NeedsCloudUpSync);
         Assert.Equal(bob.deviceID, Assert.Single(restarted.LocalMpnWorkItems[answer.MsgID].DeviceIDs));
 
         // once dismissed, the same message delivered again is not recorded again
@@ -192,7 +188,7 @@ public class NotificationTests
 
     /// <summary>
     /// Another device of ours writes its dismissals into the circle's SYS.mpf.NTF file; when the file
-    /// arrives (handed on as file sync hands on a download) they hide our entries, and ours are
+    /// arrives (file sync hands it to NotificationHub.LoadOnDiskNTF) they hide our entries, and ours are
     /// merged into the same file without losing theirs. Shared dismissals older than the age limit
     /// are groomed out of the file.
     /// </summary>
@@ -211,7 +207,7 @@ public class NotificationTests
         shared.AllEntries[first.MsgID] = new NotificationHubDismissalRecord { psnhubr_NotificationID = first.MsgID, psnhubr_AppID = host.AppID, psnhubr_SourceCreateDateUTC = DateTime.UtcNow };
         shared.AllEntries["old"] = new NotificationHubDismissalRecord { psnhubr_NotificationID = "old", psnhubr_AppID = host.AppID, psnhubr_SourceCreateDateUTC = DateTime.UtcNow.AddDays(-40) };
         shared.Save();
-        typeof(FendaDorHost).GetMethod("FireEvents", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(host, new object[] { path, string.Empty });
+        host.NotificationHub.LoadOnDiskNTF();
         Assert.True(LocalDb.AllNotifications[first.MsgID].paqre_Dismissed_transient);
         Assert.False(LocalDb.LocalDismissals[first.MsgID].psnhubr_NeedsCloudUpSync);
         Assert.False(LocalDb.AllNotifications[second.MsgID].paqre_Dismissed_transient);

@@ -28,6 +28,8 @@ public sealed class PeerDevice
 
     public PeerDevice(string appFolderName)
     {
+        // Its periodic work (joins, topic keys, queued jobs, sync) runs every second, not every five.
+        Type("NorneVio.ClientShared").GetField("PeriodicWorkSeconds").SetValue(null, 1);
         Call("NorneVio.Platform.App", "Start", appFolderName, TestClient.WebServiceUrl);
     }
 
