@@ -18,7 +18,7 @@ namespace NorneVio
     /// </summary>
     public class ClientShared
     {
-        private static IPALog log { get { return Logging.GetClassLogger("ClientShared"); } }
+        private static IPALog m_log; private static IPALog log { get { if (m_log == null) m_log = Logging.GetClassLogger("ClientShared"); return m_log; } }
 
         /// <summary>
         /// Seconds between two passes of the periodic work.

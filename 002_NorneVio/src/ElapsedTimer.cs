@@ -8,7 +8,7 @@ namespace NorneVio
     /// </summary>
     public class ElapsedTimer
     {
-        private static IPALog log { get { return Logging.GetClassLogger("ElapsedTimer"); } }
+        private static IPALog m_log; private static IPALog log { get { if (m_log == null) m_log = Logging.GetClassLogger("ElapsedTimer"); return m_log; } }
         private readonly string m_name;
         private readonly Stopwatch m_watch = Stopwatch.StartNew();
 

@@ -13,7 +13,7 @@ namespace prot3g
     /// </summary>
     public static class EncryptionCore
     {
-        private static IPALog log { get { return Logging.GetClassLogger("EncryptionCore"); } }
+        private static IPALog m_log; private static IPALog log { get { if (m_log == null) m_log = Logging.GetClassLogger("EncryptionCore"); return m_log; } }
 
         public static string GenSHA256(string text)
         {
