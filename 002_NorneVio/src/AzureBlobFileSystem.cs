@@ -18,6 +18,8 @@ namespace NorneVio
     /// </summary>
     public class AzureBlobFileSystem : IRemoteFileSystem
     {
+        private static IPALog m_log; private static IPALog log { get { if (m_log == null) m_log = Logging.GetClassLogger("AzureBlobFileSystem"); return m_log; } }
+
         public const string SAS_FILE_NAME = "CircleSAS-2.json";
         static readonly TimeSpan LEASE_TIME = TimeSpan.FromSeconds(60);
 
@@ -90,6 +92,7 @@ namespace NorneVio
             }
             catch (Exception ex)
             {
+                EH.StdLogException(log, ex, ReflectionHelper.PrintNameVal(() => m_circleID, false));
                 ret.Failed(string.Format("Unable to provision the circle's storage: {0}", ex.Message));
             }
             return ret;
@@ -139,6 +142,7 @@ namespace NorneVio
             }
             catch (Exception ex)
             {
+                EH.StdLogException(log, ex, ReflectionHelper.PrintNameVal(() => remoteFileName, false));
                 File.Delete(localFile);
                 ret.Failed(string.Format("Unable to download '{0}': {1}", remoteFileName, ex.Message));
             }
@@ -156,8 +160,9 @@ namespace NorneVio
                 await m_container.GetBlockBlobReference(remoteFileName).UploadFromFileAsync(sourceFileName, null, null, null, cancelTokenSource.Token);
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                EH.StdLogException(log, ex, ReflectionHelper.PrintNameVal(() => remoteFileName, false));
                 return false;
             }
         }
@@ -179,8 +184,9 @@ namespace NorneVio
                 await from.DeleteAsync();
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                EH.StdLogException(log, ex, ReflectionHelper.PrintNameVal(() => remoteFromFileName, false), ReflectionHelper.PrintNameVal(() => remoteToFileName, false));
                 return false;
             }
         }
@@ -191,8 +197,9 @@ namespace NorneVio
             {
                 return await m_container.GetBlockBlobReference(fileName).DeleteIfExistsAsync();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                EH.StdLogException(log, ex, ReflectionHelper.PrintNameVal(() => fileName, false));
                 return false;
             }
         }
@@ -213,6 +220,7 @@ namespace NorneVio
             }
             catch (Exception ex)
             {
+                EH.StdLogException(log, ex, ReflectionHelper.PrintNameVal(() => remoteFileName, false));
                 ret.Failed(string.Format("Unable to lease '{0}': {1}", remoteFileName, ex.Message));
             }
             return ret;
@@ -232,6 +240,7 @@ namespace NorneVio
             }
             catch (Exception ex)
             {
+                EH.StdLogException(log, ex, ReflectionHelper.PrintNameVal(() => remoteFileName, false));
                 ret.Failed(string.Format("Unable to release the lease on '{0}': {1}", remoteFileName, ex.Message));
             }
             return ret;
@@ -267,6 +276,7 @@ namespace NorneVio
             }
             catch (Exception ex)
             {
+                EH.StdLogException(log, ex, ReflectionHelper.PrintNameVal(() => remoteFileName, false));
                 ret.Failed(string.Format("Unable to upload '{0}' under its lease: {1}", remoteFileName, ex.Message));
             }
             await ReleaseLease(remoteFileName);

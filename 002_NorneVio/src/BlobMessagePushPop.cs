@@ -15,6 +15,8 @@ namespace NorneVio
     /// </summary>
     public class BlobMessagePushPop : IMessagePushPop
     {
+        private static IPALog m_log; private static IPALog log { get { if (m_log == null) m_log = Logging.GetClassLogger("BlobMessagePushPop"); return m_log; } }
+
         public const string MESSAGE_PREFIX = "rtm/";
         const string META_OBJNAME = "objname";
         const string META_SENDER = "sender";
@@ -105,8 +107,9 @@ namespace NorneVio
                 }
                 Online = true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                EH.StdLogException(log, ex, ReflectionHelper.PrintNameVal(() => m_userID, false));
                 Online = false;
             }
             return found;
