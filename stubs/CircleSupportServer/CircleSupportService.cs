@@ -1,6 +1,6 @@
 // Stand-in for the real CircleSupport.asmx web service: the operations the jobs call so far, with
 // tokens, circles, invites and verification requests kept in memory and each circle's container
-// created in the blob service. The rest fault with "not implemented in the stand-in".
+// created in the blob service. The rest fault; DoWebStuff's with "not implemented in the stand-in".
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
 using System.ServiceModel;
@@ -48,10 +48,6 @@ namespace CircleSupportServer
             return token != null && m_tokens.TryGetValue(token, out issuedFor) && string.Equals(issuedFor, customerID, StringComparison.OrdinalIgnoreCase);
         }
 
-        public string HelloWorld() { return "Hello World"; }
-
-        public DateTime GetServerTime() { return DateTime.UtcNow; }
-
         public string GenerateToken(string customerId, string appKey)
         {
             string key;
@@ -60,17 +56,6 @@ namespace CircleSupportServer
             var token = Guid.NewGuid().ToString("N");
             m_tokens[token] = customerId;
             return token;
-        }
-
-        /// <summary>
-        /// The customer the token was issued for, if that customer's app key is appKey; else empty.
-        /// </summary>
-        public string ValidateToken(string appKey, string token)
-        {
-            string customer;
-            if (token != null && m_tokens.TryGetValue(token, out customer) && m_appKeys.TryGetValue(customer, out var key) && key == appKey)
-                return customer;
-            return string.Empty;
         }
 
         /// <summary>
@@ -167,9 +152,6 @@ namespace CircleSupportServer
             return JsonConvert.SerializeObject(ret);
         }
 
-        public string CreateCircle(string ownerUserID, string ownerPublicKey, string circlePublicKey, string customerID, string customerAuthToken) { throw NotHere(); }
-        public string JoinCircleByName(string circleContainerName, string userID, bool bReadAccess, bool bWriteAccess) { throw NotHere(); }
-
         /// <summary>
         /// The circle's SAS, for a device of the circle: its owner or a joiner whose verification
         /// the circle completed.
@@ -183,10 +165,6 @@ namespace CircleSupportServer
                 throw new FaultException("the device is not a member of the circle");
             return CircleSasJson(m_blobClient.GetContainerReference(circle.ContainerName));
         }
-
-        public string GetPublicKey(string id) { throw NotHere(); }
-        public string GetInviteDetails(string inviteID) { throw NotHere(); }
-        public string GetInviteEvents(string inviteID) { throw NotHere(); }
 
         /// <summary>
         /// The public key of the invite's circle (dtoResult, StringData1): the invitee encrypts
@@ -205,8 +183,6 @@ namespace CircleSupportServer
                 ret.Failed("unknown invite");
             return JsonConvert.SerializeObject(ret);
         }
-
-        public string RequestVerification(string inviteID, string authCode, string deviceProfileID, string inviteePublicKey) { throw NotHere(); }
 
         /// <summary>
         /// Queues the invitee's request on the circle's auth queue for one of its devices to
@@ -240,8 +216,6 @@ namespace CircleSupportServer
             }
             return JsonConvert.SerializeObject(ret);
         }
-
-        public string PullAuthVerificationRequest(string authQueueName) { throw NotHere(); }
 
         /// <summary>
         /// The next unlocked message of the circle's auth queue, locked for the puller: a
@@ -283,17 +257,11 @@ namespace CircleSupportServer
             return JsonConvert.SerializeObject(ret);
         }
 
-        public string GetCircleKey(string inviteID) { throw NotHere(); }
-        public void DeleteCircleKey(string inviteID) { throw NotHere(); }
-
         public void DeleteInvite(string inviteID)
         {
             if (inviteID != null)
                 m_invites.TryRemove(inviteID, out _);
         }
-
-        public void AddCircleOwner(string ownerID, string circleID) { throw NotHere(); }
-        public void ClearQueue(string circleID, string customerID) { throw NotHere(); }
 
         /// <summary>
         /// dtoResult with the request's RAVStatus in ObjectData1.
@@ -328,12 +296,6 @@ namespace CircleSupportServer
                 }
             }
         }
-        public PeerStatus[] OnlineStatus(string circleID, string customerID) { throw NotHere(); }
-        public string StorePublicKey(string deviceID, string publicKey) { throw NotHere(); }
-        public string GetEncryptedMessages(string deviceID, int sinceMsgID) { throw NotHere(); }
-        public string SendEncryptedMessage(string deviceID, string jsonMsgToSend) { throw NotHere(); }
-        public string DoWebStuffWithCheck(string circleid, string data, byte[] signed) { throw NotHere(); }
-        public string DownloadRequest(string name, string email, string phone) { throw NotHere(); }
 
         CircleRecord CircleOfQueue(string authQueueName)
         {
