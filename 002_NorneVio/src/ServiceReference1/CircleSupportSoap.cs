@@ -218,10 +218,6 @@ namespace ServiceReference1 {
         
         public HelloWorldRequest() {
         }
-        
-        public HelloWorldRequest(ServiceReference1.HelloWorldRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -245,10 +241,6 @@ namespace ServiceReference1 {
         
         public HelloWorldResponse() {
         }
-        
-        public HelloWorldResponse(ServiceReference1.HelloWorldResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -262,10 +254,6 @@ namespace ServiceReference1 {
         
         public HelloWorldResponseBody() {
         }
-        
-        public HelloWorldResponseBody(string HelloWorldResult) {
-            this.HelloWorldResult = HelloWorldResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -278,10 +266,6 @@ namespace ServiceReference1 {
         public ServiceReference1.GenerateTokenRequestBody Body;
         
         public GenerateTokenRequest() {
-        }
-        
-        public GenerateTokenRequest(ServiceReference1.GenerateTokenRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -299,11 +283,6 @@ namespace ServiceReference1 {
         
         public GenerateTokenRequestBody() {
         }
-        
-        public GenerateTokenRequestBody(string customerId, string appKey) {
-            this.customerId = customerId;
-            this.appKey = appKey;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -316,10 +295,6 @@ namespace ServiceReference1 {
         public ServiceReference1.GenerateTokenResponseBody Body;
         
         public GenerateTokenResponse() {
-        }
-        
-        public GenerateTokenResponse(ServiceReference1.GenerateTokenResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -334,10 +309,6 @@ namespace ServiceReference1 {
         
         public GenerateTokenResponseBody() {
         }
-        
-        public GenerateTokenResponseBody(string GenerateTokenResult) {
-            this.GenerateTokenResult = GenerateTokenResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -350,10 +321,6 @@ namespace ServiceReference1 {
         public ServiceReference1.ValidateTokenRequestBody Body;
         
         public ValidateTokenRequest() {
-        }
-        
-        public ValidateTokenRequest(ServiceReference1.ValidateTokenRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -371,11 +338,6 @@ namespace ServiceReference1 {
         
         public ValidateTokenRequestBody() {
         }
-        
-        public ValidateTokenRequestBody(string appKey, string token) {
-            this.appKey = appKey;
-            this.token = token;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -388,10 +350,6 @@ namespace ServiceReference1 {
         public ServiceReference1.ValidateTokenResponseBody Body;
         
         public ValidateTokenResponse() {
-        }
-        
-        public ValidateTokenResponse(ServiceReference1.ValidateTokenResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -406,10 +364,6 @@ namespace ServiceReference1 {
         
         public ValidateTokenResponseBody() {
         }
-        
-        public ValidateTokenResponseBody(string ValidateTokenResult) {
-            this.ValidateTokenResult = ValidateTokenResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -422,10 +376,6 @@ namespace ServiceReference1 {
         public ServiceReference1.CreateCircleWithIDRequestBody Body;
         
         public CreateCircleWithIDRequest() {
-        }
-        
-        public CreateCircleWithIDRequest(ServiceReference1.CreateCircleWithIDRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -455,15 +405,6 @@ namespace ServiceReference1 {
         
         public CreateCircleWithIDRequestBody() {
         }
-        
-        public CreateCircleWithIDRequestBody(string ownerUserID, string circleID, string ownerPublicKey, string circlePublicKey, string customerID, string customerAuthToken) {
-            this.ownerUserID = ownerUserID;
-            this.circleID = circleID;
-            this.ownerPublicKey = ownerPublicKey;
-            this.circlePublicKey = circlePublicKey;
-            this.customerID = customerID;
-            this.customerAuthToken = customerAuthToken;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -476,10 +417,6 @@ namespace ServiceReference1 {
         public ServiceReference1.CreateCircleWithIDResponseBody Body;
         
         public CreateCircleWithIDResponse() {
-        }
-        
-        public CreateCircleWithIDResponse(ServiceReference1.CreateCircleWithIDResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -494,10 +431,6 @@ namespace ServiceReference1 {
         
         public CreateCircleWithIDResponseBody() {
         }
-        
-        public CreateCircleWithIDResponseBody(string CreateCircleWithIDResult) {
-            this.CreateCircleWithIDResult = CreateCircleWithIDResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -510,10 +443,6 @@ namespace ServiceReference1 {
         public ServiceReference1.CreateCircleRequestBody Body;
         
         public CreateCircleRequest() {
-        }
-        
-        public CreateCircleRequest(ServiceReference1.CreateCircleRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -540,14 +469,6 @@ namespace ServiceReference1 {
         
         public CreateCircleRequestBody() {
         }
-        
-        public CreateCircleRequestBody(string ownerUserID, string ownerPublicKey, string circlePublicKey, string customerID, string customerAuthToken) {
-            this.ownerUserID = ownerUserID;
-            this.ownerPublicKey = ownerPublicKey;
-            this.circlePublicKey = circlePublicKey;
-            this.customerID = customerID;
-            this.customerAuthToken = customerAuthToken;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -560,10 +481,6 @@ namespace ServiceReference1 {
         public ServiceReference1.CreateCircleResponseBody Body;
         
         public CreateCircleResponse() {
-        }
-        
-        public CreateCircleResponse(ServiceReference1.CreateCircleResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -578,10 +495,6 @@ namespace ServiceReference1 {
         
         public CreateCircleResponseBody() {
         }
-        
-        public CreateCircleResponseBody(string CreateCircleResult) {
-            this.CreateCircleResult = CreateCircleResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -594,10 +507,6 @@ namespace ServiceReference1 {
         public ServiceReference1.CircleExistsRequestBody Body;
         
         public CircleExistsRequest() {
-        }
-        
-        public CircleExistsRequest(ServiceReference1.CircleExistsRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -615,11 +524,6 @@ namespace ServiceReference1 {
         
         public CircleExistsRequestBody() {
         }
-        
-        public CircleExistsRequestBody(string circleID, string customerID) {
-            this.circleID = circleID;
-            this.customerID = customerID;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -632,10 +536,6 @@ namespace ServiceReference1 {
         public ServiceReference1.CircleExistsResponseBody Body;
         
         public CircleExistsResponse() {
-        }
-        
-        public CircleExistsResponse(ServiceReference1.CircleExistsResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -650,10 +550,6 @@ namespace ServiceReference1 {
         
         public CircleExistsResponseBody() {
         }
-        
-        public CircleExistsResponseBody(bool CircleExistsResult) {
-            this.CircleExistsResult = CircleExistsResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -666,10 +562,6 @@ namespace ServiceReference1 {
         public ServiceReference1.JoinCircleByNameRequestBody Body;
         
         public JoinCircleByNameRequest() {
-        }
-        
-        public JoinCircleByNameRequest(ServiceReference1.JoinCircleByNameRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -693,13 +585,6 @@ namespace ServiceReference1 {
         
         public JoinCircleByNameRequestBody() {
         }
-        
-        public JoinCircleByNameRequestBody(string circleContainerName, string userID, bool bReadAccess, bool bWriteAccess) {
-            this.circleContainerName = circleContainerName;
-            this.userID = userID;
-            this.bReadAccess = bReadAccess;
-            this.bWriteAccess = bWriteAccess;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -712,10 +597,6 @@ namespace ServiceReference1 {
         public ServiceReference1.JoinCircleByNameResponseBody Body;
         
         public JoinCircleByNameResponse() {
-        }
-        
-        public JoinCircleByNameResponse(ServiceReference1.JoinCircleByNameResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -730,10 +611,6 @@ namespace ServiceReference1 {
         
         public JoinCircleByNameResponseBody() {
         }
-        
-        public JoinCircleByNameResponseBody(string JoinCircleByNameResult) {
-            this.JoinCircleByNameResult = JoinCircleByNameResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -746,10 +623,6 @@ namespace ServiceReference1 {
         public ServiceReference1.JoinCircleRequestBody Body;
         
         public JoinCircleRequest() {
-        }
-        
-        public JoinCircleRequest(ServiceReference1.JoinCircleRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -776,14 +649,6 @@ namespace ServiceReference1 {
         
         public JoinCircleRequestBody() {
         }
-        
-        public JoinCircleRequestBody(string circleID, string userID, bool bReadAccess, bool bWriteAccess, string customerID) {
-            this.circleID = circleID;
-            this.userID = userID;
-            this.bReadAccess = bReadAccess;
-            this.bWriteAccess = bWriteAccess;
-            this.customerID = customerID;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -796,10 +661,6 @@ namespace ServiceReference1 {
         public ServiceReference1.JoinCircleResponseBody Body;
         
         public JoinCircleResponse() {
-        }
-        
-        public JoinCircleResponse(ServiceReference1.JoinCircleResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -814,10 +675,6 @@ namespace ServiceReference1 {
         
         public JoinCircleResponseBody() {
         }
-        
-        public JoinCircleResponseBody(string JoinCircleResult) {
-            this.JoinCircleResult = JoinCircleResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -830,10 +687,6 @@ namespace ServiceReference1 {
         public ServiceReference1.GetPublicKeyRequestBody Body;
         
         public GetPublicKeyRequest() {
-        }
-        
-        public GetPublicKeyRequest(ServiceReference1.GetPublicKeyRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -848,10 +701,6 @@ namespace ServiceReference1 {
         
         public GetPublicKeyRequestBody() {
         }
-        
-        public GetPublicKeyRequestBody(string id) {
-            this.id = id;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -864,10 +713,6 @@ namespace ServiceReference1 {
         public ServiceReference1.GetPublicKeyResponseBody Body;
         
         public GetPublicKeyResponse() {
-        }
-        
-        public GetPublicKeyResponse(ServiceReference1.GetPublicKeyResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -882,10 +727,6 @@ namespace ServiceReference1 {
         
         public GetPublicKeyResponseBody() {
         }
-        
-        public GetPublicKeyResponseBody(string GetPublicKeyResult) {
-            this.GetPublicKeyResult = GetPublicKeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -898,10 +739,6 @@ namespace ServiceReference1 {
         public ServiceReference1.GetInviteDetailsRequestBody Body;
         
         public GetInviteDetailsRequest() {
-        }
-        
-        public GetInviteDetailsRequest(ServiceReference1.GetInviteDetailsRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -916,10 +753,6 @@ namespace ServiceReference1 {
         
         public GetInviteDetailsRequestBody() {
         }
-        
-        public GetInviteDetailsRequestBody(string inviteID) {
-            this.inviteID = inviteID;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -932,10 +765,6 @@ namespace ServiceReference1 {
         public ServiceReference1.GetInviteDetailsResponseBody Body;
         
         public GetInviteDetailsResponse() {
-        }
-        
-        public GetInviteDetailsResponse(ServiceReference1.GetInviteDetailsResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -950,10 +779,6 @@ namespace ServiceReference1 {
         
         public GetInviteDetailsResponseBody() {
         }
-        
-        public GetInviteDetailsResponseBody(string GetInviteDetailsResult) {
-            this.GetInviteDetailsResult = GetInviteDetailsResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -966,10 +791,6 @@ namespace ServiceReference1 {
         public ServiceReference1.GetInviteEventsRequestBody Body;
         
         public GetInviteEventsRequest() {
-        }
-        
-        public GetInviteEventsRequest(ServiceReference1.GetInviteEventsRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -984,10 +805,6 @@ namespace ServiceReference1 {
         
         public GetInviteEventsRequestBody() {
         }
-        
-        public GetInviteEventsRequestBody(string inviteID) {
-            this.inviteID = inviteID;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1000,10 +817,6 @@ namespace ServiceReference1 {
         public ServiceReference1.GetInviteEventsResponseBody Body;
         
         public GetInviteEventsResponse() {
-        }
-        
-        public GetInviteEventsResponse(ServiceReference1.GetInviteEventsResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1018,10 +831,6 @@ namespace ServiceReference1 {
         
         public GetInviteEventsResponseBody() {
         }
-        
-        public GetInviteEventsResponseBody(string GetInviteEventsResult) {
-            this.GetInviteEventsResult = GetInviteEventsResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1034,10 +843,6 @@ namespace ServiceReference1 {
         public ServiceReference1.GetCirclePublicKeyRequestBody Body;
         
         public GetCirclePublicKeyRequest() {
-        }
-        
-        public GetCirclePublicKeyRequest(ServiceReference1.GetCirclePublicKeyRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1052,10 +857,6 @@ namespace ServiceReference1 {
         
         public GetCirclePublicKeyRequestBody() {
         }
-        
-        public GetCirclePublicKeyRequestBody(string inviteID) {
-            this.inviteID = inviteID;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1068,10 +869,6 @@ namespace ServiceReference1 {
         public ServiceReference1.GetCirclePublicKeyResponseBody Body;
         
         public GetCirclePublicKeyResponse() {
-        }
-        
-        public GetCirclePublicKeyResponse(ServiceReference1.GetCirclePublicKeyResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1086,10 +883,6 @@ namespace ServiceReference1 {
         
         public GetCirclePublicKeyResponseBody() {
         }
-        
-        public GetCirclePublicKeyResponseBody(string GetCirclePublicKeyResult) {
-            this.GetCirclePublicKeyResult = GetCirclePublicKeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1102,10 +895,6 @@ namespace ServiceReference1 {
         public ServiceReference1.RequestVerificationRequestBody Body;
         
         public RequestVerificationRequest() {
-        }
-        
-        public RequestVerificationRequest(ServiceReference1.RequestVerificationRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1129,13 +918,6 @@ namespace ServiceReference1 {
         
         public RequestVerificationRequestBody() {
         }
-        
-        public RequestVerificationRequestBody(string inviteID, string authCode, string deviceProfileID, string inviteePublicKey) {
-            this.inviteID = inviteID;
-            this.authCode = authCode;
-            this.deviceProfileID = deviceProfileID;
-            this.inviteePublicKey = inviteePublicKey;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1148,10 +930,6 @@ namespace ServiceReference1 {
         public ServiceReference1.RequestVerificationResponseBody Body;
         
         public RequestVerificationResponse() {
-        }
-        
-        public RequestVerificationResponse(ServiceReference1.RequestVerificationResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1166,10 +944,6 @@ namespace ServiceReference1 {
         
         public RequestVerificationResponseBody() {
         }
-        
-        public RequestVerificationResponseBody(string RequestVerificationResult) {
-            this.RequestVerificationResult = RequestVerificationResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1182,10 +956,6 @@ namespace ServiceReference1 {
         public ServiceReference1.RequestVerification2RequestBody Body;
         
         public RequestVerification2Request() {
-        }
-        
-        public RequestVerification2Request(ServiceReference1.RequestVerification2RequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1212,14 +982,6 @@ namespace ServiceReference1 {
         
         public RequestVerification2RequestBody() {
         }
-        
-        public RequestVerification2RequestBody(string inviteID, string authCode, string deviceProfileID, string inviteePublicKey, string customerCode) {
-            this.inviteID = inviteID;
-            this.authCode = authCode;
-            this.deviceProfileID = deviceProfileID;
-            this.inviteePublicKey = inviteePublicKey;
-            this.customerCode = customerCode;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1232,10 +994,6 @@ namespace ServiceReference1 {
         public ServiceReference1.RequestVerification2ResponseBody Body;
         
         public RequestVerification2Response() {
-        }
-        
-        public RequestVerification2Response(ServiceReference1.RequestVerification2ResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1250,10 +1008,6 @@ namespace ServiceReference1 {
         
         public RequestVerification2ResponseBody() {
         }
-        
-        public RequestVerification2ResponseBody(string RequestVerification2Result) {
-            this.RequestVerification2Result = RequestVerification2Result;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1266,10 +1020,6 @@ namespace ServiceReference1 {
         public ServiceReference1.PullAuthVerificationRequestRequestBody Body;
         
         public PullAuthVerificationRequestRequest() {
-        }
-        
-        public PullAuthVerificationRequestRequest(ServiceReference1.PullAuthVerificationRequestRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1284,10 +1034,6 @@ namespace ServiceReference1 {
         
         public PullAuthVerificationRequestRequestBody() {
         }
-        
-        public PullAuthVerificationRequestRequestBody(string authQueueName) {
-            this.authQueueName = authQueueName;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1300,10 +1046,6 @@ namespace ServiceReference1 {
         public ServiceReference1.PullAuthVerificationRequestResponseBody Body;
         
         public PullAuthVerificationRequestResponse() {
-        }
-        
-        public PullAuthVerificationRequestResponse(ServiceReference1.PullAuthVerificationRequestResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1318,10 +1060,6 @@ namespace ServiceReference1 {
         
         public PullAuthVerificationRequestResponseBody() {
         }
-        
-        public PullAuthVerificationRequestResponseBody(string PullAuthVerificationRequestResult) {
-            this.PullAuthVerificationRequestResult = PullAuthVerificationRequestResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1334,10 +1072,6 @@ namespace ServiceReference1 {
         public ServiceReference1.PullAuthVerificationRequest2RequestBody Body;
         
         public PullAuthVerificationRequest2Request() {
-        }
-        
-        public PullAuthVerificationRequest2Request(ServiceReference1.PullAuthVerificationRequest2RequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1355,11 +1089,6 @@ namespace ServiceReference1 {
         
         public PullAuthVerificationRequest2RequestBody() {
         }
-        
-        public PullAuthVerificationRequest2RequestBody(string authQueueName, string pullerDeviceProfileId) {
-            this.authQueueName = authQueueName;
-            this.pullerDeviceProfileId = pullerDeviceProfileId;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1372,10 +1101,6 @@ namespace ServiceReference1 {
         public ServiceReference1.PullAuthVerificationRequest2ResponseBody Body;
         
         public PullAuthVerificationRequest2Response() {
-        }
-        
-        public PullAuthVerificationRequest2Response(ServiceReference1.PullAuthVerificationRequest2ResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1390,10 +1115,6 @@ namespace ServiceReference1 {
         
         public PullAuthVerificationRequest2ResponseBody() {
         }
-        
-        public PullAuthVerificationRequest2ResponseBody(string PullAuthVerificationRequest2Result) {
-            this.PullAuthVerificationRequest2Result = PullAuthVerificationRequest2Result;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1406,10 +1127,6 @@ namespace ServiceReference1 {
         public ServiceReference1.GetCircleKeyRequestBody Body;
         
         public GetCircleKeyRequest() {
-        }
-        
-        public GetCircleKeyRequest(ServiceReference1.GetCircleKeyRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1424,10 +1141,6 @@ namespace ServiceReference1 {
         
         public GetCircleKeyRequestBody() {
         }
-        
-        public GetCircleKeyRequestBody(string inviteID) {
-            this.inviteID = inviteID;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1440,10 +1153,6 @@ namespace ServiceReference1 {
         public ServiceReference1.GetCircleKeyResponseBody Body;
         
         public GetCircleKeyResponse() {
-        }
-        
-        public GetCircleKeyResponse(ServiceReference1.GetCircleKeyResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1458,10 +1167,6 @@ namespace ServiceReference1 {
         
         public GetCircleKeyResponseBody() {
         }
-        
-        public GetCircleKeyResponseBody(string GetCircleKeyResult) {
-            this.GetCircleKeyResult = GetCircleKeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1474,10 +1179,6 @@ namespace ServiceReference1 {
         public ServiceReference1.DeleteCircleKeyRequestBody Body;
         
         public DeleteCircleKeyRequest() {
-        }
-        
-        public DeleteCircleKeyRequest(ServiceReference1.DeleteCircleKeyRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1492,10 +1193,6 @@ namespace ServiceReference1 {
         
         public DeleteCircleKeyRequestBody() {
         }
-        
-        public DeleteCircleKeyRequestBody(string inviteID) {
-            this.inviteID = inviteID;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1508,10 +1205,6 @@ namespace ServiceReference1 {
         public ServiceReference1.DeleteCircleKeyResponseBody Body;
         
         public DeleteCircleKeyResponse() {
-        }
-        
-        public DeleteCircleKeyResponse(ServiceReference1.DeleteCircleKeyResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1536,10 +1229,6 @@ namespace ServiceReference1 {
         
         public DeleteInviteRequest() {
         }
-        
-        public DeleteInviteRequest(ServiceReference1.DeleteInviteRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1553,10 +1242,6 @@ namespace ServiceReference1 {
         
         public DeleteInviteRequestBody() {
         }
-        
-        public DeleteInviteRequestBody(string inviteID) {
-            this.inviteID = inviteID;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1569,10 +1254,6 @@ namespace ServiceReference1 {
         public ServiceReference1.DeleteInviteResponseBody Body;
         
         public DeleteInviteResponse() {
-        }
-        
-        public DeleteInviteResponse(ServiceReference1.DeleteInviteResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1597,10 +1278,6 @@ namespace ServiceReference1 {
         
         public AddCircleOwnerRequest() {
         }
-        
-        public AddCircleOwnerRequest(ServiceReference1.AddCircleOwnerRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1617,11 +1294,6 @@ namespace ServiceReference1 {
         
         public AddCircleOwnerRequestBody() {
         }
-        
-        public AddCircleOwnerRequestBody(string ownerID, string circleID) {
-            this.ownerID = ownerID;
-            this.circleID = circleID;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1634,10 +1306,6 @@ namespace ServiceReference1 {
         public ServiceReference1.AddCircleOwnerResponseBody Body;
         
         public AddCircleOwnerResponse() {
-        }
-        
-        public AddCircleOwnerResponse(ServiceReference1.AddCircleOwnerResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1662,10 +1330,6 @@ namespace ServiceReference1 {
         
         public ClearQueueRequest() {
         }
-        
-        public ClearQueueRequest(ServiceReference1.ClearQueueRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1682,11 +1346,6 @@ namespace ServiceReference1 {
         
         public ClearQueueRequestBody() {
         }
-        
-        public ClearQueueRequestBody(string circleID, string customerID) {
-            this.circleID = circleID;
-            this.customerID = customerID;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1699,10 +1358,6 @@ namespace ServiceReference1 {
         public ServiceReference1.ClearQueueResponseBody Body;
         
         public ClearQueueResponse() {
-        }
-        
-        public ClearQueueResponse(ServiceReference1.ClearQueueResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1727,10 +1382,6 @@ namespace ServiceReference1 {
         
         public GetRAVStatusRequest() {
         }
-        
-        public GetRAVStatusRequest(ServiceReference1.GetRAVStatusRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1743,10 +1394,6 @@ namespace ServiceReference1 {
         public string ravID;
         
         public GetRAVStatusRequestBody() {
-        }
-        
-        public GetRAVStatusRequestBody(string ravID) {
-            this.ravID = ravID;
         }
     }
     
@@ -1761,10 +1408,6 @@ namespace ServiceReference1 {
         
         public GetRAVStatusResponse() {
         }
-        
-        public GetRAVStatusResponse(ServiceReference1.GetRAVStatusResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1778,10 +1421,6 @@ namespace ServiceReference1 {
         
         public GetRAVStatusResponseBody() {
         }
-        
-        public GetRAVStatusResponseBody(string GetRAVStatusResult) {
-            this.GetRAVStatusResult = GetRAVStatusResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1794,10 +1433,6 @@ namespace ServiceReference1 {
         public ServiceReference1.AbandonVerificationRequestBody Body;
         
         public AbandonVerificationRequest() {
-        }
-        
-        public AbandonVerificationRequest(ServiceReference1.AbandonVerificationRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1815,11 +1450,6 @@ namespace ServiceReference1 {
         
         public AbandonVerificationRequestBody() {
         }
-        
-        public AbandonVerificationRequestBody(string inviteID, string lockToken) {
-            this.inviteID = inviteID;
-            this.lockToken = lockToken;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1832,10 +1462,6 @@ namespace ServiceReference1 {
         public ServiceReference1.AbandonVerificationResponseBody Body;
         
         public AbandonVerificationResponse() {
-        }
-        
-        public AbandonVerificationResponse(ServiceReference1.AbandonVerificationResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1860,10 +1486,6 @@ namespace ServiceReference1 {
         
         public OnlineStatusRequest() {
         }
-        
-        public OnlineStatusRequest(ServiceReference1.OnlineStatusRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1880,11 +1502,6 @@ namespace ServiceReference1 {
         
         public OnlineStatusRequestBody() {
         }
-        
-        public OnlineStatusRequestBody(string circleID, string customerID) {
-            this.circleID = circleID;
-            this.customerID = customerID;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1897,10 +1514,6 @@ namespace ServiceReference1 {
         public ServiceReference1.OnlineStatusResponseBody Body;
         
         public OnlineStatusResponse() {
-        }
-        
-        public OnlineStatusResponse(ServiceReference1.OnlineStatusResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1915,10 +1528,6 @@ namespace ServiceReference1 {
         
         public OnlineStatusResponseBody() {
         }
-        
-        public OnlineStatusResponseBody(ServiceReference1.PeerStatus[] OnlineStatusResult) {
-            this.OnlineStatusResult = OnlineStatusResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1931,10 +1540,6 @@ namespace ServiceReference1 {
         public ServiceReference1.StorePublicKeyRequestBody Body;
         
         public StorePublicKeyRequest() {
-        }
-        
-        public StorePublicKeyRequest(ServiceReference1.StorePublicKeyRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1952,11 +1557,6 @@ namespace ServiceReference1 {
         
         public StorePublicKeyRequestBody() {
         }
-        
-        public StorePublicKeyRequestBody(string deviceID, string publicKey) {
-            this.deviceID = deviceID;
-            this.publicKey = publicKey;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1969,10 +1569,6 @@ namespace ServiceReference1 {
         public ServiceReference1.StorePublicKeyResponseBody Body;
         
         public StorePublicKeyResponse() {
-        }
-        
-        public StorePublicKeyResponse(ServiceReference1.StorePublicKeyResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -1987,10 +1583,6 @@ namespace ServiceReference1 {
         
         public StorePublicKeyResponseBody() {
         }
-        
-        public StorePublicKeyResponseBody(string StorePublicKeyResult) {
-            this.StorePublicKeyResult = StorePublicKeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2003,10 +1595,6 @@ namespace ServiceReference1 {
         public ServiceReference1.GetEncryptedMessagesRequestBody Body;
         
         public GetEncryptedMessagesRequest() {
-        }
-        
-        public GetEncryptedMessagesRequest(ServiceReference1.GetEncryptedMessagesRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -2024,11 +1612,6 @@ namespace ServiceReference1 {
         
         public GetEncryptedMessagesRequestBody() {
         }
-        
-        public GetEncryptedMessagesRequestBody(string deviceID, int sinceMsgID) {
-            this.deviceID = deviceID;
-            this.sinceMsgID = sinceMsgID;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2041,10 +1624,6 @@ namespace ServiceReference1 {
         public ServiceReference1.GetEncryptedMessagesResponseBody Body;
         
         public GetEncryptedMessagesResponse() {
-        }
-        
-        public GetEncryptedMessagesResponse(ServiceReference1.GetEncryptedMessagesResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -2059,10 +1638,6 @@ namespace ServiceReference1 {
         
         public GetEncryptedMessagesResponseBody() {
         }
-        
-        public GetEncryptedMessagesResponseBody(string GetEncryptedMessagesResult) {
-            this.GetEncryptedMessagesResult = GetEncryptedMessagesResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2075,10 +1650,6 @@ namespace ServiceReference1 {
         public ServiceReference1.SendEncryptedMessageRequestBody Body;
         
         public SendEncryptedMessageRequest() {
-        }
-        
-        public SendEncryptedMessageRequest(ServiceReference1.SendEncryptedMessageRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -2096,11 +1667,6 @@ namespace ServiceReference1 {
         
         public SendEncryptedMessageRequestBody() {
         }
-        
-        public SendEncryptedMessageRequestBody(string deviceID, string jsonMsgToSend) {
-            this.deviceID = deviceID;
-            this.jsonMsgToSend = jsonMsgToSend;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2113,10 +1679,6 @@ namespace ServiceReference1 {
         public ServiceReference1.SendEncryptedMessageResponseBody Body;
         
         public SendEncryptedMessageResponse() {
-        }
-        
-        public SendEncryptedMessageResponse(ServiceReference1.SendEncryptedMessageResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -2131,10 +1693,6 @@ namespace ServiceReference1 {
         
         public SendEncryptedMessageResponseBody() {
         }
-        
-        public SendEncryptedMessageResponseBody(string SendEncryptedMessageResult) {
-            this.SendEncryptedMessageResult = SendEncryptedMessageResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2147,10 +1705,6 @@ namespace ServiceReference1 {
         public ServiceReference1.DoWebStuffWithCheckRequestBody Body;
         
         public DoWebStuffWithCheckRequest() {
-        }
-        
-        public DoWebStuffWithCheckRequest(ServiceReference1.DoWebStuffWithCheckRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -2171,12 +1725,6 @@ namespace ServiceReference1 {
         
         public DoWebStuffWithCheckRequestBody() {
         }
-        
-        public DoWebStuffWithCheckRequestBody(string circleid, string data, byte[] signed) {
-            this.circleid = circleid;
-            this.data = data;
-            this.signed = signed;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2189,10 +1737,6 @@ namespace ServiceReference1 {
         public ServiceReference1.DoWebStuffWithCheckResponseBody Body;
         
         public DoWebStuffWithCheckResponse() {
-        }
-        
-        public DoWebStuffWithCheckResponse(ServiceReference1.DoWebStuffWithCheckResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -2207,10 +1751,6 @@ namespace ServiceReference1 {
         
         public DoWebStuffWithCheckResponseBody() {
         }
-        
-        public DoWebStuffWithCheckResponseBody(string DoWebStuffWithCheckResult) {
-            this.DoWebStuffWithCheckResult = DoWebStuffWithCheckResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2223,10 +1763,6 @@ namespace ServiceReference1 {
         public ServiceReference1.DoWebStuffRequestBody Body;
         
         public DoWebStuffRequest() {
-        }
-        
-        public DoWebStuffRequest(ServiceReference1.DoWebStuffRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -2244,11 +1780,6 @@ namespace ServiceReference1 {
         
         public DoWebStuffRequestBody() {
         }
-        
-        public DoWebStuffRequestBody(string circleid, string data) {
-            this.circleid = circleid;
-            this.data = data;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2261,10 +1792,6 @@ namespace ServiceReference1 {
         public ServiceReference1.DoWebStuffResponseBody Body;
         
         public DoWebStuffResponse() {
-        }
-        
-        public DoWebStuffResponse(ServiceReference1.DoWebStuffResponseBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -2279,10 +1806,6 @@ namespace ServiceReference1 {
         
         public DoWebStuffResponseBody() {
         }
-        
-        public DoWebStuffResponseBody(string DoWebStuffResult) {
-            this.DoWebStuffResult = DoWebStuffResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2295,10 +1818,6 @@ namespace ServiceReference1 {
         public ServiceReference1.DownloadRequestRequestBody Body;
         
         public DownloadRequestRequest() {
-        }
-        
-        public DownloadRequestRequest(ServiceReference1.DownloadRequestRequestBody Body) {
-            this.Body = Body;
         }
     }
     
@@ -2319,12 +1838,6 @@ namespace ServiceReference1 {
         
         public DownloadRequestRequestBody() {
         }
-        
-        public DownloadRequestRequestBody(string name, string email, string phone) {
-            this.name = name;
-            this.email = email;
-            this.phone = phone;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2338,10 +1851,6 @@ namespace ServiceReference1 {
         
         public DownloadRequestResponse() {
         }
-        
-        public DownloadRequestResponse(ServiceReference1.DownloadRequestResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2354,10 +1863,6 @@ namespace ServiceReference1 {
         public string DownloadRequestResult;
         
         public DownloadRequestResponseBody() {
-        }
-        
-        public DownloadRequestResponseBody(string DownloadRequestResult) {
-            this.DownloadRequestResult = DownloadRequestResult;
         }
     }
 }
