@@ -58,7 +58,7 @@ public class MembersKeysTests
             // but not for a topic B's member is not in.
             var asked = hostA.TopicCreate("J15 asked", "", FendaDorConfig.DeviceProfileID, false, (int)TopicType.NormalTopic, null);
             var other = hostA.TopicCreate("J15 other", "", FendaDorConfig.DeviceProfileID, false, (int)TopicType.NormalTopic, null);
-            Eventually(() => Checked(() => hostB.GetMergedTopicByID(asked.ID) != null));
+            Eventually(() => Checked(() => hostB.GetMergedTopicByID(asked.ID) != null && hostB.GetMergedTopicByID(other.ID) != null));
             dynamic join = Activator.CreateInstance(((object)hostB).GetType().Assembly.GetType("NorneVio.TopicMemberManage"));
             join.Action = (dynamic)peer.Enum(MemberManageAction.MEMBER_ADD);
             join.TopicIDs = new List<string> { asked.ID };
