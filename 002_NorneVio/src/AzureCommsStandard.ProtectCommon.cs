@@ -187,17 +187,19 @@ namespace NorneVio
                         return ret;
                     }
 
-                    string decryptedStr = DecryptAESBase64ToString(aesFile, msg.MarkupText, host);
-                    if (decryptedStr != null)
+                    // The fields are set only once all three are decrypted, so a failure leaves the
+                    // message whole and still encrypted.
+                    string decryptedMarkup = DecryptAESBase64ToString(aesFile, msg.MarkupText, host);
+                    if (decryptedMarkup != null)
                     {
-                        msg.MarkupText = decryptedStr;
-                        decryptedStr = DecryptAESBase64ToString(aesFile, msg.Base64Data, host);
-                        if (decryptedStr != null)
+                        string decryptedBase64 = DecryptAESBase64ToString(aesFile, msg.Base64Data, host);
+                        if (decryptedBase64 != null)
                         {
-                            msg.Base64Data = decryptedStr;
-                            decryptedStr = DecryptAESBase64ToString(aesFile, msg.AdditionalDataJson, host);
+                            string decryptedStr = DecryptAESBase64ToString(aesFile, msg.AdditionalDataJson, host);
                             if (decryptedStr != null)
                             {
+                                msg.MarkupText = decryptedMarkup;
+                                msg.Base64Data = decryptedBase64;
                                 msg.AdditionalDataJson = decryptedStr;
                                 msg.Encrypted = false;
                                 ret = true;

@@ -122,9 +122,16 @@ namespace NorneVio
           }
           catch (Exception ex)
           {
-            // A read or parse failure is logged and handled like a missing file, so the file gets
-            // overwritten with defaults below.
+            // A read or parse failure is logged and handled like a corrupt file below.
             EH.StdLogException(log, ex, ReflectionHelper.PrintNameVal(() => jsonPath, false));
+          }
+
+          if (!loaded && File.Exists(jsonPath) && Path.GetExtension(jsonPath) != ".bak")
+          {
+            // A file that does not load is read from its backup, which keeps the last good save;
+            // defaults are written below only when the backup does not load either.
+            loadedObject = LoadOrNew(ref loaded, ref loadedObject, Path.ChangeExtension(jsonPath, "bak"));
+            loadedObject.SetJsonFilePath(jsonPath);
           }
 
           if (!loaded)
@@ -153,8 +160,8 @@ namespace NorneVio
             {
                 bool saveIt = false;
 
-                // The mutex only covers the existence check, and Save takes the same named mutex
-                // afterwards, so another writer can create the file in between.
+                // The mutex covers the existence check and the save, which takes the same named
+                // mutex again on this thread, so no other writer creates the file in between.
                 using (new PaMutex(JsonFilePath, PaConstants.Threading.MUTEX_SHORT_WAIT, true))
                 {
                     Paths.EnsureFolderExistsForFile(JsonFilePath);
@@ -163,11 +170,10 @@ namespace NorneVio
                     {
                         saveIt = true;
                     }
-                }
 
-                // Save is called outside the using block, so the mutex is not held while it runs.
-                if (saveIt)
-                    Save();
+                    if (saveIt)
+                        Save();
+                }
 
                 // True means no exception was thrown, even when nothing had to be saved.
                 result = true;

@@ -278,15 +278,14 @@ namespace NorneVio
         }
 
         /// <summary>
-        /// Joins entries oldest first and stops once the text passes logSize characters, so the
-        /// result can go one entry over the limit. Despite the name, the entries it returns are the
-        /// oldest, not the newest.
+        /// Joins entries newest first and stops once the text passes logSize characters, so the
+        /// result can go one entry over the limit.
         /// </summary>
         private static string GetMostRecentEntriesFromWorkList(int logSize, DateString[] workList)
         {
             string result;
             StringBuilder b = new StringBuilder(logSize);
-            for (int i = 0; i < workList.Length; i++)
+            for (int i = workList.Length - 1; i >= 0; i--)
             {
                 b.AppendFormat("{0}" + Environment.NewLine, workList[i].ToString());
                 if (b.Length > logSize)

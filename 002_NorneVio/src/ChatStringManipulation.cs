@@ -37,7 +37,7 @@ namespace NorneVio
                             List<Tuple<string, string>> urlRegexs = new List<Tuple<string, string>>();
                             urlRegexs.Add(new Tuple<string, string>(@"(?<!(?:href='|<a[^>]*>))(http|https|ftp|ftps)://([\w+?\.\w+])+([a-zA-Z0-9\~\!\@\#\$\%\^\&amp;\*\(\)_\-\=\+\\\/\?\.\:\;\'\,]*)?", "<a href='"));
 
-                            urlRegexs.Add(new Tuple<string, string>(@"\b[A-Za-z0-9._%-]+@[A-Za-z0-9.-]+\.[A-Za-z]{2,4}\b", @"<a class='pa-mailto' href='mailto:"));
+                            urlRegexs.Add(new Tuple<string, string>(@"(?<!(?:href='|<a[^>]*>)[^<]*)\b[A-Za-z0-9._%-]+@[A-Za-z0-9.-]+\.[A-Za-z]{2,4}\b", @"<a class='pa-mailto' href='mailto:"));
 
                             foreach (Tuple<string, string> urlRegexPair in urlRegexs)
                             {

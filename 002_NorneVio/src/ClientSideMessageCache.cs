@@ -70,7 +70,12 @@ namespace NorneVio
             }
             set
             {
-                m_CurrentMessages = value;
+                // The list is refilled, not replaced, since it is also the lock.
+                lock (m_CurrentMessages)
+                {
+                    m_CurrentMessages.Clear();
+                    m_CurrentMessages.AddRange(value);
+                }
             }
         }
 
@@ -102,13 +107,16 @@ namespace NorneVio
                 if (Host.PaSql == null)
                 { // could be null due to database corruption, or what not, let the rest of the app keep working
                     log.WarnFormat("{0} PaSqlHost was null", new StackFrame().GetMethod().Name);
-                    m_CurrentMessages = new List<ChatEntryForJS>();
+                    CurrentMessages = new List<ChatEntryForJS>();
                 }
                 else
                 {
                     var msgs = Host.PaSql.GetMessagesFillOutMasterProfileDetails(Host.PaSql, topicId, msgTypes, et, objectPath, contextId, msgSubTypes, pagedResultInfo);
-                    m_CurrentMessages.AddRange(msgs);
-                    m_SeenMessages.UnionWith(msgs.Select(qry => qry.MsgID));
+                    lock (m_CurrentMessages)
+                    {
+                        m_CurrentMessages.AddRange(msgs);
+                        m_SeenMessages.UnionWith(msgs.Select(qry => qry.MsgID));
+                    }
                     EnsureAvatarThumbnailAndGroupByUser(et);
                     EnsureDayDividers();
                 }
@@ -212,6 +220,7 @@ namespace NorneVio
                 dummyMsg.MasterProfileID = string.Empty;
                 dummyMsg.ThumbnailPath = dummyMsg.avatarPath = ClientShared.Instance.PlatformSpecificHandler.GetThumbnailPlatformPathForImageFile (WellKnownImages.ROBOT_PERSON_IMAGE, true);
                 dummyMsg.DeviceProfileId = string.Empty;
+                dummyMsg.MessageDateTime = DateTime.UtcNow;
                 dummyMsg.MessageTime = DateTimeExtensions.UtcToJavascriptMillisecondsLocal(DateTime.UtcNow);
                 dummyMsg.MessageHeaderName = "System";
                 dummyMsg.MessageHeaderDateTime = DateTime.UtcNow.ToLocalTime().ToShortTimeString();
@@ -258,7 +267,10 @@ namespace NorneVio
             ChatEntryForJS jsEntry = null;
             try
             {
-                jsEntry = m_CurrentMessages.Where(qry => qry.MsgID == msgId).FirstOrDefault();
+                lock (m_CurrentMessages)
+                {
+                    jsEntry = m_CurrentMessages.Where(qry => qry.MsgID == msgId).FirstOrDefault();
+                }
             }
             catch (Exception ex)
             {
@@ -581,6 +593,8 @@ namespace NorneVio
                 js = ChatEntryForJS.FromMessageWithUserIdFillOutMasterProfileDetails(msg, Host);
                 lock (m_CurrentMessages)
                 {
+                    // The same message delivered on another thread meanwhile is added once.
+                    if (m_SeenMessages.Contains(js.MsgID)) return;
                     CheckForDayDividerNeeded(msg, js); // add divider in front before main message if needed
 
                     m_CurrentMessages.Add(js);
@@ -659,7 +673,7 @@ namespace NorneVio
                 }
                 else
                 {
-                    m_CurrentMessages.Insert(0, js);
+                    m_CurrentMessages.Insert(position.Value, js);
                 }
                 m_SeenMessages.Add(js.MsgID);
             }

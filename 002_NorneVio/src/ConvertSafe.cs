@@ -79,9 +79,8 @@ namespace NorneVio
             double r = nDefault;
             try
                 {
-                // TryParse overwrites r with 0 on a parse failure, so the default survives only
-                // when o is null and ToString throws.
-                Double.TryParse( o.ToString(), out r );
+                // TryParse overwrites r with 0 on a parse failure, so the default is put back.
+                if ( !Double.TryParse( o.ToString(), out r ) ) r = nDefault;
                 }
             catch
                 {
@@ -109,8 +108,8 @@ namespace NorneVio
                 else
                     {
 
-                    // An unparsable string sets b to false here, not to def.
-                    Boolean.TryParse( o.ToString(), out b );
+                    // An unparsable string gives def.
+                    if ( !Boolean.TryParse( o.ToString(), out b ) ) b = def;
                     }
                 }
             catch ( Exception )

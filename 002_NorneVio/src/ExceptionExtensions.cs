@@ -161,7 +161,7 @@ namespace NorneVio
             }
 
         /// <summary>
-        /// Any StorageException counts here, whatever its status; a null exception returns false.
+        /// A StorageException counts here only with status 404; a null exception returns false.
         /// </summary>
         public static bool IsCloudNotFoundException(this Exception ex)
             {
@@ -172,7 +172,7 @@ namespace NorneVio
                     {
                     known = true;
                     }
-                if (ex is StorageException)
+                if (ex is StorageException se && se.RequestInformation?.HttpStatusCode == 404)
                     {
                     known = true;
                     }

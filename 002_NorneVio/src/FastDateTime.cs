@@ -22,7 +22,7 @@ namespace NorneVio
                     UpdateTime();
                     m_count = 0;
                 }
-                return DateTime.UtcNow + LocalUtcOffset;
+                return DateTime.SpecifyKind(DateTime.UtcNow + LocalUtcOffset, DateTimeKind.Local);
             }
         }
 
@@ -38,7 +38,7 @@ namespace NorneVio
 
             try
             {
-                return utcDT + LocalUtcOffset;
+                return DateTime.SpecifyKind(utcDT + LocalUtcOffset, DateTimeKind.Local);
             }
             catch (Exception e)
             {

@@ -330,7 +330,8 @@ namespace NorneVio
                 var ctr = 0;
                 // This polls every 2000 ms until the file map manager is ready. It gives up after
                 // about a dozen tries, roughly 22 seconds. It also stops when SleepSafe reports
-                // shutdown. Either way, the shared settings are handed over after the loop.
+                // shutdown. Either way, the shared settings are handed over after the loop if there
+                // is a file map manager.
                 while (true)
                 {
                     if (FileMapManager != null && FileMapManager.IsReady)
@@ -347,7 +348,10 @@ namespace NorneVio
                         break;
                     }
                 }
-                FileMapManager.SysSharedSettingsArrived(fileDownloadedFullPath);
+                if (FileMapManager != null)
+                    FileMapManager.SysSharedSettingsArrived(fileDownloadedFullPath);
+                else
+                    log.WarnFormat("{0} no file map manager, {1} not handed over", EH.MethodName("FireSharedSettingsWhenSafe"), fileDownloadedFullPath);
             });
         }
 

@@ -624,7 +624,7 @@ namespace NorneVio
                 // created silently.
                 if (settings.IsPublicTopic.NullSafeToBool() == true)
                 {
-                    TopicMergedSettings generalChannel = GetMergedTopicByID(settings.ID);
+                    TopicMergedSettings generalChannel = GetMergedTopicByID("87654321-a314-4202-b959-c981a6bc3c24");
 
                     if (generalChannel != null)
                     {

@@ -181,7 +181,7 @@ namespace NorneVio
                 var ticketSerializedResponse = ClientShared.Instance.m_webService.DoWebStuff(AppID, JsonConvert.SerializeObject(ticketToSend));
 
                 // Process result from communicating the customer support request to back-end
-                dtoReceived = JsonConvert.DeserializeObject<dtoResult>(ticketSerializedResponse);
+                dtoReceived = JsonConvert.DeserializeObject<dtoResult>(ticketSerializedResponse) ?? new dtoResult();
                 log.Info(String.Format("{0} END {1} {2}", EH.MethodName("SendTicket"), dtoReceived.Result, dtoReceived.MessageText));
             }
 
@@ -509,6 +509,7 @@ namespace NorneVio
                                     70000);
                     break;
                 }
+                invite.InviteID = string.Empty;
             }
 
             dtoResult inviteDto = new dtoResult();
@@ -559,7 +560,7 @@ namespace NorneVio
 
             inviteDto.UnBlockUI = true;
 
-            if (invite.MasterID.IsNullEmpty() && !string.IsNullOrEmpty(invite.AuthCode) && !(string.IsNullOrEmpty(invite.SMSNumber)))
+            if (inviteDto.Result && invite.MasterID.IsNullEmpty() && !string.IsNullOrEmpty(invite.AuthCode) && !(string.IsNullOrEmpty(invite.SMSNumber)))
             {
                 WebService.SendSMS(invite.InviteID);
             }

@@ -157,7 +157,7 @@ namespace NorneVio
                 // Any change clears Uploaded so the file is queued to upload again.
                 fMapEntryExisting.Uploaded = false;
                 fMapEntryExisting.Encrypted = encrypted;
-                SaveToDiskUpdateCache(fileMapMgr);
+                if (!SaveToDiskUpdateCache(fileMapMgr)) ret = string.Empty;
             }
 
             return ret;
@@ -210,10 +210,10 @@ namespace NorneVio
 
             try
             {
-                // Matches on file name in any case and takes the first hit in dictionary order.
-                // When several revisions share a name, which one comes back is not fixed. A record
-                // with a null FileName throws here; that is logged and gives false.
-                fileMapEntry = Files.Values.Where(qry => qry.FileName.ToLower() == fileName.ToLower()).FirstOrDefault();
+                // Matches on file name in any case; when several revisions share a name, the one
+                // with the highest revision number comes back. A record with a null FileName
+                // throws here; that is logged and gives false.
+                fileMapEntry = Files.Values.Where(qry => qry.FileName.ToLower() == fileName.ToLower()).OrderByDescending(qry => qry.RevisionNumber).FirstOrDefault();
                 if (fileMapEntry != null)
                 {
                     fmap = fileMapEntry;

@@ -85,8 +85,7 @@ namespace NorneVio
 
         public static void LogExceptionSetErrorMessage(IPALog log, dtoResult result, Exception ex, string fmt, params object[] args)
             {
-            // If fmt is empty the exception message is used instead; result.Result is left
-            // unchanged here.
+            // If fmt is empty the exception message is used instead.
             string msg = ("General failure: " + ex.Message);
 
             if (StringExtension.NotNullEmpty(fmt))
@@ -95,6 +94,7 @@ namespace NorneVio
                 }
 
             result.MessageText = msg;
+            result.Result = false;
             EH.StdLogException(log, ex, ReflectionHelper.PrintNameVal(() => msg));
             }
 

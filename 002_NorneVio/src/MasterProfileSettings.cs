@@ -156,11 +156,11 @@ namespace NorneVio
 			MasterProfileSettings ret = new MasterProfileSettings();
 			var fileName = GetMasterProfileFileName(masterID);
 			var filePath = Path.Combine(PaConverters.GetSysFolderForCircleOrTopic(host, string.Empty), fileName);
-			if (File.Exists(filePath))
+			// A file that deserializes to null (empty or blank) is built again as on first run.
+			var saved = File.Exists(filePath) ? JsonConvert.DeserializeObject<MasterProfileSettings>(File.ReadAllText(filePath)) : null;
+			if (saved != null)
 			{
-				// No null check after this, so a file that deserializes to null fails on the next
-				// line.
-				ret = JsonConvert.DeserializeObject<MasterProfileSettings>(File.ReadAllText(filePath));
+				ret = saved;
 				ret.SetJsonFilePath(filePath);
 				ret.JsonFileName = fileName;
 			}

@@ -106,6 +106,8 @@ namespace NorneVio
           GroomOldEntries();
           NotificationHubGlobal.Instance.PersistToDisk();
         }
+        else
+          entry = null;
       }
       catch (Exception ex)
       {

@@ -86,16 +86,17 @@ namespace NorneVio
                         }
 
                         double secsSinceLastNetonline = G.TimeFix.UtcNow.Subtract(contents.First().NetCallDateTimeUtc).TotalSeconds;
-                        double secsSinceLastrunningNetonline = G.TimeFix.UtcNow.Subtract(m_PeriodicAttemptCallStartedUTC).TotalSeconds;
+                        double secsSinceLastrunningNetonline = G.TimeFix.UtcNow.Subtract(netCallStarted).TotalSeconds;
                         if (secsSinceLastNetonline > MAX_SECONDS_BEFORE_RETRYING_NETCALL && secsSinceLastrunningNetonline > MAX_SECONDS_BEFORE_RETRYING_NETCALL)
                         {
                             //we attempted to connect a long time ago, assume we have connection to start the process off again
                             log.Info($"It has been {secsSinceLastNetonline} seconds since trying netcall, so time to try again");
-                            isDeviceLikelyOnline = true;
 
                             lock (m_lock)
                             {
-                                m_PeriodicAttemptCallStartedUTC = DateTime.UtcNow;
+                                // Only the caller that still sees the start it read starts the retry.
+                                isDeviceLikelyOnline = m_PeriodicAttemptCallStartedUTC == netCallStarted;
+                                if (isDeviceLikelyOnline) m_PeriodicAttemptCallStartedUTC = G.TimeFix.UtcNow;
                             }
                         }
                         else

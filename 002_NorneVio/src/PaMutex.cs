@@ -24,6 +24,7 @@ namespace NorneVio
         public string MutexNameLegal = string.Empty; // stands for "mutual exclusion" mutex
         private bool m_OwnsMutex = false;
         private bool m_reentrantMutex = false;
+        private PaMutexLockInfo m_lockInfo = null;
         public TimeSpan TimeToWait = new TimeSpan();
         /// <summary>
         /// Set when construction starts, so the held time reported at Dispose includes the time
@@ -152,6 +153,7 @@ namespace NorneVio
                             info.LockThreadId = Thread.CurrentThread.ManagedThreadId;
                             info.LockObtainerCallStack = Environment.StackTrace;
                             Locks[MutexNameLegal] = info;
+                            m_lockInfo = info;
                             gotIt = true;
                         }
                     }
@@ -241,15 +243,16 @@ namespace NorneVio
                         GC.SuppressFinalize(this);
 
                         // Only the outermost acquisition removes the entry, so nested disposals
-                        // leave the outer holder owning the name.
+                        // leave the outer holder owning the name; an entry that another holder
+                        // took after a reset stays.
                         if (m_OwnsMutex && !m_reentrantMutex)
                         {
                             lock (lockForLocks)
                             {
-                                if (Locks.ContainsKey(MutexNameLegal))
+                                if (Locks.TryGetValue(MutexNameLegal, out PaMutexLockInfo held) && held == m_lockInfo)
                                     Locks.Remove(MutexNameLegal);
                                 else
-                                    log.InfoFormat("Dispose - Locks did not contain {0}", MutexNameLegal);
+                                    log.InfoFormat("Dispose - Locks did not hold this entry for {0}", MutexNameLegal);
                             }
                         }
                     }

@@ -197,6 +197,8 @@ namespace NorneVio
                 try
                 {
                     var s = new ProjectMgtList(m_host, TopicID, m_boardID, listTitle);
+                    // A list whose message was not saved has no ID and is not added.
+                    if (s.ListID.IsNullEmpty()) return null;
                     AddList(s);
                     return s;
                 }
@@ -567,9 +569,9 @@ namespace NorneVio
             {
                 try
                 {
-                    var tmp = Items[targetIndex];
-                    Items[targetIndex] = Items[sourceIndex];
-                    Items[sourceIndex] = tmp;
+                    var tmp = Items[sourceIndex];
+                    Items.RemoveAt(sourceIndex);
+                    Items.Insert(targetIndex, tmp);
                     string newSortOrder = Items.Select(qry => qry.ItemID).ToList().ToCSV();
 
                     var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMRearrangeItem, MessagesPCL.MessageSubTypes.PJM, newSortOrder, TopicID, ListID, "", "", "", true);

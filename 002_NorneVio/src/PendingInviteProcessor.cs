@@ -158,9 +158,11 @@ namespace NorneVio
 
                                         // Settings are changed and saved under the shared settings
                                         // mutex so that other writers do not interleave with the
-                                        // add and save.
+                                        // add and save; without it the job is polled again later.
                                         using (var mset = new PaMutex(ClientSettings.MOD_SETTINGS_MUTEX, PaConstants.Threading.MUTEX_SHORT_WAIT, true))
                                         {
+                                            if (!mset.OwnsMutex)
+                                                return RAVStatusType.PENDING;
                                             // UserID is only taken from the invite when a master
                                             // ID is present; a missing UserID is logged and the
                                             // existing value is kept.

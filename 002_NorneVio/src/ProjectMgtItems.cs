@@ -504,7 +504,7 @@ namespace NorneVio
                                                     m_commentID);
 
                 }
-                catch (Exception) { }
+                catch (Exception ex) { EH.StdLogException(log, ex); }
             }
         }
         #endregion
@@ -525,10 +525,9 @@ namespace NorneVio
                                                         Items               { get { return new System.Collections.ObjectModel.ObservableCollection<ProjectMgtCheckItem>(m_items); } }
         public string                                   CheckedListName     { get; private set; }
         /// <summary>
-        /// The checked count shown is always 0; only the total follows the list, e.g. three items
-        /// give "0/3".
+        /// Checked items over all items, e.g. one of three checked gives "1/3".
         /// </summary>
-        public string                                   Ratio               { get { return string.Format("0/{0}", m_items.Count); } }
+        public string                                   Ratio               { get { return string.Format("{0}/{1}", ItemsChecked, m_items.Count); } }
         #endregion
 
         ///////////////////////////// CONSTRUCTORS //////////////////////
@@ -669,9 +668,9 @@ namespace NorneVio
             }
         }
         /// <summary>
-        /// Swaps the two entries rather than shifting the ones between them, e.g. moving index 0 to
-        /// 2 in [A,B,C] gives [C,B,A]. Both indexes must be within the list or the indexer throws
-        /// and only a log entry results.
+        /// Moves the entry and shifts the ones between, e.g. moving index 0 to 2 in [A,B,C] gives
+        /// [B,C,A]. Both indexes must be within the list or the call throws and only a log entry
+        /// results.
         /// </summary>
         public void MoveCheckItemOnCheckList(int sourceIndex, int targetIndex)
         {
@@ -679,9 +678,9 @@ namespace NorneVio
             {
                 try
                 {
-                    var backTarget = m_items[targetIndex];
-                    m_items[targetIndex] = m_items[sourceIndex];
-                    m_items[sourceIndex] = backTarget;
+                    var moved = m_items[sourceIndex];
+                    m_items.RemoveAt(sourceIndex);
+                    m_items.Insert(targetIndex, moved);
 
                     // The whole order is sent as a CSV of check item IDs, so receivers rebuild the
                     // full order rather than replaying the move.

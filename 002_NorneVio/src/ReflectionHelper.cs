@@ -118,7 +118,7 @@ namespace NorneVio
                 {
                     object propFromVal = pFrom.GetValue(fromObject, null);
                     log.InfoFormat("null for {0} is {1}", pFrom.Name, (propFromVal == null).ToString());
-                    if (propFromVal != null)
+                    if (propFromVal != null && pFrom.CanWrite)
                     {
                         object pExistingVal = pFrom.GetValue(toObject, null);
                         if (!propFromVal.Equals(pExistingVal))
@@ -173,7 +173,7 @@ namespace NorneVio
                             if (prop.SetMethod != null)
                             {
                                 object val = useToString ?
-                                                            jsObject[key].ToString()
+                                                            jsObject[key]?.ToString()
                                                             : jsObject[key];
                                 CoerceToType(propName, jsObject[key], ref val);
                                 prop.SetValue(parent, val, null);
@@ -185,7 +185,7 @@ namespace NorneVio
                             if (field != null)
                             {
                                 object val = useToString ?
-                                                             jsObject[key].ToString()
+                                                             jsObject[key]?.ToString()
                                                              : jsObject[key];
                                 CoerceToType(propName, jsObject[key], ref val);
                                 field.SetValue(parent, val);

@@ -179,7 +179,7 @@ namespace NorneVio
 
 						if (ctxt == null)
 						{
-							retv = GetACLForContextOrMaybeAncestor(hostId, string.Empty, PaObjectType.ContextCircle, hostId, recurseIfNotFound);
+							if (recurseIfNotFound) retv = GetACLForContextOrMaybeAncestor(hostId, string.Empty, PaObjectType.ContextCircle, hostId, recurseIfNotFound);
 						}
 						else
 						{
@@ -291,8 +291,7 @@ namespace NorneVio
 
 			if (retv == null) retv = secACEEveryone;
 
-			// Unlike the loop above, this compare is case-sensitive.
-			if(ctxACL.CreatorOwnerID == mpfDevice) retv = secACEOwner;
+			if(ctxACL.CreatorOwnerID.EqualsInsensitive(mpfDevice)) retv = secACEOwner;
 
 			return retv;
 		}

@@ -480,9 +480,9 @@ namespace NorneVio
         if (ClientShared.Instance.PlatformSpecificHandler != null)
         {
           string path = System.Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-          // GetTempFileName creates an empty unique file. Appending ".txt" produces a second path,
-          // so the viewer can pick a text handler by extension.
-          var simpleFileExample = System.IO.Path.GetTempFileName() + ".txt";
+          // A unique ".txt" name in the app's temp folder, so the viewer can pick a text handler by
+          // extension and the temp cleanup removes the file later.
+          var simpleFileExample = System.IO.Path.Combine(ClientShared.GetAppPublicTempFolder(), Guid.NewGuid() + ".txt");
           var fullPath = System.IO.Path.Combine(path, simpleFileExample);
           // WriteAllText creates or overwrites the file at that path.
           File.WriteAllText(simpleFileExample, dump);
@@ -559,10 +559,9 @@ namespace NorneVio
     }
 
     /// <summary>
-    /// A single shared Random instance. It is only used from the chat test task, which runs one
-    /// loop at a time per command.
+    /// The thread-safe shared Random, since two flood commands can run their tasks at once.
     /// </summary>
-    static System.Random m_random = new Random();
+    static System.Random m_random = Random.Shared;
     /// <summary>
     /// Source of filler text for the chat flood test only. Duplicate entries just make those
     /// phrases more likely to be picked.

@@ -50,11 +50,13 @@ namespace NorneVio
                 {
                     CleanTempFolder(tempFolder, useSeveralDayMinAge: true, useTenSecondMinAge:false);
                 }
+                // Read once, so a host that finds none does not stop the scan of the hosts after it.
+                bool possiblyUserDocViewTempFiles = AreTherePossiblyUserDocViewTempFiles();
                 foreach (var host in ClientShared.Instance.GetFendaDorHosts())
                 {
                     if (host!=null)
                     {
-                        if (AreTherePossiblyUserDocViewTempFiles())
+                        if (possiblyUserDocViewTempFiles)
                         {
                             CleanupUserDocViewCommentTempFiles(host);
                         }
@@ -222,8 +224,9 @@ namespace NorneVio
                     }
 
                     // clean up empty circle folders
+                    // Deepest first, so a folder holding only empty folders is empty by its turn.
                     var folders = Directory.GetDirectories(folderPath, "*", SearchOption.AllDirectories);
-                    foreach (var folder in folders)
+                    foreach (var folder in folders.OrderByDescending(f => f.Length))
                     {
                         var userFilesInThisFolder = Directory.GetFiles(folder, "*", SearchOption.AllDirectories);
                         if (userFilesInThisFolder.Length == 0)

@@ -43,10 +43,10 @@ namespace NorneVio
 
             TopicID = settings.PublicSettings.ID;
             DisplayName = settings.PrivateSettings.Name.EscapeHtml();
-            // These nullable flags are read with .Value and throw if they are unset.
-            IsPublicTopic = settings.PublicSettings.IsPublicTopic.Value;
+            // Unset nullable flags read as false.
+            IsPublicTopic = settings.PublicSettings.IsPublicTopic.NullSafeToBool();
             Description = settings.PrivateSettings.Description.EscapeHtml();
-            IsDefaultChannel = settings.PublicSettings.IsDefaultChannel.Value;
+            IsDefaultChannel = settings.PublicSettings.IsDefaultChannel.NullSafeToBool();
             // do not seem to have any of these, so will have to calc later at higher levels
 
             UnreadCount = 0;
@@ -89,7 +89,7 @@ namespace NorneVio
 
         public override string ToString()
         {
-            string ret = string.Format(TopicID + " : " + DisplayName);
+            string ret = string.Format("{0} : {1}", TopicID, DisplayName);
 
             return ret;
         }

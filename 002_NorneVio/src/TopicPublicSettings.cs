@@ -95,8 +95,7 @@ namespace NorneVio
 
 		public override string ToString()
 		{
-			// Throws on a blank object, whose member list is null.
-			return string.Format("topic=>{0}<= type:{1} (#members {2})", ID, TopicType, MembersMasterProfileIDs.Count);
+			return string.Format("topic=>{0}<= type:{1} (#members {2})", ID, TopicType, MembersMasterProfileIDs?.Count);
 		}
 
 		/// <summary>

@@ -78,18 +78,27 @@ public class BoardTests
         var list = board.AddList("List");
         var a = list.AddItem("a");
         list.AddItem("b");
+        list.AddItem("c");
+        a.AddCheckList("Steps");
+        var steps = a.CheckLists[0];
+        foreach (var step in new[] { "x", "y", "z" })
+            steps.AddCheckItem(step);
+        steps.Items[0].Check();
+        steps.MoveCheckItemOnCheckList(0, 2);
+        Assert.Equal("1/3", steps.Ratio);
         a.AddCurrentUserAsFollower();
         a.RemoveCurrentUserAsFollower();
         board.AddCurrentUserAsFollower();
         board.RemoveCurrentUserAsFollower();
         var other = board.AddList("Other");
-        list.MoveItemOnList(0, 1);
+        list.MoveItemOnList(0, 2);
         board.MoveItem(a, other.ListID);
         board.MoveItem(a, list.ListID);
         new ProjectMgtBoard(host, Topic, "Dropped").DeleteBoard();
 
         var rebuilt = Assert.Single(Rebuild(host));
         Assert.Equal(Shape(new[] { board }), Shape(new[] { rebuilt }));
-        Assert.Equal(new[] { "b", "a" }, rebuilt.Lists[0].Items.Select(i => i.Name));
+        Assert.Equal(new[] { "b", "c", "a" }, rebuilt.Lists[0].Items.Select(i => i.Name));
+        Assert.Equal(new[] { "y", "z", "x" }, rebuilt.Lists[0].Items[2].CheckLists[0].Items.Select(i => i.Name));
     }
 }

@@ -29,6 +29,9 @@ public class ChatTests
         Assert.Equal(EntryTypeEnum.DayDivider, cache.CurrentMessages[0].ClientEntryType);
         Assert.Equal((int)MessageTypes.FileAdd, cache.GetMsgById(file.MsgID).MsgTypePreTransform);
         Assert.False(UserInterfaceShared.CanEditDeleteMessage(cache.GetMsgById(file.MsgID), host));
+        var issue = new MessageWithUserID { MsgType = (int)MessageTypes.IssueOpened, MsgSubType = (int)MessageSubTypes.DocumentComment };
+        Assert.True(UserInterfaceShared.TransformSpecialMessageTypesForTopicChat(ref issue, user));
+        Assert.Equal(((int)MessageTypes.MarkupText, (int)MessageSubTypes.DocumentComment), (issue.MsgType, issue.MsgSubType));
 
         cache.LoadPageOfMessages(topic, 2, 3, null, ClientSideMessageCache.NO_TARGET_OBJECTID, null, null, null);
         Assert.Equal("two days ago", Texts(cache)[0]);
@@ -60,6 +63,8 @@ public class ChatTests
         string linked = ChatStringManipulation.MakeLinksClickable(text, text);
         Assert.Contains("<a href='http://example.org/a?b=1'>http://example.org/a?b=1</a>", linked);
         Assert.Contains("<a class='pa-mailto' href='mailto:bob@example.org'>bob@example.org</a>", linked);
+        string shared = "http://example.org/share?to=bob@example.org";
+        Assert.Equal($"<a href='{shared}'>{shared}</a>", ChatStringManipulation.MakeLinksClickable(shared, shared));
         Assert.Equal("<img src='x'> http://example.org", ChatStringManipulation.MakeLinksClickable("<img src='x'> http://example.org", "<img src='x'> http://example.org"));
         Assert.Equal("```http://example.org```", ChatStringManipulation.MakeLinksClickable("```http://example.org```", "```http://example.org```"));
         Assert.Equal("12 secs", UserInterfaceShared.GetSecondsAgo("12"));

@@ -31,6 +31,11 @@ public class FoundationTests
         Assert.Contains("warn " + marker, log.GetMostRecentEntriesForLogLevel(1_000_000, PALogLevel.Warn));
         Assert.DoesNotContain("warn " + marker, log.GetMostRecentEntriesForLogLevel(1_000_000, PALogLevel.Error));
         Assert.Contains("error " + marker, log.GetMostRecentEntriesForLogLevel(1_000_000, PALogLevel.Error));
+        // with a limit below the buffered log, the newest entries come back
+        for (int i = 0; i < 50; i++)
+            log.Error("filler " + i);
+        log.Error("newest " + marker);
+        Assert.Contains("newest " + marker, log.GetMostRecentEntriesForLogLevel(1000, PALogLevel.Error));
 
         using var listener = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
         int port = ((IPEndPoint)listener.Client.LocalEndPoint).Port;
@@ -93,6 +98,20 @@ public class FoundationTests
         Assert.Equal(new List<int> { 2, 3 }, q.GetContents());
         string id = IdGenerator.GetInviteId(8);
         Assert.Equal(8, id.Length);
+        Assert.Equal(1.5, ConvertSafe.ToDouble("x", 1.5));
+        Assert.True(ConvertSafe.ToBool("maybe", true));
+
+        var copy = new Copied();
+        ReflectionHelper.CopyNonNullProps(new Copied { Name = "copied" }, copy);
+        Assert.Equal("copied", copy.Name);
+        ReflectionHelper.JsDictToStringyCSharp(copy, new Dictionary<string, object> { ["Name"] = null });
+        Assert.Null(copy.Name);
+    }
+
+    class Copied
+    {
+        public Guid Id { get; } = Guid.NewGuid();
+        public string Name { get; set; }
     }
 
     [Fact]

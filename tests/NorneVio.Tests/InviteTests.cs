@@ -52,6 +52,51 @@ public class InviteTests
         peer.Stop();
     }
 
+    /// <summary>
+    /// While another thread of the invitee holds its settings past the short wait, the verified
+    /// join is not written into them: the job waits and completes once they are free.
+    /// </summary>
+    [Fact]
+    public void J12_JoinWaitsWhileTheInviteesSettingsAreHeld()
+    {
+        var hostA = TestClient.NewCircle(NewName("J12 held"));
+        var peer = new PeerDevice("nornevio-peer-" + Guid.NewGuid().ToString("N"));
+        var invite = TestClient.SendInvite(hostA, new dtoInvite { InviteeName = "held" });
+        Assert.True(((dynamic)peer.Call("NorneVio.Platform.JoinRequest", "Send", invite.InviteID, invite.AuthCode, hostA.CustomerID)).Result);
+        var mutex = ((object)peer.Client).GetType().Assembly.GetType("NorneVio.PaMutex");
+        using var held = new ManualResetEventSlim();
+        using var release = new ManualResetEventSlim();
+        var holder = new Thread(() => { using ((IDisposable)Activator.CreateInstance(mutex, ClientSettings.MOD_SETTINGS_MUTEX, TimeSpan.FromSeconds(5), true)) { held.Set(); release.Wait(); } });
+        holder.Start();
+        held.Wait();
+        bool Joined()
+        {
+            foreach (dynamic circle in peer.Static("NorneVio.FendaDorConfig", "Settings").ClientCircleInfo_z4.ToArray())
+                if ((string)circle.CircleID == hostA.AppID)
+                    return true;
+            return false;
+        }
+        try
+        {
+            var until = DateTime.UtcNow.AddSeconds(12);
+            while (DateTime.UtcNow < until)
+            {
+                hostA.ProcessVerificationRequestsAndExternalObjectRequests();
+                Thread.Sleep(200);
+            }
+            Assert.False(Joined());
+            Assert.NotNull(TestClient.Job(peer, invite.InviteID));
+        }
+        finally
+        {
+            release.Set();
+            holder.Join();
+        }
+        Assert.Equal(RAVStatusType.SUCCESS, TestClient.DriveJoin(hostA, peer, invite.InviteID));
+        Assert.True(Joined());
+        peer.Stop();
+    }
+
     [Fact]
     public void J11_WrongAuthCodeAndRevokedInviteAreRefused()
     {

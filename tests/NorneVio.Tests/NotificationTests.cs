@@ -180,6 +180,14 @@ public class NotificationTests
         Assert.Equal("the release is out", LocalDb.AllNotifications[hit.MsgID].paqre_NotifEntryMessage);
         Assert.False(Notified(Deliver(host, bob.deviceID, MessageTypes.MarkupText, "lunch?")));
 
+        // a deleted topic shows no toast
+        var gone = host.TopicCreate("Gone", "", FendaDorConfig.DeviceProfileID, true, (int)TopicType.NormalTopic, null);
+        var deleted = TopicPublicSettings.GetBlank();
+        (deleted.ID, deleted.IsDeleted) = (gone.ID, true);
+        host.SoMgr.SCU_ChannelAddUpdatePublicSettings(deleted);
+        host.BackendProcessNewMessage(new MessageWithUserID { MsgID = Guid.NewGuid().ToString(), AppID = host.AppID, ChannelID = gone.ID, UserID = bob.deviceID, MsgType = (int)MessageTypes.MarkupText, MarkupText = "deploy it", MsgTime = DateTime.UtcNow });
+        Assert.DoesNotContain(App.Handler.Toasts, t => t.paqre_TopicID == gone.ID);
+
         // chat sent without a MsgID (SendMarkupTextMessage) can be neither recorded nor dismissed: passed by
         string marker = "deploy " + Guid.NewGuid().ToString("N");
         host.BackendProcessNewMessage(new MessageWithUserID(bob.deviceID, host.AppID, marker) { ChannelID = General, MsgType = (int)MessageTypes.MarkupText });

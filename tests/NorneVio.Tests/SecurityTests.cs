@@ -62,5 +62,7 @@ public class SecurityTests
         var host = TestClient.NewCircle("J23 open " + Guid.NewGuid().ToString("N"));
         string topic = Guid.NewGuid().ToString();
         Assert.True(Demand(host, topic, PaObjectType.ContextFolder, Guid.NewGuid().ToString(), SecPermission.SecPerm_FullControl));
+        // the topic's exact ACL is the empty one that inherits all, not the circle's
+        Assert.Empty(SecurityCommon.GetACLForExactContext(host.AppID, topic, PaObjectType.ContextChannel, topic).SecurityACEs);
     }
 }

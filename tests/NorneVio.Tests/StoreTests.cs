@@ -82,8 +82,14 @@ public class StoreTests
         host.SaveMessageSendEncrypted(MessageTypes.MarkupText, MessageSubTypes.NoSubType, "index me too", DefaultTopicID);
         string pvm = Path.Combine(host.GetChannelOrCircleFolder(DefaultTopicID), FendaDorConfig.DeviceProfileID + ".pvm");
         List<PaSearchIndexWorkItem> queued;
-        using (new PaMutex(new PaLuceneIndexLocalDb().GetJsonFilePath(), PaConstants.Threading.MUTEX_SHORT_WAIT))
+        string work = new PaLuceneIndexLocalDb().GetJsonFilePath();
+        using (new PaMutex(work, PaConstants.Threading.MUTEX_SHORT_WAIT))
+        {
             queued = BasePersistedJson.LoadJsonObject<PaLuceneIndexLocalDb>().WorkItems;
+            // a save cut short: the file is read from its backup
+            File.WriteAllText(work, File.ReadAllText(work).Substring(0, 10));
+            Assert.Equal(queued.Count, BasePersistedJson.LoadJsonObject<PaLuceneIndexLocalDb>().WorkItems.Count);
+        }
         Assert.Single(queued, w => w.PvmFilePath == pvm && w.AppId == host.AppID);
 
         var tracker = new SysObjectTrackerHost(host);

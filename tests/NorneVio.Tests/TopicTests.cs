@@ -19,6 +19,7 @@ public class TopicTests
         Assert.True(created.Result, created.MessageText);
         var topic = (TopicPublicSettings)created.ObjectData1;
         Assert.Equal("Plans", host.GetMergedTopicByID(topic.ID).PrivateSettings.Name);
+        Assert.False(new TopicForJS(new TopicMergedSettings(new TopicPublicSettings { ID = topic.ID }, host), host).IsPublicTopic);
         Assert.True(File.Exists(Path.Combine(host.GetChannelOrCircleFolder(topic.ID), "topic.aes")));
         Assert.Contains(FendaDorConfig.DeviceProfileID, host.GetMergedTopicByID(topic.ID).PublicSettings.DeviceAESKeys.Keys);
 

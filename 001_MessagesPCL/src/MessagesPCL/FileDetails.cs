@@ -57,7 +57,7 @@ namespace MessagesPCL
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(FileName ?? string.Empty) ^ LastWriteUTC.GetHashCode() ^ FileSize.GetHashCode();
         }
 
         public override bool Equals(object obj)

@@ -390,15 +390,15 @@ public class PAEventEntry
 		}
 
 		/// <summary>
-		/// Tests ChatStreamRelatedMessageTypes, the same list IsChatMsg uses, so both currently
-		/// give the same answer for any type.
+		/// The file types of the chat stream: ChatStreamRelatedMessageTypes less the
+		/// DocCommentMessageTypes, i.e. file add, delete and new revision.
 		/// </summary>
 		public static bool IsFileEvent(int msgType)
 		{
 			bool isFileEvent = false;
 			MessageTypes mt = (MessageTypes)msgType;
 
-			if (MessageWithUserID.ChatStreamRelatedMessageTypes.Contains(mt))
+			if (MessageWithUserID.ChatStreamRelatedMessageTypes.Contains(mt) && !MessageWithUserID.DocCommentMessageTypes.Contains(mt))
 				isFileEvent = true;
 
 			return isFileEvent;
@@ -578,8 +578,7 @@ public class PAEventEntry
 		}
 
 		/// <summary>
-		/// MsgSubType is not copied, so the clone falls back to MessageSubTypes.NoSubType. _date is
-		/// assigned after construction, overwriting the UtcNow stamp.
+		/// _date is assigned after construction, overwriting the UtcNow stamp.
 		/// </summary>
 		public MessageWithUserID GetClone()
 		{
@@ -596,6 +595,7 @@ public class PAEventEntry
 			clone.MarkupText = this.MarkupText;
 			clone.MsgID = this.MsgID;
 			clone.MsgType = this.MsgType;
+			clone.MsgSubType = this.MsgSubType;
 			clone.MsgTypePreTransform = this.MsgTypePreTransform;
 			clone.ObjectPath = this.ObjectPath;
 			clone.State = this.State;
@@ -731,9 +731,7 @@ public class PAEventEntry
 			return retMe;
 		}
 		/// <summary>
-		/// The hash is case-sensitive while Equals is not, so IDs that differ only in case can land
-		/// in different buckets and fail to match in hashed collections. An empty MsgID hashes by
-		/// date instead.
+		/// The hash ignores case as Equals does. An empty MsgID hashes by date instead.
 		/// </summary>
 		public int GetHashCode(SavedMessage obj)
 		{
@@ -741,7 +739,7 @@ public class PAEventEntry
 			if (string.IsNullOrEmpty(obj.MsgID))
 				return obj._date.ToString().GetHashCode();
 			else
-				return obj.MsgID.GetHashCode();
+				return StringComparer.CurrentCultureIgnoreCase.GetHashCode(obj.MsgID);
 		}
 	}
 
@@ -941,9 +939,7 @@ public class PAEventEntry
 
             try
             {
-                // DeviceIDs is interpolated as a list object, so it shows the type name rather
-                // than the device IDs.
-                strRetMe = $"appid:{this.AppID} srcMsgID:{string.Join(",", new[] { this.SourceMsgID})}  Devices:{this.DeviceIDs}";
+                strRetMe = $"appid:{this.AppID} srcMsgID:{string.Join(",", new[] { this.SourceMsgID})}  Devices:{string.Join(",", this.DeviceIDs)}";
             }
             catch (Exception ex)
             {
