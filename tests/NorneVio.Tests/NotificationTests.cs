@@ -40,9 +40,9 @@ public class NotificationTests
         return (mpf.MasterProfileDeviceProfiles[0].DeviceProfileID, mpf.MasterProfileID);
     }
 
-    static MessageWithUserID Deliver(FendaDorHost host, string deviceID, MessageTypes type, string text, string context = "", string json = "")
+    static MessageWithUserID Deliver(FendaDorHost host, string deviceID, MessageTypes type, string text, string context = "", string json = "", string topic = General)
     {
-        var msg = new MessageWithUserID { MsgID = Guid.NewGuid().ToString(), AppID = host.AppID, ChannelID = General, UserID = deviceID, MsgType = (int)type, MsgSubType = (int)(QandAConstants.IsQAMsg(type) ? MessageSubTypes.QAndA : MessageSubTypes.ChannelMessaging), MarkupText = text, Context = context, ObjectPath = context, AdditionalDataJson = json, MsgTime = DateTime.UtcNow };
+        var msg = new MessageWithUserID { MsgID = Guid.NewGuid().ToString(), AppID = host.AppID, ChannelID = topic, UserID = deviceID, MsgType = (int)type, MsgSubType = (int)(QandAConstants.IsQAMsg(type) ? MessageSubTypes.QAndA : MessageSubTypes.ChannelMessaging), MarkupText = text, Context = context, ObjectPath = context, AdditionalDataJson = json, MsgTime = DateTime.UtcNow };
         host.BackendProcessNewMessage(msg);
         return msg;
     }
@@ -185,7 +185,7 @@ public class NotificationTests
         var deleted = TopicPublicSettings.GetBlank();
         (deleted.ID, deleted.IsDeleted) = (gone.ID, true);
         host.SoMgr.SCU_ChannelAddUpdatePublicSettings(deleted);
-        host.BackendProcessNewMessage(new MessageWithUserID { MsgID = Guid.NewGuid().ToString(), AppID = host.AppID, ChannelID = gone.ID, UserID = bob.deviceID, MsgType = (int)MessageTypes.MarkupText, MarkupText = "deploy it", MsgTime = DateTime.UtcNow });
+        Deliver(host, bob.deviceID, MessageTypes.MarkupText, "deploy it", topic: gone.ID);
         Assert.DoesNotContain(App.Handler.Toasts, t => t.paqre_TopicID == gone.ID);
 
         // chat sent without a MsgID (SendMarkupTextMessage) can be neither recorded nor dismissed: passed by
