@@ -23,9 +23,6 @@ namespace MessagesPCL
         /// </summary>
         Task<Dictionary<string, DateTime>> GetLastAccessTimes(int iTimeout = 15000);
         bool Online { get; set; }
-        /// <summary>
-        /// SyncPriority comes from SyncRelated in NorneVio, not this namespace.
-        /// </summary>
         void SetPriority(SyncRelated.SyncPriority priority);
         bool CheckForNewMessage();
     }
