@@ -672,7 +672,6 @@ public class PAEventEntry
 			// Unlike GetMsgTypeString, this has no fallback, so an exception from the lookup
 			// reaches the caller.
 			string msgType = StringEnum.GetStringValue((MessageTypes)MessageType);
-			string msgTimeFriendly = string.Empty;
 			retMe = $"msgType:{msgType} msgID:{this.MsgID}  msgTime:{this.MsgTime}  markupText:{this.MarkupText} ";
 			return retMe;
 		}
