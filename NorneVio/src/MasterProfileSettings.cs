@@ -212,7 +212,7 @@ namespace NorneVio
 			var thisdevice = ret.MasterProfileDeviceProfiles.Where(qry => qry.DeviceProfileID.EqualsInsensitive(FendaDorConfig.DeviceProfileID)).FirstOrDefault();
 			if(thisdevice == null)
 			{
-				EH.StdLog("The current device is missing from the DeviceProfiles list", log, 70000, null, true, null, ReflectionHelper.PrintNameVal(() => host.AppID, false), ReflectionHelper.PrintNameVal(() => FendaDorConfig.DeviceProfileID, false), ReflectionHelper.PrintNameVal(() => masterID, false));
+				EH.StdLog("The current device is missing from the DeviceProfiles list", log, PALogLevel.Error, null, true, null, ReflectionHelper.PrintNameVal(() => host.AppID, false), ReflectionHelper.PrintNameVal(() => FendaDorConfig.DeviceProfileID, false), ReflectionHelper.PrintNameVal(() => masterID, false));
 			}
 
 			//Make sure its cached
