@@ -35,7 +35,7 @@ namespace NorneVio
 		/// </summary>
 		public TopicMergedSettings(TopicPublicSettings pub, FendaDorHost host)
 		{
-			PublicSettings = (TopicPublicSettings)pub.DeepClone();
+			PublicSettings = pub.DeepClone();
 
 			if(pub.IsDeleted.NullSafeToBool())
 			{
@@ -59,7 +59,7 @@ namespace NorneVio
 
 					if (priv != null)
 					{
-						PrivateSettings = (TopicPrivateSettings)priv.PrivateSettings.DeepClone();
+						PrivateSettings = priv.PrivateSettings.DeepClone();
 					}
 					else
 					{
