@@ -68,7 +68,7 @@ namespace NorneVio
 			ID = "";
 			IsDefaultChannel = false;
 			CreatorID = "";
-			TopicType = 1;
+			TopicType = (int)NorneVio.TopicType.NormalTopic;
 			IsDeleted = false;
 			DeviceAESKeys = new Dictionary<string, string>();
 			Version = null;
