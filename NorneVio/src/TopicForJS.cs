@@ -89,9 +89,7 @@ namespace NorneVio
 
         public override string ToString()
         {
-            string ret = string.Format("{0} : {1}", TopicID, DisplayName);
-
-            return ret;
+            return string.Format("{0} : {1}", TopicID, DisplayName);
         }
     }
 
