@@ -32,7 +32,7 @@ namespace NorneVio
             }
         }
 
-        const string SHARED_SETTINGS_FILE_PREFIX = "SYS.8888bead-1234-5678-9101-5e52e85bdc7d.SETG";
+        const string SHARED_SETTINGS_FILE_PREFIX = SharedSettingManager.SHARED_SETTINGS_FILE_NAME;
         const string MD5_CACHE_FILE_NAME = "FileMapManager.md5.json";
         const int FMAP_FORMAT_REVISION = 1;
         const int SYNC_SOON_DELAY_MS = 2000;
