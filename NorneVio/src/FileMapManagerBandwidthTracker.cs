@@ -126,7 +126,7 @@ namespace NorneVio
 
             log.DebugFormat("{0} is about to spawn task for {1}",new StackFrame().GetMethod().Name, tmpFile );
 
-            var task = System.Threading.Tasks.Task.Factory.StartNew(() =>
+            System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 try
                 {
