@@ -241,9 +241,9 @@ namespace NorneVio
                             break;
                     }
                 }
-                catch (Exception by)
+                catch (Exception ex)
                 {
-                    EH.StdLogException(log, by, ReflectionHelper.PrintNameVal(() => tmpFile, false));
+                    EH.StdLogException(log, ex, ReflectionHelper.PrintNameVal(() => tmpFile, false));
                 }
             });
         }
