@@ -149,14 +149,14 @@ namespace NorneVio
                     float totalSecondsToRun = 20f;          // static, never changes
                     bool foundTmpFile = false;
                     DateTime starttime = DateTime.UtcNow;
-                    int secondsStalled = 0;
+                    int cyclesStalled = 0;
                     long lastLength = 0;
                     int cycleCount = 0;
                     float floatFrac = .333333333333333f;
-                    float floatBy4 = (floatFrac * totalSecondsToRun);
+                    float floatThird = (floatFrac * totalSecondsToRun);
                     // A third of 20 seconds truncates to 6, so a progress line is logged every 6th
                     // cycle, roughly every 18 seconds.
-                    int intBy4 = (int)floatBy4;
+                    int logEveryNthCycle = (int)floatThird;
                     //////////////////////////////////////////////////////////////////////////////////////////////
 
                     while (true)
@@ -178,7 +178,7 @@ namespace NorneVio
                             foundTmpFile = true;
 
                             
-                            if (cycleCount % intBy4 == 0)
+                            if (cycleCount % logEveryNthCycle == 0)
                             {
                                 int pdone = total.GetPercentDoneInt(fi.Length);
                                 log.Info(string.Format("DLFILEMON filelen:{0} ({1}) {2}% done ==> '{3}' ------ {4}", fi.Length.GetFriendly(), fi.Length,pdone,filename,tmpFile));
@@ -188,15 +188,15 @@ namespace NorneVio
                             {
                                 // Counts cycles, not seconds: with 3 second sleeps, the 40 limit
                                 // below is about two minutes without growth.
-                                ++secondsStalled;
+                                ++cyclesStalled;
                             }
                             else
                             {
                                 // reset our newbie variable
-                                secondsStalled = 0;
+                                cyclesStalled = 0;
                             }
 
-                            if (secondsStalled > 40)
+                            if (cyclesStalled > 40)
                             {
                                 log.WarnFormat("{0} waited too darn long for file d/l to make progress. Abandoning: {1} ------ {2}", new StackFrame().GetMethod().Name, filename,tmpFile);
                                 break;
