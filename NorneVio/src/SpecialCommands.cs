@@ -145,7 +145,7 @@ namespace NorneVio
           // Higher numbers log less. 100000 is the value used for none/off, and it is also the
           // default here. That default is never applied, because an unrecognised name sets
           // recognized to false.
-          int newLevel = 100000;
+          int newLevel = PALogLevel.None;
           log.InfoFormat("{0} args {1}", new StackFrame().GetMethod().Name, param);
           // Matching is by substring and the first branch that matches wins, so the order of the
           // checks matters. "/setlog:Debug" gives 30000. "/setlog:info" gives 40000.
@@ -153,23 +153,23 @@ namespace NorneVio
           // 100000.
           if (param.ContainsInsensitiveTrim("none") || param.ContainsInsensitiveTrim("off"))
           {
-            newLevel = 100000;
+            newLevel = PALogLevel.None;
           }
           else if (param.ContainsInsensitiveTrim("deb"))
           {
-            newLevel = 30000;
+            newLevel = PALogLevel.Debug;
           }
           else if (param.ContainsInsensitiveTrim("inf"))
           {
-            newLevel = 40000;
+            newLevel = PALogLevel.Info;
           }
           else if (param.ContainsInsensitiveTrim("warn"))
           {
-            newLevel = 60000;
+            newLevel = PALogLevel.Warn;
           }
           else if (param.ContainsInsensitiveTrim("err"))
           {
-            newLevel = 70000;
+            newLevel = PALogLevel.Error;
           }
           else
           {
