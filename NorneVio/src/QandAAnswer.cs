@@ -99,11 +99,11 @@ namespace NorneVio
             }
         }
 
-        public QandAAnswer(FendaDorHost host, string topicID, string questioID, string answerText)
+        public QandAAnswer(FendaDorHost host, string topicID, string questionID, string answerText)
         {
             m_host = host;
 
-            MessageWithUserID answerMsg = QandAQuestion.AddAnswer(m_host, topicID, questioID, answerText);
+            MessageWithUserID answerMsg = QandAQuestion.AddAnswer(m_host, topicID, questionID, answerText);
 
             m_comments = new List<QandAComment>();
 
