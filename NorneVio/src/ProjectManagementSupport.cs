@@ -415,17 +415,17 @@ namespace NorneVio
                             string itemID = m.Context;
 
                             // Get objects.
-                            ProjectMgtList destBoard = FindListByID(boards, targetListID);
+                            ProjectMgtList destList = FindListByID(boards, targetListID);
                             ProjectMgtList ownerList = null;
                             ProjectMgtItem item = FindItemByID(boards, itemID, out ownerList);
 
                             // Move.
-                            if (ownerList != null && destBoard != null && item != null)
+                            if (ownerList != null && destList != null && item != null)
                             {
                                 ownerList.Items.Remove(item);
                                 // The moved item is placed last in the destination list.
-                                destBoard.Items.Add(item);
-                                item.ParentListID = destBoard.ListID;
+                                destList.Items.Add(item);
+                                item.ParentListID = destList.ListID;
                             }
                         }
                     }
