@@ -272,33 +272,33 @@ namespace NorneVio
                                                 if (m5.MsgType == (int)MessageTypes.PJMRearrangeCheckListItem)
                                                 {
                                                     // OK, we must rearrange the check items.
-                                                    List<ProjectMgtCheckItem> brds = new List<ProjectMgtCheckItem>(checkList.Items);
+                                                    List<ProjectMgtCheckItem> checkItems = new List<ProjectMgtCheckItem>(checkList.Items);
 
                                                     // Build up a dictionary for quick look up by map.
-                                                    Dictionary<string, ProjectMgtCheckItem> brdMap = new Dictionary<string, ProjectMgtCheckItem>();
+                                                    Dictionary<string, ProjectMgtCheckItem> checkItemMap = new Dictionary<string, ProjectMgtCheckItem>();
                                                     foreach (ProjectMgtCheckItem pmb in checkList.Items)
-                                                        brdMap[pmb.CheckItemID] = pmb;
+                                                        checkItemMap[pmb.CheckItemID] = pmb;
 
                                                     // Convert our text to an array of strings.
                                                     string[] ary = m5.MarkupText.Split(new char[] { ',' });
 
                                                     // Put them back in the order retrieved from the message.
                                                     List<ProjectMgtCheckItem> newOrder = new List<ProjectMgtCheckItem>();
-                                                    foreach (string aryBrd in ary)
+                                                    foreach (string aryCheckItem in ary)
                                                     {
-                                                        if (brdMap.ContainsKey(aryBrd))
+                                                        if (checkItemMap.ContainsKey(aryCheckItem))
                                                         {
-                                                            newOrder.Add(brdMap[aryBrd]);
+                                                            newOrder.Add(checkItemMap[aryCheckItem]);
                                                             // Each placed entry is removed from the leftover
                                                             // copy, so anything not named in the message keeps
                                                             // its relative order at the end. Example: items
                                                             // A,B,C with markup "C,A" gives C,A,B.
-                                                            brds.Remove(brdMap[aryBrd]);
+                                                            checkItems.Remove(checkItemMap[aryCheckItem]);
                                                         }
                                                     }
 
                                                     // Now make sure to add them back in - they had to have been added since last save.
-                                                    newOrder.AddRange(brds);
+                                                    newOrder.AddRange(checkItems);
 
                                                     // Reset our collection.
                                                     checkList.UpdateItemList(newOrder);
