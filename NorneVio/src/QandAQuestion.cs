@@ -54,18 +54,18 @@ namespace NorneVio
             {
                 List<string> FollowersByMasterProfileId = new List<string>();
 
-                foreach (QandAFollower followerMsgWith in m_followerMsgs)
+                foreach (QandAFollower follower in m_followerMsgs)
                 {
-                    if (followerMsgWith.MsgType == (int)MessageTypes.QuestionFollowerAdd)
+                    if (follower.MsgType == (int)MessageTypes.QuestionFollowerAdd)
                     {
-                        if (!FollowersByMasterProfileId.Contains(followerMsgWith.FollowerID))
-                            FollowersByMasterProfileId.Add(followerMsgWith.FollowerID);
+                        if (!FollowersByMasterProfileId.Contains(follower.FollowerID))
+                            FollowersByMasterProfileId.Add(follower.FollowerID);
                     }
 
-                    if (followerMsgWith.MsgType == (int)MessageTypes.QuestionFollowerRemove)
+                    if (follower.MsgType == (int)MessageTypes.QuestionFollowerRemove)
                     {
-                        if (FollowersByMasterProfileId.Contains(followerMsgWith.FollowerID))
-                            FollowersByMasterProfileId.Remove(followerMsgWith.FollowerID);
+                        if (FollowersByMasterProfileId.Contains(follower.FollowerID))
+                            FollowersByMasterProfileId.Remove(follower.FollowerID);
                         else
                             log.Warn("WHOA!  We tried to remove a follower that wasn't a follower!");
                     }
