@@ -482,15 +482,15 @@ namespace NorneVio
           string path = System.Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
           // A unique ".txt" name in the app's temp folder, so the viewer can pick a text handler by
           // extension and the temp cleanup removes the file later.
-          var simpleFileExample = System.IO.Path.Combine(ClientShared.GetAppPublicTempFolder(), Guid.NewGuid() + ".txt");
-          var fullPath = System.IO.Path.Combine(path, simpleFileExample);
+          var dumpFilePath = System.IO.Path.Combine(ClientShared.GetAppPublicTempFolder(), Guid.NewGuid() + ".txt");
+          var fullPath = System.IO.Path.Combine(path, dumpFilePath);
           // WriteAllText creates or overwrites the file at that path.
-          File.WriteAllText(simpleFileExample, dump);
+          File.WriteAllText(dumpFilePath, dump);
 
           string error = "";
           // The result and the error text are not acted on. A viewer that fails to start does not
           // change the reply.
-          var didStart = ClientShared.Instance.PlatformSpecificHandler.OpenExternalFileWithViewer(simpleFileExample, out error);
+          var didStart = ClientShared.Instance.PlatformSpecificHandler.OpenExternalFileWithViewer(dumpFilePath, out error);
         }
 
       }
