@@ -375,7 +375,7 @@ namespace NorneVio
             if (retval == null || retval.Length == 0)
             {
                 string mpfMasterProfileID = mpf?.MasterProfileID;
-                EH.StdLog("Should never return null or empty byte[]", log, 70000, null, false, null, ReflectionHelper.PrintNameVal(() => mpfMasterProfileID, false));
+                EH.StdLog("Should never return null or empty byte[]", log, PALogLevel.Error, null, false, null, ReflectionHelper.PrintNameVal(() => mpfMasterProfileID, false));
             }
 
             return retval;
@@ -465,7 +465,7 @@ namespace NorneVio
             }
             catch (Exception ex)
             {
-                EH.StdLog("Loading default user image should never happen", log, 70000, ex, true, 5);
+                EH.StdLog("Loading default user image should never happen", log, PALogLevel.Error, ex, true, 5);
             }
 
             return null;
