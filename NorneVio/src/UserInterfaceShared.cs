@@ -45,27 +45,27 @@ namespace NorneVio
 
                 // Both sides are compared as int because MsgType is stored as an int while the
                 // event kinds are enum members.
-                if ((int)msg.MsgType == (int)MessageTypes.FileAdd)
+                if (msg.MsgType == (int)MessageTypes.FileAdd)
                 {
                     newMarkupText = string.Format("'{0}' added a file: '{1}'.", userName, GetFileNameFromAddtlData(msg));
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.FileDelete)
+                else if (msg.MsgType == (int)MessageTypes.FileDelete)
                 {
                     newMarkupText = string.Format("'{0}' deleted a file: '{1}'.", userName, GetFileNameFromAddtlData(msg));
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.FileNewRevision)
+                else if (msg.MsgType == (int)MessageTypes.FileNewRevision)
                 {
                     newMarkupText = string.Format("'{0}' added a new revision of file: '{1}'.", userName, GetFileNameFromAddtlData(msg));
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.IssueOpened)
+                else if (msg.MsgType == (int)MessageTypes.IssueOpened)
                 {
                     newMarkupText = string.Format("'{0}' marked this as an open issue.", userName);
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.IssueResolved)
+                else if (msg.MsgType == (int)MessageTypes.IssueResolved)
                 {
                     newMarkupText = string.Format("'{0}' marked this issue as resolved.", userName);
                     transformed = true;
@@ -76,7 +76,7 @@ namespace NorneVio
                 {
                     // A clone is changed rather than the caller's object, so any other holder of
                     // the original message still sees the raw event type and text.
-                    MessageWithUserID clone = msg.GetClone() as MessageWithUserID;
+                    MessageWithUserID clone = msg.GetClone();
                     clone.MarkupText = newMarkupText;
                     // The original type is kept in MsgTypePreTransform so later code can still
                     // tell what event produced this display line.
@@ -105,27 +105,27 @@ namespace NorneVio
                 bool transformed = false;
                 string newMarkupText = string.Empty;
 
-                if ((int)msg.MsgType == (int)MessageTypes.FileAdd)
+                if (msg.MsgType == (int)MessageTypes.FileAdd)
                 {
                     newMarkupText = string.Format("'{0}' added a file: '{1}'.", userName, GetFileNameFromAddtlData(msg));
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.FileDelete)
+                else if (msg.MsgType == (int)MessageTypes.FileDelete)
                 {
                     newMarkupText = string.Format("'{0}' deleted a file: '{1}'.", userName, GetFileNameFromAddtlData(msg));
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.FileNewRevision)
+                else if (msg.MsgType == (int)MessageTypes.FileNewRevision)
                 {
                     newMarkupText = string.Format("'{0}' added a new revision of file: '{1}'.", userName, GetFileNameFromAddtlData(msg));
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.IssueOpened)
+                else if (msg.MsgType == (int)MessageTypes.IssueOpened)
                 {
                     newMarkupText = string.Format("'{0}' marked this as an open issue.", userName);
                     transformed = true;
                 }
-                else if ((int)msg.MsgType == (int)MessageTypes.IssueResolved)
+                else if (msg.MsgType == (int)MessageTypes.IssueResolved)
                 {
                     newMarkupText = string.Format("'{0}' marked this issue as resolved.", userName);
                     transformed = true;
@@ -134,7 +134,7 @@ namespace NorneVio
 
                 if (transformed)
                 {
-                    PaSqlMsgWithUserID clone = msg.GetClone() as PaSqlMsgWithUserID;
+                    PaSqlMsgWithUserID clone = msg.GetClone();
                     clone.MarkupText = newMarkupText;
                     clone.MsgTypePreTransform = (MessageTypes)msg.MsgType;
                     clone.MsgType = (int)MessageTypes.MarkupText;
@@ -210,7 +210,7 @@ namespace NorneVio
                 bool isSendable = true;
                 // Only the two displayable chat types are checked for blank text; other types are
                 // sent even with empty markup.
-                if ((int)msgType == (int)MessageTypes.ChatHighlighted || (int)msgType == (int)MessageTypes.MarkupText)
+                if (msgType == MessageTypes.ChatHighlighted || msgType == MessageTypes.MarkupText)
                 {
                     // A null markup throws here and is caught below, so the method returns null
                     // rather than sending.
@@ -494,7 +494,7 @@ namespace NorneVio
                     MasterProfileSettings mpf = host.PeerCache.GetMasterProfileByID(mpfId);
                     // The schema is deep-cloned before built-in properties are added, so the
                     // host's shared schema is never changed.
-                    UserProfileCustomSchema schema = (UserProfileCustomSchema)host.GetCustomSchema().DeepClone();
+                    UserProfileCustomSchema schema = host.GetCustomSchema().DeepClone();
                     schema.AddBuiltinProperties();
                     Dictionary<string, object> retval = new Dictionary<string, object>();
                     retval["CustomPropertySchema"] = schema;
