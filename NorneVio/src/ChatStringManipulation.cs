@@ -43,8 +43,7 @@ namespace NorneVio
                             {
                                 Regex regx = new Regex(urlRegexPair.Item1, RegexOptions.IgnoreCase);
 
-                                MatchCollection collMatch;
-                                collMatch = regx.Matches(markupText);
+                                MatchCollection collMatch = regx.Matches(markupText);
 
                                 for (int i = collMatch.Count - 1; i >= 0; i--)
                                 {
@@ -68,9 +67,7 @@ namespace NorneVio
 
         public static string GetUnsentKeyForContext(string circleID, string channelID, string objectPath = null, string context = null)
         {
-            string unsentKey = string.Empty;
-
-            unsentKey = string.Format("CR:{0} CH:{1}", circleID, channelID);
+            string unsentKey = string.Format("CR:{0} CH:{1}", circleID, channelID);
             if (objectPath != null)
                 unsentKey += " OP:" + objectPath;
             if (context != null)

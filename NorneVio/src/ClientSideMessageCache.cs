@@ -184,8 +184,7 @@ namespace NorneVio
                 dummyMsg.MarkupText = dummyMsg.MarkupTextNotEnhanced = message; // allow manual markup (like quote/emoji harnists on the message)
                 dummyMsg.MsgID = genMessageID = System.Guid.NewGuid().ToString();
                 dummyMsg.MasterProfileID = string.Empty;
-                string avPath = ClientShared.Instance.PlatformSpecificHandler.GetThumbnailPlatformPathForImageFile(WellKnownImages.ROBOT_PERSON_IMAGE, true);
-                dummyMsg.ThumbnailPath = avPath;
+                dummyMsg.ThumbnailPath = ClientShared.Instance.PlatformSpecificHandler.GetThumbnailPlatformPathForImageFile(WellKnownImages.ROBOT_PERSON_IMAGE, true);
                 dummyMsg.avatarPath = ClientShared.Instance.PlatformSpecificHandler.GetThumbnailPlatformPathForImageFile(WellKnownImages.ROBOT_PERSON_IMAGE, false);
                 dummyMsg.DeviceProfileId = string.Empty;
                 dummyMsg.MessageDateTime = DateTime.UtcNow;
@@ -243,8 +242,7 @@ namespace NorneVio
         /// <returns></returns>
         public bool IsWaitingForTopicKey(string topicID)
         {
-            bool bIsWaiting = false;
-            bIsWaiting = Host.IsAESKeyMissingForTopic(topicID);
+            bool bIsWaiting = Host.IsAESKeyMissingForTopic(topicID);
 
             if (bIsWaiting)
             {
@@ -588,9 +586,7 @@ namespace NorneVio
         {
             try
             {
-                ChatEntryForJS js = new ChatEntryForJS();
-
-                js = ChatEntryForJS.FromMessageWithUserIdFillOutMasterProfileDetails(msg, Host);
+                ChatEntryForJS js = ChatEntryForJS.FromMessageWithUserIdFillOutMasterProfileDetails(msg, Host);
                 lock (m_CurrentMessages)
                 {
                     // The same message delivered on another thread meanwhile is added once.

@@ -38,9 +38,7 @@ namespace NorneVio
 
     public static string GetMasterProfileNTFFilePath(FendaDorHost host, string masterID)
     {
-      var ret = string.Empty;
-      ret = PaConverters.GetLocalSysFilePathStatic(GetMasterProfileNTFFileName(masterID), host);
-      return ret;
+      return PaConverters.GetLocalSysFilePathStatic(GetMasterProfileNTFFileName(masterID), host);
     }
 
     /// <summary>

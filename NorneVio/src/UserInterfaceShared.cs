@@ -160,8 +160,7 @@ namespace NorneVio
             string retval = NorneVio.PaConstants.Client.UNNAMED;
             try
             {
-                FileDetailsForMessage details = null;
-                details = JsonConvert.DeserializeObject<FileDetailsForMessage>(msg.AdditionalDataJson);
+                FileDetailsForMessage details = JsonConvert.DeserializeObject<FileDetailsForMessage>(msg.AdditionalDataJson);
                 if (details != null)
                 {
                     retval = details.FDFM_FileName;
@@ -183,8 +182,7 @@ namespace NorneVio
             string retval = NorneVio.PaConstants.Client.UNNAMED;
             try
             {
-                FileDetailsForMessage details = null;
-                details = JsonConvert.DeserializeObject<FileDetailsForMessage>(msg.AdditionalDataJson);
+                FileDetailsForMessage details = JsonConvert.DeserializeObject<FileDetailsForMessage>(msg.AdditionalDataJson);
                 if (details != null)
                 {
                     retval = details.FDFM_FileName;
@@ -458,9 +456,7 @@ namespace NorneVio
                 // ToArray copies the whole buffer regardless of position, so this seek does not
                 // affect the result.
                 ms.Seek(0, SeekOrigin.Begin);
-                var bytes = ms.ToArray();
-
-                return bytes;
+                return ms.ToArray();
 
             }
             catch (Exception ex)
