@@ -45,7 +45,6 @@ namespace NorneVio
         // get into work only once per day
         if (DateTime.UtcNow.Subtract(LastGroomedUTC).TotalHours > 24)
         {
-          var dateThreshold = DateTime.UtcNow.Subtract(tsGroomLimit);
           GroomEntries();
           LastGroomedUTC = DateTime.UtcNow;
         }

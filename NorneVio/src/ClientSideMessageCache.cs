@@ -317,7 +317,6 @@ namespace NorneVio
         public void EnsureDayDividers()
         {
             ElapsedTimer et = new ElapsedTimer(new StackFrame().GetMethod().Name);
-            var thumbFileCreated = new HashSet<string>();
             try
             {
                 lock (m_CurrentMessages)
