@@ -212,8 +212,8 @@ namespace NorneVio
           var selected = question.Answers.FirstOrDefault(a => a.AnswerID.EqualsInsensitive(msg.MarkupText));
           if(selected != null)
           {
-            var questionAuthor = host.PeerCache.GetMasterProfileForDeviceID(selected.UserID);
-            if (questionAuthor != null) activeMPFs.Add(questionAuthor.MasterProfileID);
+            var answerAuthor = host.PeerCache.GetMasterProfileForDeviceID(selected.UserID);
+            if (answerAuthor != null) activeMPFs.Add(answerAuthor.MasterProfileID);
           }
         }
         else
