@@ -106,14 +106,14 @@ namespace NorneVio
                     {
                     // Any other WebException status is still counted as known and timed out, so
                     // every WebException makes the caller treat the call as timed out.
-                    EH.StdLog("Unanticipated WebException LOGONCE 3", log, 60000, wex, false, 3,
+                    EH.StdLog("Unanticipated WebException LOGONCE 3", log, PALogLevel.Warn, wex, false, 3,
                         ReflectionHelper.PrintNameVal(() => hint));
                     }
                 timedOut = true;
                 }
             else if (ex is TimeoutException)
                 {
-                EH.StdLog("Timeout exc-toexxx LOGONCE 3 ", log, 60000, ex, false, 3,
+                EH.StdLog("Timeout exc-toexxx LOGONCE 3 ", log, PALogLevel.Warn, ex, false, 3,
                     ReflectionHelper.PrintNameVal(() => hint));
                 timedOut = true;
                 }

@@ -135,7 +135,7 @@ namespace NorneVio
                     // A mismatch is only logged, and the odd value is still returned.
                     if (retValue.Length != Guid.Empty.ToString().Length)
                     {
-                        EH.StdLog("Failed to get a valid topic ID, investigate", log, 70000, null, true, null, ReflectionHelper.PrintNameVal(() => fullPath, false));
+                        EH.StdLog("Failed to get a valid topic ID, investigate", log, PALogLevel.Error, null, true, null, ReflectionHelper.PrintNameVal(() => fullPath, false));
                     }
                 }
 
@@ -143,7 +143,7 @@ namespace NorneVio
             }
             catch (Exception ex)
             {
-                EH.StdLog("Bad data passed", log, 70000, ex, true, 5, ReflectionHelper.PrintNameVal(() => fullPath, false));
+                EH.StdLog("Bad data passed", log, PALogLevel.Error, ex, true, 5, ReflectionHelper.PrintNameVal(() => fullPath, false));
 
             }
             return retValue;
@@ -173,7 +173,7 @@ namespace NorneVio
 
             else
             {
-                EH.StdLog("Failed to get topic from sysfilename. Likely dev mistake", log, 70000, null, true, null, ReflectionHelper.PrintNameVal(() => sysFilenameOrFullPath, false));
+                EH.StdLog("Failed to get topic from sysfilename. Likely dev mistake", log, PALogLevel.Error, null, true, null, ReflectionHelper.PrintNameVal(() => sysFilenameOrFullPath, false));
             }
 
 
@@ -227,7 +227,7 @@ namespace NorneVio
 
             if (retVal.IsNullEmpty())
             {
-                EH.StdLog("Could not parse userID from FMAP filename", log, 70000, null, true, null, ReflectionHelper.PrintNameVal(() => fmapFilePath, false));
+                EH.StdLog("Could not parse userID from FMAP filename", log, PALogLevel.Error, null, true, null, ReflectionHelper.PrintNameVal(() => fmapFilePath, false));
             }
 
             return retVal;
@@ -252,7 +252,7 @@ namespace NorneVio
 
                 if (retVal == 0)
                 {
-                    EH.StdLog("Could not parse circle format version from FMAP filename", log, 70000, null, true, null, ReflectionHelper.PrintNameVal(() => fmapFilePath, false));
+                    EH.StdLog("Could not parse circle format version from FMAP filename", log, PALogLevel.Error, null, true, null, ReflectionHelper.PrintNameVal(() => fmapFilePath, false));
                     
                 }
 
@@ -481,7 +481,7 @@ namespace NorneVio
                 }
                 else
                 {
-                    EH.StdLog("DEVELOPER: Why did we encounter a MessageSubType not being handled?", log, 70000, null, true, null, ReflectionHelper.PrintNameVal(() => sm, false));
+                    EH.StdLog("DEVELOPER: Why did we encounter a MessageSubType not being handled?", log, PALogLevel.Error, null, true, null, ReflectionHelper.PrintNameVal(() => sm, false));
                 }
 
             }
@@ -491,7 +491,7 @@ namespace NorneVio
                 // An exception yields Circle, not Unknown, so callers always get a usable type on
                 // failure.
                 ret = PaObjectType.ContextCircle;
-                EH.StdLog("DEVELOPER: Why did we encounter an exception? ", log, 70000, ex, true, null, ReflectionHelper.PrintNameVal(() => sm, false));
+                EH.StdLog("DEVELOPER: Why did we encounter an exception? ", log, PALogLevel.Error, ex, true, null, ReflectionHelper.PrintNameVal(() => sm, false));
             }
 
             return ret;

@@ -190,7 +190,7 @@ namespace NorneVio
             {
                 // Exceptions are logged, not thrown. OwnsMutex stays false if the failure came
                 // before the result was recorded.
-                EH.StdLog("An unexpected exception happened", log, 70000, ex, true, null,
+                EH.StdLog("An unexpected exception happened", log, PALogLevel.Error, ex, true, null,
                     ReflectionHelper.PrintNameVal(() => MutexNameLegal, false),
                     ReflectionHelper.PrintNameVal(() => timeToWait, false));
             }
@@ -261,7 +261,7 @@ namespace NorneVio
             }
             catch (Exception ex)
             {
-                EH.StdLog("Disposing PaMutex", log, 70000, ex, true, null, ReflectionHelper.PrintNameVal(() => MutexNameLegal, false));
+                EH.StdLog("Disposing PaMutex", log, PALogLevel.Error, ex, true, null, ReflectionHelper.PrintNameVal(() => MutexNameLegal, false));
             }
         } // Dispose()
 

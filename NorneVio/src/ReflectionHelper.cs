@@ -129,7 +129,7 @@ namespace NorneVio
                             pFrom.SetValue(toObject, propFromVal, null);
                             if (pFrom.Name == "ID" && pExistingVal != null)
                             {
-                                EH.StdLog("DEV MISTAKE - updating ID for existing object is a bad idea ", log, 70000, null, true, null,
+                                EH.StdLog("DEV MISTAKE - updating ID for existing object is a bad idea ", log, PALogLevel.Error, null, true, null,
                                           new[]
                                             {
                                                 ReflectionHelper.PrintNameVal(() => propFromVal),
@@ -192,7 +192,7 @@ namespace NorneVio
                             }
                             else
                             {
-                                EH.StdLog("Reflection failed", log, 70000, null, true, null, new[] { PrintNameVal(() => propName) });
+                                EH.StdLog("Reflection failed", log, PALogLevel.Error, null, true, null, new[] { PrintNameVal(() => propName) });
                             }
                         }
                     }

@@ -157,7 +157,7 @@ namespace NorneVio
 			catch (Exception ex)
 			{
 				EH.StdLog("Hey developer, you probably forgot to register an image in static KnownImages.ctor",
-						  log, 70000, ex, true, null, 
+						  log, PALogLevel.Error, ex, true, null, 
 					ReflectionHelper.PrintNameVal(() => paObjectType, false)); 
 			}
 			return ret;
