@@ -462,7 +462,7 @@ namespace NorneVio
                     ret = PaObjectType.ContextContact;
 
                 }
-                else if (mst == MessageSubTypes.GeneralQueryResult && ((sm.MessageType >= 2100 && sm.MessageType <= 2113)))
+                else if (mst == MessageSubTypes.GeneralQueryResult && ((sm.MessageType >= (int)MessageTypes.Question && sm.MessageType <= (int)MessageTypes.UnSelectQuestionAnswer)))
                 {
                     ret = PaObjectType.ContextContact;
 
