@@ -74,7 +74,7 @@ namespace NorneVio
 					PaObjTypeAttribute[] paObjTypeAttribute = fi.GetCustomAttributes(typeof(PaObjTypeAttribute), false) as PaObjTypeAttribute[];
 					if (paObjTypeAttribute.Length > 0)
 					{
-						paObjType = (PaObjectType)paObjTypeAttribute[0].Value;
+						paObjType = paObjTypeAttribute[0].Value;
 					}
 					// A field set to null throws here. The catch then stops registration of all
 					// remaining fields, and their lookups will miss.
