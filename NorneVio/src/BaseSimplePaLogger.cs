@@ -283,7 +283,6 @@ namespace NorneVio
         /// </summary>
         private static string GetMostRecentEntriesFromWorkList(int logSize, DateString[] workList)
         {
-            string result;
             StringBuilder b = new StringBuilder(logSize);
             for (int i = workList.Length - 1; i >= 0; i--)
             {
@@ -293,8 +292,7 @@ namespace NorneVio
                     break;
                 }
             }
-            result = b.ToString();
-            return result;
+            return b.ToString();
         }
     }
 }

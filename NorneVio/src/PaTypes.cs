@@ -19,8 +19,7 @@ namespace NorneVio
         public PaGroupInfo()
         {
             this.PaGroupName = "(Unknown)";
-            Guid g = Guid.Empty;
-            this.PaGroupId = g.ToString();
+            this.PaGroupId = Guid.Empty.ToString();
             this.PaGroupMembers = new List<string>();
         }
 
