@@ -52,8 +52,8 @@ namespace NorneVio
                 st = ex.ToString();
                 st += "\r\nFULL STACK:\r\n";
                 StackTrace stackTrace = new StackTrace(3, true);
-                StackTrace stackTrace2 = new StackTrace(ex, true);
-                st += stackTrace2.ToString() + stackTrace.ToString();
+                StackTrace exceptionStackTrace = new StackTrace(ex, true);
+                st += exceptionStackTrace.ToString() + stackTrace.ToString();
                 }
             catch (Exception exa)
                 {
