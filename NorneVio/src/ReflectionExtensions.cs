@@ -17,20 +17,20 @@ namespace NorneVio
 		public static IEnumerable<Type> GetLoadableTypes( this Assembly assembly )
 			{
 
-			IEnumerable<Type> ba;
+			IEnumerable<Type> types;
 			try
 				{
-				ba = assembly.GetTypes();
+				types = assembly.GetTypes();
 				}
 			catch ( ReflectionTypeLoadException e )
 				{
 				foreach ( Exception ltex in e.LoaderExceptions )
 					log.Error( " Loading assembly types " + assembly.FullName + " MESSAGE " + ltex.Message + "  TOSTRING  " + ltex.ToString() + " " );
 				// Types that failed to load appear as null entries in e.Types and are dropped.
-				ba = e.Types.Where( t => t != null );
+				types = e.Types.Where( t => t != null );
 				}
 
-			return ba;
+			return types;
 			}
 		}
 	}
