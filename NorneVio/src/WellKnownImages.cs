@@ -74,7 +74,7 @@ namespace NorneVio
 					PaObjTypeAttribute[] paObjTypeAttribute = fi.GetCustomAttributes(typeof(PaObjTypeAttribute), false) as PaObjTypeAttribute[];
 					if (paObjTypeAttribute.Length > 0)
 					{
-						paObjType = (PaObjectType)paObjTypeAttribute[0].Value;
+						paObjType = paObjTypeAttribute[0].Value;
 					}
 					// A field set to null throws here. The catch then stops registration of all
 					// remaining fields, and their lookups will miss.
@@ -157,7 +157,7 @@ namespace NorneVio
 			catch (Exception ex)
 			{
 				EH.StdLog("Hey developer, you probably forgot to register an image in static KnownImages.ctor",
-						  log, 70000, ex, true, null, 
+						  log, PALogLevel.Error, ex, true, null, 
 					ReflectionHelper.PrintNameVal(() => paObjectType, false)); 
 			}
 			return ret;
