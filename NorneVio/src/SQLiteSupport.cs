@@ -181,7 +181,7 @@ namespace NorneVio
 			try 
 			{
 				persist = persistedTypes.Contains((MessagesPCL.MessageTypes)msgType);
-				if (msgType < 8006)
+				if (msgType < (int)MessagesPCL.MessageTypes.TheNextMessage)
 					return persist;
 
 				if (!persist)
