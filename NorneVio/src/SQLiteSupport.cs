@@ -26,9 +26,6 @@ namespace NorneVio
         private static List<MessagesPCL.MessageTypes> persistedTypes = null;
         static PaSqlMsgWithUserID()
         {
-            m_log = null;
-            persistedTypes = null;
-
             persistedTypes = new List<MessagesPCL.MessageTypes>();
             persistedTypes.AddRange(MessagesPCL.MessageWithUserID.ChatStreamRelatedMessageTypes);
 
