@@ -103,7 +103,7 @@ namespace NorneVio
                         {
                             int num = contents.Take(10).Where(qry => qry.NetCallSuccess == true).Count();
 
-                            float ratioOfCallWithSuccesses = (float)num / (float)(10.0f) * 100.0f;
+                            float ratioOfCallWithSuccesses = num / 10.0f * 100.0f;
 
                             if (ratioOfCallWithSuccesses > 50.0f)
                             {
