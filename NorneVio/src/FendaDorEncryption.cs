@@ -73,8 +73,7 @@ namespace NorneVio
                 }
                 else
                 {
-                    byte[] data = System.IO.File.ReadAllBytes(circFile);
-                    ret.ObjectData1 = data;
+                    ret.ObjectData1 = System.IO.File.ReadAllBytes(circFile);
                     ret.Result = true;
                 }
             }
@@ -153,8 +152,7 @@ namespace NorneVio
 
         internal static string GetCircleAESPathForCircleID(string circleID)
         {
-            var ret = System.IO.Path.Combine(FendaDorConfig.FendaDorFolder(circleID), "circle.aes");
-            return ret;
+            return System.IO.Path.Combine(FendaDorConfig.FendaDorFolder(circleID), "circle.aes");
         }
 
         internal static bool DecryptMessageWithUserID(FendaDorHost host,
@@ -484,8 +482,7 @@ namespace NorneVio
         private static string GetTopicAESFilePath(string aesFolder)
         {
             // this one is called on all platfors
-            string folder = System.IO.Path.Combine(aesFolder, "topic.aes");
-            return folder;
+            return System.IO.Path.Combine(aesFolder, "topic.aes");
         }
 
         internal static byte[] GetAESKeyForTopic(FendaDorHost host, string topicId)

@@ -36,9 +36,7 @@ namespace NorneVio
         public SysObjectTrackerLocalDb() { }
         public static string GetFilePath(FendaDorHost host)
         {
-            string filePath = string.Empty;
-            filePath = PaConverters.GetLocalSysFilePathStatic(SYSOBJECTTRACKER_FILE_NAME, host);
-            return filePath;
+            return PaConverters.GetLocalSysFilePathStatic(SYSOBJECTTRACKER_FILE_NAME, host);
         }
     }
 

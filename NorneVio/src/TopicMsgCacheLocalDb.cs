@@ -25,10 +25,8 @@ namespace NorneVio
         public TopicMsgCacheLocalDb() { }
         public static string GetFilePath(FendaDorHost host, string topicID)
         {
-            string filePath = string.Empty;
             string fileName = String.Format("{0}-{1}", TOPIC_MSG_LOCAL_CACHE_FILE_NAME, topicID);
-            filePath = PaConverters.GetLocalSysFilePathStatic(fileName, host);
-            return filePath;
+            return PaConverters.GetLocalSysFilePathStatic(fileName, host);
         }
     }
 
