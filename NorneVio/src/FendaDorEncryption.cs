@@ -454,9 +454,7 @@ namespace NorneVio
             byte[] Key, IV;
             bool success = GetKeyAndIVForFile(aesFile, out Key, out IV);
             if (!success) return null;
-            else return
-
-                    prot3g.EncryptionCore.Decrypt(encryptedBuf, Key, IV, host);
+            else return prot3g.EncryptionCore.Decrypt(encryptedBuf, Key, IV, host);
         }
 
         private static bool GetKeyAndIVForFile(string aesFile, out byte[] key, out byte[] iv)
