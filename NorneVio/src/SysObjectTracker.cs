@@ -106,7 +106,7 @@ namespace NorneVio
         {
             try
             {
-                using (PaMutex sysobjMutex = new PaMutex(ClientSettings.MOD_SETTINGS_MUTEX, PaConstants.Threading.MUTEX_MEDIUM_WAIT, true))
+                using (PaMutex settingsMutex = new PaMutex(ClientSettings.MOD_SETTINGS_MUTEX, PaConstants.Threading.MUTEX_MEDIUM_WAIT, true))
                 {
                     MessagesPCL.ClientCircleConfig settings = FendaDorConfig.GetCircleConfigFromAppID(Host.AppID);
                     if (null != settings)
