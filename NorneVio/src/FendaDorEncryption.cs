@@ -193,12 +193,12 @@ namespace NorneVio
                         string decryptedBase64 = DecryptAESBase64ToString(aesFile, msg.Base64Data, host);
                         if (decryptedBase64 != null)
                         {
-                            string decryptedStr = DecryptAESBase64ToString(aesFile, msg.AdditionalDataJson, host);
-                            if (decryptedStr != null)
+                            string decryptedAdditionalData = DecryptAESBase64ToString(aesFile, msg.AdditionalDataJson, host);
+                            if (decryptedAdditionalData != null)
                             {
                                 msg.MarkupText = decryptedMarkup;
                                 msg.Base64Data = decryptedBase64;
-                                msg.AdditionalDataJson = decryptedStr;
+                                msg.AdditionalDataJson = decryptedAdditionalData;
                                 msg.Encrypted = false;
                                 ret = true;
                             }
