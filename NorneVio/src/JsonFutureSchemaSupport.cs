@@ -143,13 +143,13 @@ namespace NorneVio
 
                 if (kvOri.Value is JArray)
                 {
-                    foreach (var kvOriArray in (JArray)kvOri.Value)
+                    foreach (var kvOriArrayItem in (JArray)kvOri.Value)
                     {
                         // The first element that is not an object ends the scan of the whole
                         // array, as does the first element that has no registered key.
-                        if (kvOriArray is JObject)
+                        if (kvOriArrayItem is JObject)
                         {
-                            if (! ProcessJObject(kvOriArray, kvOri, jMod) )
+                            if (! ProcessJObject(kvOriArrayItem, kvOri, jMod) )
                                 break;
                         }
                         else
