@@ -26,9 +26,6 @@ namespace NorneVio
         private static List<MessagesPCL.MessageTypes> persistedTypes = null;
         static PaSqlMsgWithUserID()
         {
-            m_log = null;
-            persistedTypes = null;
-
             persistedTypes = new List<MessagesPCL.MessageTypes>();
             persistedTypes.AddRange(MessagesPCL.MessageWithUserID.ChatStreamRelatedMessageTypes);
 
@@ -181,7 +178,7 @@ namespace NorneVio
 			try 
 			{
 				persist = persistedTypes.Contains((MessagesPCL.MessageTypes)msgType);
-				if (msgType < 8006)
+				if (msgType < (int)MessagesPCL.MessageTypes.TheNextMessage)
 					return persist;
 
 				if (!persist)

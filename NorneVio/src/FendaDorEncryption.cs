@@ -73,8 +73,7 @@ namespace NorneVio
                 }
                 else
                 {
-                    byte[] data = System.IO.File.ReadAllBytes(circFile);
-                    ret.ObjectData1 = data;
+                    ret.ObjectData1 = System.IO.File.ReadAllBytes(circFile);
                     ret.Result = true;
                 }
             }
@@ -153,8 +152,7 @@ namespace NorneVio
 
         internal static string GetCircleAESPathForCircleID(string circleID)
         {
-            var ret = System.IO.Path.Combine(FendaDorConfig.FendaDorFolder(circleID), "circle.aes");
-            return ret;
+            return System.IO.Path.Combine(FendaDorConfig.FendaDorFolder(circleID), "circle.aes");
         }
 
         internal static bool DecryptMessageWithUserID(FendaDorHost host,
@@ -195,12 +193,12 @@ namespace NorneVio
                         string decryptedBase64 = DecryptAESBase64ToString(aesFile, msg.Base64Data, host);
                         if (decryptedBase64 != null)
                         {
-                            string decryptedStr = DecryptAESBase64ToString(aesFile, msg.AdditionalDataJson, host);
-                            if (decryptedStr != null)
+                            string decryptedAdditionalData = DecryptAESBase64ToString(aesFile, msg.AdditionalDataJson, host);
+                            if (decryptedAdditionalData != null)
                             {
                                 msg.MarkupText = decryptedMarkup;
                                 msg.Base64Data = decryptedBase64;
-                                msg.AdditionalDataJson = decryptedStr;
+                                msg.AdditionalDataJson = decryptedAdditionalData;
                                 msg.Encrypted = false;
                                 ret = true;
                             }
@@ -456,9 +454,7 @@ namespace NorneVio
             byte[] Key, IV;
             bool success = GetKeyAndIVForFile(aesFile, out Key, out IV);
             if (!success) return null;
-            else return
-
-                    prot3g.EncryptionCore.Decrypt(encryptedBuf, Key, IV, host);
+            else return prot3g.EncryptionCore.Decrypt(encryptedBuf, Key, IV, host);
         }
 
         private static bool GetKeyAndIVForFile(string aesFile, out byte[] key, out byte[] iv)
@@ -484,8 +480,7 @@ namespace NorneVio
         private static string GetTopicAESFilePath(string aesFolder)
         {
             // this one is called on all platfors
-            string folder = System.IO.Path.Combine(aesFolder, "topic.aes");
-            return folder;
+            return System.IO.Path.Combine(aesFolder, "topic.aes");
         }
 
         internal static byte[] GetAESKeyForTopic(FendaDorHost host, string topicId)
