@@ -49,10 +49,10 @@ namespace NorneVio
             {
                 // Work continues even if the mutex is not obtained within the short wait, so the
                 // copy may race with another writer.
-                using (var tilde = new PaMutex(userFileToReplicate, PaConstants.Threading.MUTEX_SHORT_WAIT, true))
+                using (var mutex = new PaMutex(userFileToReplicate, PaConstants.Threading.MUTEX_SHORT_WAIT, true))
                 {
-                    if (!tilde.OwnsMutex)
-                        log.WarnFormat("Failed to get mutex for =>{0}<=.  Attempting to access it anyway.", tilde);
+                    if (!mutex.OwnsMutex)
+                        log.WarnFormat("Failed to get mutex for =>{0}<=.  Attempting to access it anyway.", mutex);
 
                     //Get clinet's userfile
                     var clientsIteration = FendaDorConfig.DataFile(userFileToReplicate);
