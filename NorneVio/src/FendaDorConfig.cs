@@ -265,7 +265,7 @@ namespace NorneVio
                     else
                     {
                         EH.StdLog("Failed to find circle in settings, investigate",
-                            log, 70000,
+                            log, PALogLevel.Error,
                             null, true,
                             null, ReflectionHelper.PrintNameVal(() => appID, false));
                     }
@@ -315,7 +315,7 @@ namespace NorneVio
                     else
                     {
                         EH.StdLog("Failed to find circle in settings, investigate",
-                            log, 70000,
+                            log, PALogLevel.Error,
                             null, true,
                             null, ReflectionHelper.PrintNameVal(() => appID, false));
                     }

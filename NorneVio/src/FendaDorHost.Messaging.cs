@@ -512,7 +512,7 @@ namespace NorneVio
                 // subscriber is only logged.
                 if (OnNewMessages == null)
                 {
-                    EH.StdLog("#1721 Programmer error! {0} should never be called when OnNewMessages is null", log, 70000, null, true, null);
+                    EH.StdLog("#1721 Programmer error! {0} should never be called when OnNewMessages is null", log, PALogLevel.Error, null, true, null);
                 }
 
                 foreach (var msg in lmsg)

@@ -128,7 +128,7 @@ namespace NorneVio
                 else
                 {
                     EH.StdLog(@"Could not save message to file!", log,
-                           70000,
+                           PALogLevel.Error,
                            null, true,
                            null, ReflectionHelper.PrintNameVal(() => channelID),
                            ReflectionHelper.PrintNameVal(() => msgType),
@@ -172,7 +172,7 @@ namespace NorneVio
                 ticketToSend.ClientEmail = clientEmail;
                 ticketToSend.CustomerMessage = ticketBody;
                 ticketToSend.RecentLogEntries = log.GetMostRecentEntriesForLogLevel(2097152,
-                                                                                        40000);
+                                                                                        PALogLevel.Info);
                 var ticketSerializedRequest = JsonConvert.SerializeObject(ticketToSend, Formatting.None);
                log.Info(String.Format("{0} BEGIN {1} {2} {3}", EH.MethodName("SendTicket"), iTicketType, "\r\n",
                     StringExtension.TruncateWithMessageInMiddle(ticketSerializedRequest, 4096, "[truncated]")));
@@ -271,7 +271,7 @@ namespace NorneVio
         {
             try
             {
-                using (MethodLoggerX.Log(30000))
+                using (MethodLoggerX.Log(PALogLevel.Debug))
                 {
                     if (!OnlineStatusOracle.Instance.IsDeviceLikelyOnline()) return;
 
@@ -506,7 +506,7 @@ namespace NorneVio
                 if (ixTimeoutAvoid++ > 500)
                 {
                     EH.StdLog("Sanity check exceeded on InviteID generate", log,
-                                    70000);
+                                    PALogLevel.Error);
                     break;
                 }
                 invite.InviteID = string.Empty;
@@ -614,7 +614,7 @@ namespace NorneVio
                         log.ErrorFormat("{0} got back an empty string",
                             new StackFrame().GetMethod().Name);
                         EH.StdLog("PullAuthVerificationRequest got back an empty string - investigate", log,
-                                70000);
+                                PALogLevel.Error);
                         return keepGoing;
                     }
 
