@@ -230,22 +230,22 @@ namespace NorneVio
 
         internal void FireEvents(string fileDownloadedFullPath, string fmapID)
         {
-            var topicName = "[not-found]";
+            var recordFileName = "[not-found]";
             if (!string.IsNullOrEmpty(fmapID))
             {
 
                 var frec = FileMapManager.GetFileRecordByFmapId(fmapID);
                 if (frec != null)
                 {
-                    topicName = frec.FileName;
+                    recordFileName = frec.FileName;
                 }
             }
             else
             {
-                topicName = string.Empty;
+                recordFileName = string.Empty;
             }
 
-            log.InfoFormat("{0} file downloaded {1} - {2} firing events (sync) pathFromPaRoot {3} fmapID:{4}", new System.Diagnostics.StackFrame().GetMethod().Name, topicName, Path.GetFileName(fileDownloadedFullPath), fileDownloadedFullPath.RelativeToPaRoot(), fmapID);
+            log.InfoFormat("{0} file downloaded {1} - {2} firing events (sync) pathFromPaRoot {3} fmapID:{4}", new System.Diagnostics.StackFrame().GetMethod().Name, recordFileName, Path.GetFileName(fileDownloadedFullPath), fileDownloadedFullPath.RelativeToPaRoot(), fmapID);
 
             // The shared settings file is detected by a case-insensitive substring match on the
             // file name. Its cache is cleared before reloading so readers do not see stale merged
@@ -464,8 +464,8 @@ namespace NorneVio
                 log.InfoFormat("{0} called with {1} msgs", new System.Diagnostics.StackFrame().GetMethod().Name, lmsg.Count);
 
 
-                var cmdMessages = new List<MessageWithUserID>();
-                var findAndReplaceList = new List<MessageWithUserID>();
+                var editMessages = new List<MessageWithUserID>();
+                var deleteMessages = new List<MessageWithUserID>();
                 // Messages are walked in MsgTime order, so edits and deletes are collected oldest
                 // first. When one message gets several edits, the newest edit's text is applied
                 // last and wins.
@@ -474,16 +474,16 @@ namespace NorneVio
                     if (msg.IsChatMsg())
                     {
                         if (msg.MsgType == (int)MessageTypes.MessageDeleted)
-                            findAndReplaceList.Add(msg);
+                            deleteMessages.Add(msg);
                         if (msg.MsgType == (int)MessageTypes.MessageMarkupTextEdited)
-                            cmdMessages.Add(msg);
+                            editMessages.Add(msg);
                     }
                 }
                 // Each edit copies its MarkupText onto the message whose MsgID matches the edit's
                 // Context, ignoring case. The edit is then dropped from the batch. If the target
                 // is not in this batch, the edit stays in the list and is passed on as is.
                 // Example: [A, edit(A,"x"), edit(A,"y")] becomes [A] with A's text "y".
-                foreach (var msg in cmdMessages)
+                foreach (var msg in editMessages)
                 {
                     var find = lmsg.Find(qry => qry.MsgID.EqualsInsensitive(msg.Context));
                     if (find != null)
@@ -496,7 +496,7 @@ namespace NorneVio
                 // A delete removes every message whose MsgID matches its Context, ignoring case.
                 // The delete itself is dropped only when at least one message was removed;
                 // otherwise it stays in the batch for listeners to handle.
-                foreach (var msg in findAndReplaceList)
+                foreach (var msg in deleteMessages)
                 {
                     if (lmsg.RemoveAll(qry => qry.MsgID.EqualsInsensitive(msg.Context)) > 0)
                     {
@@ -531,10 +531,10 @@ namespace NorneVio
 
         protected bool NeedToPeerCacheMessage(MessageTypes mt)
         {
-            var mtColor = (mt == MessageTypes.ProfileColorChat || mt == MessageTypes.ProfileTextChat);
+            var isProfileChat = (mt == MessageTypes.ProfileColorChat || mt == MessageTypes.ProfileTextChat);
 
 
-            return mtColor || MessageWithUserID.IsChatMsg((int)mt) || QandAConstants.IsQAMsg(mt);
+            return isProfileChat || MessageWithUserID.IsChatMsg((int)mt) || QandAConstants.IsQAMsg(mt);
         }
 
         void NewCloudRealTimeMessageCallback(string messageName, string jsonObj)
