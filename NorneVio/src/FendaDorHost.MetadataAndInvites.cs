@@ -347,10 +347,10 @@ namespace NorneVio
             try
             {
                 // First, get pending from us to them. (preregistration)
-                var pendinginvites = this.SoMgr.CircleSettingsContainer.InviteRegistry
+                var preregistrationInvites = this.SoMgr.CircleSettingsContainer.InviteRegistry
                                       .Where(qry => (!qry.Completed && string.IsNullOrEmpty(qry.MasterID)))
                                       .ToList();
-                pendingInvites.AddRange(pendinginvites);
+                pendingInvites.AddRange(preregistrationInvites);
 
 
                 // Add pending invites from our device to master device (Add Devices)
@@ -514,13 +514,13 @@ namespace NorneVio
 
             dtoResult inviteDto = new dtoResult();
 
-            var getDisplayName = this.PeerCache.GetMasterProfileCurrentUser();
+            var currentProfile = this.PeerCache.GetMasterProfileCurrentUser();
 
-            if (getDisplayName != null)
+            if (currentProfile != null)
             {
-                invite.Inviter = getDisplayName.MasterProfileDisplayName;
-                invite.InviterEmail = getDisplayName.MasterProfileEmail;
-                invite.InviterPhone = getDisplayName.MasterProfilePhone;
+                invite.Inviter = currentProfile.MasterProfileDisplayName;
+                invite.InviterEmail = currentProfile.MasterProfileEmail;
+                invite.InviterPhone = currentProfile.MasterProfilePhone;
                 invite.InviterID = FendaDorConfig.DeviceProfileID;
                 invite.CustomerID = this.CustomerID;
                 invite.DateCreatedUTC = G.TimeFix.UtcNow;
@@ -593,13 +593,13 @@ namespace NorneVio
 
         public bool ProcessVerificationRequestsAndExternalObjectRequests()
         {
-            bool keepGoing = false;
+            bool authValidated = false;
             RequestAuthVerification rav = null;
             try
             {
                 if (!OnlineStatusOracle.Instance.IsDeviceLikelyOnline()) return false;
 
-                while (!keepGoing)
+                while (!authValidated)
                 {
                     var serialized = string.Empty;
 
@@ -615,7 +615,7 @@ namespace NorneVio
                             new StackFrame().GetMethod().Name);
                         EH.StdLog("PullAuthVerificationRequest got back an empty string - investigate", log,
                                 PALogLevel.Error);
-                        return keepGoing;
+                        return authValidated;
                     }
 
                     OnlineStatusOracle.Instance.NetCallReportSuccess(true);
@@ -626,13 +626,13 @@ namespace NorneVio
                         log.WarnFormat("{0} there was a problem in PullAuthVerificationRequest, check the server logs... {1}",
                             EH.MethodName("ProcessVerificationRequestsAndExternalObjectRequests"),
                             dtoPayload.MessageText);
-                        return keepGoing;
+                        return authValidated;
                     }
 
                     // We are back so soon without doing any work, set dtostatus back to success
                     if (dtoPayload.StringData1.IsNullEmpty())
                     {
-                        return keepGoing;
+                        return authValidated;
                     }
                     // I have a device profile id to be validated. This request is for me
                     if (dtoPayload.StringData1 == "RequestAuthVerification")
@@ -691,7 +691,7 @@ namespace NorneVio
                                             if( String.Compare (authcoderecord.AuthCode,decryptedcode,true)==0 
                                                 || String.Compare( authcoderecord.AuthCodeHash, hashCodeRequest, true)==0 )
                                             {
-                                                keepGoing = ProcessAuthValidated(ref rav, authcoderecord);
+                                                authValidated = ProcessAuthValidated(ref rav, authcoderecord);
                                             }
                                             else
                                             {
@@ -759,7 +759,7 @@ namespace NorneVio
                 AbandonSafe(rav);
                 OnlineStatusOracle.Instance.NetCallReportSuccess(false);
             }
-            return keepGoing;
+            return authValidated;
         }
     }
 }

@@ -42,9 +42,9 @@ namespace NorneVio
                     string xmlString = FendaDorConfig.PrivateKey;
                     using (var rsa = new RSACryptoServiceProvider(2048))
                     {
-                        var productbytes = Encoding.UTF8.GetBytes(dto.CircleID);
+                        var circleIdBytes = Encoding.UTF8.GetBytes(dto.CircleID);
                         rsa.FromXmlString(xmlString);
-                        var signedBytes = rsa.SignData(productbytes, CryptoConfig.MapNameToOID("SHA512"));
+                        var signedBytes = rsa.SignData(circleIdBytes, CryptoConfig.MapNameToOID("SHA512"));
                         dto.SignatureCheck = Convert.ToBase64String(signedBytes);
                     }
 

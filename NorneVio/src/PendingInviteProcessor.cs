@@ -93,8 +93,8 @@ namespace NorneVio
                         {
                             // Any verification outcome other than waiting or failed is treated as
                             // confirmed, which is what starts key retrieval.
-                            dtoGetCircleKeys getGuids = new dtoGetCircleKeys { inviteID = job.InviteID };
-                            wsresult = ClientShared.Instance.m_webService.DoWebStuff("unknown", JsonConvert.SerializeObject(getGuids));
+                            dtoGetCircleKeys getCircleKeys = new dtoGetCircleKeys { inviteID = job.InviteID };
+                            wsresult = ClientShared.Instance.m_webService.DoWebStuff("unknown", JsonConvert.SerializeObject(getCircleKeys));
                             var resultGetCircleKeyID = JsonConvert.DeserializeObject<dtoResult>(wsresult);
                             if (resultGetCircleKeyID.Result)
                             {
