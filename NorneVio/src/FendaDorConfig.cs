@@ -95,14 +95,12 @@ namespace NorneVio
         }
         public static string DataFile(string fileName)
         {
-            string dataFile = Path.Combine(BaseFolder, fileName);
-            return dataFile;
+            return Path.Combine(BaseFolder, fileName);
         }
         public static string FendaDorRelativeFilePath(FendaDorHost host, string fullPath)
         {
             string fendaDorFolder = FendaDorFolder(host.AppID);
-            string pathRelativeToFendaDorFolder = UsefulFunctions.GetRelativePath(fullPath, fendaDorFolder);
-            return pathRelativeToFendaDorFolder;
+            return UsefulFunctions.GetRelativePath(fullPath, fendaDorFolder);
         }
         public static string FendaDorFolder(string appID)
         {
@@ -390,8 +388,7 @@ namespace NorneVio
         }
         internal static string GetDefaultDeviceName()
         {
-            string name = ClientShared.Instance.PlatformSpecificHandler.GetDeviceIdentifierOfSomeSort();
-            return name;
+            return ClientShared.Instance.PlatformSpecificHandler.GetDeviceIdentifierOfSomeSort();
         }
     }
 }

@@ -173,8 +173,7 @@ namespace NorneVio
                 log.InfoFormat("{0} circlePeers.Count {1} channelPeers.Count {2}", new System.Diagnostics.StackFrame().GetMethod().Name, circlePeers.Count, channelPeers.Count);
                 // Peers are compared by MasterProfileID. An exception yields an empty list rather
                 // than a partial one.
-                var calc = circlePeers.Where(qry => !channelPeers.Contains(qry.MasterProfileID)).ToList();
-                retv = calc;
+                retv = circlePeers.Where(qry => !channelPeers.Contains(qry.MasterProfileID)).ToList();
             }
             catch (Exception ex)
             {
@@ -218,8 +217,7 @@ namespace NorneVio
             // Unlike the overload above, the unique folder is created here so the caller can write
             // the file straight away.
             DIR.CreateDirectory(tmpDir);
-            var tmpFile = Path.Combine(tmpDir, justFileName);
-            return tmpFile;
+            return Path.Combine(tmpDir, justFileName);
         }
         public static string GetCircleInternalTempFileName(string appFolder)
         {
@@ -893,8 +891,7 @@ namespace NorneVio
 
                     }
 
-                    var mtWithAES = MessageTypes.AESKeyNotFound;
-                    log.InfoFormat("Broadcasting {0} to peers", mtWithAES);
+                    log.InfoFormat("Broadcasting {0} to peers", MessageTypes.AESKeyNotFound);
 
                     //@CODESYNC_MANUAL_1A44289D88E34003A9DB290BF88E5576
 

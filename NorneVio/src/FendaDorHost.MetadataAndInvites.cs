@@ -31,9 +31,8 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[1] = string.Join("|", tags);
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
+            return SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
-            return savedMessage;
         }
 
         public List<string> GetTags(string objectId)
@@ -51,9 +50,8 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[3] = string.Join("|", tags);
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
+            return SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
-            return savedMessage;
         }
 
         public List<string> GetUserTags(string objectId)
@@ -71,9 +69,8 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[2] = iStarLevel.ToString();
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
+            return SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
-            return savedMessage;
         }
 
         public int GetStars(string objectId)
@@ -91,9 +88,8 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[4] = iStarLevel.ToString();
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
+            return SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
-            return savedMessage;
         }
 
         public int GetUserStars(string objectId)
