@@ -390,7 +390,7 @@ namespace NorneVio
                     /// passed, start creating circle
                     var newId = Guid.NewGuid().ToString();
                     var appHome = FendaDorConfig.FendaDorFolder(newId);
-                    var sasFile = Path.Combine(appHome, "CircleSAS-2.json");
+                    var sasFile = Path.Combine(appHome, AzureBlobFileSystem.SAS_FILE_NAME);
 
                     // This first host exists only to get the master profile ID and provision cloud
                     // storage; it is not the host handed back.
