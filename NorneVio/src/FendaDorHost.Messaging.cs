@@ -55,29 +55,29 @@ namespace NorneVio
                         log.WarnFormat("Failed to get mutex for =>{0}<=.  Attempting to access it anyway.", mutex);
 
                     //Get clinet's userfile
-                    var clientsIteration = FendaDorConfig.DataFile(userFileToReplicate);
+                    var clientUserFile = FendaDorConfig.DataFile(userFileToReplicate);
 
                     // The copy is named by this device's profile ID plus the source's extension.
                     // For example, User.pub with device ID abc becomes abc.pub in the app folder.
                     var replicatedUserFileName = FendaDorConfig.DeviceProfileID + Path.GetExtension(userFileToReplicate);
                     var replicatedUserFile = Path.Combine(m_appFolder, replicatedUserFileName);
 
-                    var wasStandAlone = false;
+                    var needsFmapRecord = false;
 
                     var successfulOperation = true;
                     // An existing replicated copy is never overwritten here; only a missing one is
                     // copied.
                     if (!FILE.Exists(replicatedUserFile))
                     {
-                        if (!Paths.SafeCopy(clientsIteration, replicatedUserFile, true))
+                        if (!Paths.SafeCopy(clientUserFile, replicatedUserFile, true))
                         {
-                            log.WarnFormat("#2398 Failed to replicate {0} to {1}", clientsIteration, replicatedUserFile);
+                            log.WarnFormat("#2398 Failed to replicate {0} to {1}", clientUserFile, replicatedUserFile);
                             successfulOperation = false;
                         }
                         else
                         {
-                            log.InfoFormat("#2398 Replicated {0} to {1}", clientsIteration, replicatedUserFile);
-                            wasStandAlone = true;
+                            log.InfoFormat("#2398 Replicated {0} to {1}", clientUserFile, replicatedUserFile);
+                            needsFmapRecord = true;
                         }
                     }
 
@@ -90,10 +90,10 @@ namespace NorneVio
                         if (fMapRows.Count == 0)
                         {
                             log.InfoFormat("{0} recording FMAP entry for replicated user file {1}", new System.Diagnostics.StackFrame().GetMethod().Name, replicatedUserFileName);
-                            wasStandAlone = true;
+                            needsFmapRecord = true;
                         }
 
-                        if (wasStandAlone)
+                        if (needsFmapRecord)
                         {
                             // User.pub goes out in clear, so peers can read the public key;
                             // any other file is encrypted.

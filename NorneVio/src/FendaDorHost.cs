@@ -109,11 +109,11 @@ namespace NorneVio
                                         // this device's public key; only this device's private key
                                         // can open it, so a key meant for another device yields
                                         // null here and the topic is skipped rather than written.
-                                        string singedButEncrytedKey = topic.PublicSettings.DeviceAESKeys[FendaDorConfig.DeviceProfileID];
-                                        byte[] aesBytes = EncryptionCore.DecryptRSAToBytes(FendaDorConfig.PrivateKey, singedButEncrytedKey);
+                                        string encryptedTopicKey = topic.PublicSettings.DeviceAESKeys[FendaDorConfig.DeviceProfileID];
+                                        byte[] aesBytes = EncryptionCore.DecryptRSAToBytes(FendaDorConfig.PrivateKey, encryptedTopicKey);
                                         if (aesBytes == null)
                                         {
-                                            log.ErrorFormat("{0} decryption of Topic AES key failed -> {1}", new StackFrame().GetMethod().Name, singedButEncrytedKey);
+                                            log.ErrorFormat("{0} decryption of Topic AES key failed -> {1}", new StackFrame().GetMethod().Name, encryptedTopicKey);
                                             // Skipping leaves topic.aes absent, so the next pass
                                             // retries this topic instead of caching a bad key.
                                             continue;
@@ -166,8 +166,8 @@ namespace NorneVio
             {
                 bool needToBroadcast = false;
 
-                List<TopicMergedSettings> channelsRequiringAttention = GetTopicsUserIsJoinedTo();
-                foreach (TopicMergedSettings cms in channelsRequiringAttention)
+                List<TopicMergedSettings> joinedTopics = GetTopicsUserIsJoinedTo();
+                foreach (TopicMergedSettings cms in joinedTopics)
                 {
                     if (cms.IsTopicAESKeyMissingForDeviceId(FendaDorConfig.DeviceProfileID))
                     {
