@@ -224,8 +224,7 @@ namespace NorneVio
             MessageWithUserID mwui = null;
             try
             {
-                SpecialCommandInfo specialCommandInfo = new SpecialCommandInfo();
-                specialCommandInfo = ProcessSpecialCommands(msgType, markup, this, channelID);
+                SpecialCommandInfo specialCommandInfo = ProcessSpecialCommands(msgType, markup, this, channelID);
 
                 if (specialCommandInfo.DidProcess)
                 {
