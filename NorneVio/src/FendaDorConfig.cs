@@ -152,7 +152,7 @@ namespace NorneVio
                 // throw.
                 if ((m_settings == null) && (ClientSettingsRequired))
                 {
-                    log.ErrorFormat("Host client app must load ClientSettings:\r\n\r\n{0}", Environment.StackTrace.ToString());
+                    log.ErrorFormat("Host client app must load ClientSettings:\r\n\r\n{0}", Environment.StackTrace);
                 }
                 return m_settings;
             }
