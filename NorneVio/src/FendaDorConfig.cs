@@ -95,14 +95,12 @@ namespace NorneVio
         }
         public static string DataFile(string fileName)
         {
-            string dataFile = Path.Combine(BaseFolder, fileName);
-            return dataFile;
+            return Path.Combine(BaseFolder, fileName);
         }
         public static string FendaDorRelativeFilePath(FendaDorHost host, string fullPath)
         {
             string fendaDorFolder = FendaDorFolder(host.AppID);
-            string pathRelativeToFendaDorFolder = UsefulFunctions.GetRelativePath(fullPath, fendaDorFolder);
-            return pathRelativeToFendaDorFolder;
+            return UsefulFunctions.GetRelativePath(fullPath, fendaDorFolder);
         }
         public static string FendaDorFolder(string appID)
         {
@@ -154,7 +152,7 @@ namespace NorneVio
                 // throw.
                 if ((m_settings == null) && (ClientSettingsRequired))
                 {
-                    log.ErrorFormat("Host client app must load ClientSettings:\r\n\r\n{0}", Environment.StackTrace.ToString());
+                    log.ErrorFormat("Host client app must load ClientSettings:\r\n\r\n{0}", Environment.StackTrace);
                 }
                 return m_settings;
             }
@@ -265,7 +263,7 @@ namespace NorneVio
                     else
                     {
                         EH.StdLog("Failed to find circle in settings, investigate",
-                            log, 70000,
+                            log, PALogLevel.Error,
                             null, true,
                             null, ReflectionHelper.PrintNameVal(() => appID, false));
                     }
@@ -315,7 +313,7 @@ namespace NorneVio
                     else
                     {
                         EH.StdLog("Failed to find circle in settings, investigate",
-                            log, 70000,
+                            log, PALogLevel.Error,
                             null, true,
                             null, ReflectionHelper.PrintNameVal(() => appID, false));
                     }
@@ -390,8 +388,7 @@ namespace NorneVio
         }
         internal static string GetDefaultDeviceName()
         {
-            string name = ClientShared.Instance.PlatformSpecificHandler.GetDeviceIdentifierOfSomeSort();
-            return name;
+            return ClientShared.Instance.PlatformSpecificHandler.GetDeviceIdentifierOfSomeSort();
         }
     }
 }

@@ -49,35 +49,35 @@ namespace NorneVio
             {
                 // Work continues even if the mutex is not obtained within the short wait, so the
                 // copy may race with another writer.
-                using (var tilde = new PaMutex(userFileToReplicate, PaConstants.Threading.MUTEX_SHORT_WAIT, true))
+                using (var mutex = new PaMutex(userFileToReplicate, PaConstants.Threading.MUTEX_SHORT_WAIT, true))
                 {
-                    if (!tilde.OwnsMutex)
-                        log.WarnFormat("Failed to get mutex for =>{0}<=.  Attempting to access it anyway.", tilde);
+                    if (!mutex.OwnsMutex)
+                        log.WarnFormat("Failed to get mutex for =>{0}<=.  Attempting to access it anyway.", mutex);
 
                     //Get clinet's userfile
-                    var clientsIteration = FendaDorConfig.DataFile(userFileToReplicate);
+                    var clientUserFile = FendaDorConfig.DataFile(userFileToReplicate);
 
                     // The copy is named by this device's profile ID plus the source's extension.
                     // For example, User.pub with device ID abc becomes abc.pub in the app folder.
                     var replicatedUserFileName = FendaDorConfig.DeviceProfileID + Path.GetExtension(userFileToReplicate);
                     var replicatedUserFile = Path.Combine(m_appFolder, replicatedUserFileName);
 
-                    var wasStandAlone = false;
+                    var needsFmapRecord = false;
 
                     var successfulOperation = true;
                     // An existing replicated copy is never overwritten here; only a missing one is
                     // copied.
                     if (!FILE.Exists(replicatedUserFile))
                     {
-                        if (!Paths.SafeCopy(clientsIteration, replicatedUserFile, true))
+                        if (!Paths.SafeCopy(clientUserFile, replicatedUserFile, true))
                         {
-                            log.WarnFormat("#2398 Failed to replicate {0} to {1}", clientsIteration, replicatedUserFile);
+                            log.WarnFormat("#2398 Failed to replicate {0} to {1}", clientUserFile, replicatedUserFile);
                             successfulOperation = false;
                         }
                         else
                         {
-                            log.InfoFormat("#2398 Replicated {0} to {1}", clientsIteration, replicatedUserFile);
-                            wasStandAlone = true;
+                            log.InfoFormat("#2398 Replicated {0} to {1}", clientUserFile, replicatedUserFile);
+                            needsFmapRecord = true;
                         }
                     }
 
@@ -90,10 +90,10 @@ namespace NorneVio
                         if (fMapRows.Count == 0)
                         {
                             log.InfoFormat("{0} recording FMAP entry for replicated user file {1}", new System.Diagnostics.StackFrame().GetMethod().Name, replicatedUserFileName);
-                            wasStandAlone = true;
+                            needsFmapRecord = true;
                         }
 
-                        if (wasStandAlone)
+                        if (needsFmapRecord)
                         {
                             // User.pub goes out in clear, so peers can read the public key;
                             // any other file is encrypted.
@@ -173,8 +173,7 @@ namespace NorneVio
                 log.InfoFormat("{0} circlePeers.Count {1} channelPeers.Count {2}", new System.Diagnostics.StackFrame().GetMethod().Name, circlePeers.Count, channelPeers.Count);
                 // Peers are compared by MasterProfileID. An exception yields an empty list rather
                 // than a partial one.
-                var calc = circlePeers.Where(qry => !channelPeers.Contains(qry.MasterProfileID)).ToList();
-                retv = calc;
+                retv = circlePeers.Where(qry => !channelPeers.Contains(qry.MasterProfileID)).ToList();
             }
             catch (Exception ex)
             {
@@ -218,8 +217,7 @@ namespace NorneVio
             // Unlike the overload above, the unique folder is created here so the caller can write
             // the file straight away.
             DIR.CreateDirectory(tmpDir);
-            var tmpFile = Path.Combine(tmpDir, justFileName);
-            return tmpFile;
+            return Path.Combine(tmpDir, justFileName);
         }
         public static string GetCircleInternalTempFileName(string appFolder)
         {
@@ -230,22 +228,22 @@ namespace NorneVio
 
         internal void FireEvents(string fileDownloadedFullPath, string fmapID)
         {
-            var topicName = "[not-found]";
+            var recordFileName = "[not-found]";
             if (!string.IsNullOrEmpty(fmapID))
             {
 
                 var frec = FileMapManager.GetFileRecordByFmapId(fmapID);
                 if (frec != null)
                 {
-                    topicName = frec.FileName;
+                    recordFileName = frec.FileName;
                 }
             }
             else
             {
-                topicName = string.Empty;
+                recordFileName = string.Empty;
             }
 
-            log.InfoFormat("{0} file downloaded {1} - {2} firing events (sync) pathFromPaRoot {3} fmapID:{4}", new System.Diagnostics.StackFrame().GetMethod().Name, topicName, Path.GetFileName(fileDownloadedFullPath), fileDownloadedFullPath.RelativeToPaRoot(), fmapID);
+            log.InfoFormat("{0} file downloaded {1} - {2} firing events (sync) pathFromPaRoot {3} fmapID:{4}", new System.Diagnostics.StackFrame().GetMethod().Name, recordFileName, Path.GetFileName(fileDownloadedFullPath), fileDownloadedFullPath.RelativeToPaRoot(), fmapID);
 
             // The shared settings file is detected by a case-insensitive substring match on the
             // file name. Its cache is cleared before reloading so readers do not see stale merged
@@ -464,8 +462,8 @@ namespace NorneVio
                 log.InfoFormat("{0} called with {1} msgs", new System.Diagnostics.StackFrame().GetMethod().Name, lmsg.Count);
 
 
-                var cmdMessages = new List<MessageWithUserID>();
-                var findAndReplaceList = new List<MessageWithUserID>();
+                var editMessages = new List<MessageWithUserID>();
+                var deleteMessages = new List<MessageWithUserID>();
                 // Messages are walked in MsgTime order, so edits and deletes are collected oldest
                 // first. When one message gets several edits, the newest edit's text is applied
                 // last and wins.
@@ -474,16 +472,16 @@ namespace NorneVio
                     if (msg.IsChatMsg())
                     {
                         if (msg.MsgType == (int)MessageTypes.MessageDeleted)
-                            findAndReplaceList.Add(msg);
+                            deleteMessages.Add(msg);
                         if (msg.MsgType == (int)MessageTypes.MessageMarkupTextEdited)
-                            cmdMessages.Add(msg);
+                            editMessages.Add(msg);
                     }
                 }
                 // Each edit copies its MarkupText onto the message whose MsgID matches the edit's
                 // Context, ignoring case. The edit is then dropped from the batch. If the target
                 // is not in this batch, the edit stays in the list and is passed on as is.
                 // Example: [A, edit(A,"x"), edit(A,"y")] becomes [A] with A's text "y".
-                foreach (var msg in cmdMessages)
+                foreach (var msg in editMessages)
                 {
                     var find = lmsg.Find(qry => qry.MsgID.EqualsInsensitive(msg.Context));
                     if (find != null)
@@ -496,7 +494,7 @@ namespace NorneVio
                 // A delete removes every message whose MsgID matches its Context, ignoring case.
                 // The delete itself is dropped only when at least one message was removed;
                 // otherwise it stays in the batch for listeners to handle.
-                foreach (var msg in findAndReplaceList)
+                foreach (var msg in deleteMessages)
                 {
                     if (lmsg.RemoveAll(qry => qry.MsgID.EqualsInsensitive(msg.Context)) > 0)
                     {
@@ -512,7 +510,7 @@ namespace NorneVio
                 // subscriber is only logged.
                 if (OnNewMessages == null)
                 {
-                    EH.StdLog("#1721 Programmer error! {0} should never be called when OnNewMessages is null", log, 70000, null, true, null);
+                    EH.StdLog("#1721 Programmer error! {0} should never be called when OnNewMessages is null", log, PALogLevel.Error, null, true, null);
                 }
 
                 foreach (var msg in lmsg)
@@ -531,10 +529,10 @@ namespace NorneVio
 
         protected bool NeedToPeerCacheMessage(MessageTypes mt)
         {
-            var mtColor = (mt == MessageTypes.ProfileColorChat || mt == MessageTypes.ProfileTextChat);
+            var isProfileChat = (mt == MessageTypes.ProfileColorChat || mt == MessageTypes.ProfileTextChat);
 
 
-            return mtColor || MessageWithUserID.IsChatMsg((int)mt) || QandAConstants.IsQAMsg(mt);
+            return isProfileChat || MessageWithUserID.IsChatMsg((int)mt) || QandAConstants.IsQAMsg(mt);
         }
 
         void NewCloudRealTimeMessageCallback(string messageName, string jsonObj)
@@ -893,8 +891,7 @@ namespace NorneVio
 
                     }
 
-                    var mtWithAES = MessageTypes.AESKeyNotFound;
-                    log.InfoFormat("Broadcasting {0} to peers", mtWithAES);
+                    log.InfoFormat("Broadcasting {0} to peers", MessageTypes.AESKeyNotFound);
 
                     //@CODESYNC_MANUAL_1A44289D88E34003A9DB290BF88E5576
 

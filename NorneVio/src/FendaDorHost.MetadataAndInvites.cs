@@ -31,9 +31,8 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[1] = string.Join("|", tags);
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
+            return SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
-            return savedMessage;
         }
 
         public List<string> GetTags(string objectId)
@@ -51,9 +50,8 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[3] = string.Join("|", tags);
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
+            return SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
-            return savedMessage;
         }
 
         public List<string> GetUserTags(string objectId)
@@ -71,9 +69,8 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[2] = iStarLevel.ToString();
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
+            return SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
-            return savedMessage;
         }
 
         public int GetStars(string objectId)
@@ -91,9 +88,8 @@ namespace NorneVio
         {
             var metadata = new Dictionary<int, string>();
             metadata[4] = iStarLevel.ToString();
-            var savedMessage = SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
+            return SaveMessageSendEncrypted(MessageTypes.SetMetaData, MessageSubTypes.MetaDataMsg, "", topicID, objectId, "", "",
                                                         JsonConvert.SerializeObject(metadata), true);
-            return savedMessage;
         }
 
         public int GetUserStars(string objectId)
@@ -128,7 +124,7 @@ namespace NorneVio
                 else
                 {
                     EH.StdLog(@"Could not save message to file!", log,
-                           70000,
+                           PALogLevel.Error,
                            null, true,
                            null, ReflectionHelper.PrintNameVal(() => channelID),
                            ReflectionHelper.PrintNameVal(() => msgType),
@@ -172,7 +168,7 @@ namespace NorneVio
                 ticketToSend.ClientEmail = clientEmail;
                 ticketToSend.CustomerMessage = ticketBody;
                 ticketToSend.RecentLogEntries = log.GetMostRecentEntriesForLogLevel(2097152,
-                                                                                        40000);
+                                                                                        PALogLevel.Info);
                 var ticketSerializedRequest = JsonConvert.SerializeObject(ticketToSend, Formatting.None);
                log.Info(String.Format("{0} BEGIN {1} {2} {3}", EH.MethodName("SendTicket"), iTicketType, "\r\n",
                     StringExtension.TruncateWithMessageInMiddle(ticketSerializedRequest, 4096, "[truncated]")));
@@ -271,7 +267,7 @@ namespace NorneVio
         {
             try
             {
-                using (MethodLoggerX.Log(30000))
+                using (MethodLoggerX.Log(PALogLevel.Debug))
                 {
                     if (!OnlineStatusOracle.Instance.IsDeviceLikelyOnline()) return;
 
@@ -347,10 +343,10 @@ namespace NorneVio
             try
             {
                 // First, get pending from us to them. (preregistration)
-                var pendinginvites = this.SoMgr.CircleSettingsContainer.InviteRegistry
+                var preregistrationInvites = this.SoMgr.CircleSettingsContainer.InviteRegistry
                                       .Where(qry => (!qry.Completed && string.IsNullOrEmpty(qry.MasterID)))
                                       .ToList();
-                pendingInvites.AddRange(pendinginvites);
+                pendingInvites.AddRange(preregistrationInvites);
 
 
                 // Add pending invites from our device to master device (Add Devices)
@@ -506,7 +502,7 @@ namespace NorneVio
                 if (ixTimeoutAvoid++ > 500)
                 {
                     EH.StdLog("Sanity check exceeded on InviteID generate", log,
-                                    70000);
+                                    PALogLevel.Error);
                     break;
                 }
                 invite.InviteID = string.Empty;
@@ -514,13 +510,13 @@ namespace NorneVio
 
             dtoResult inviteDto = new dtoResult();
 
-            var getDisplayName = this.PeerCache.GetMasterProfileCurrentUser();
+            var currentProfile = this.PeerCache.GetMasterProfileCurrentUser();
 
-            if (getDisplayName != null)
+            if (currentProfile != null)
             {
-                invite.Inviter = getDisplayName.MasterProfileDisplayName;
-                invite.InviterEmail = getDisplayName.MasterProfileEmail;
-                invite.InviterPhone = getDisplayName.MasterProfilePhone;
+                invite.Inviter = currentProfile.MasterProfileDisplayName;
+                invite.InviterEmail = currentProfile.MasterProfileEmail;
+                invite.InviterPhone = currentProfile.MasterProfilePhone;
                 invite.InviterID = FendaDorConfig.DeviceProfileID;
                 invite.CustomerID = this.CustomerID;
                 invite.DateCreatedUTC = G.TimeFix.UtcNow;
@@ -593,13 +589,13 @@ namespace NorneVio
 
         public bool ProcessVerificationRequestsAndExternalObjectRequests()
         {
-            bool keepGoing = false;
+            bool authValidated = false;
             RequestAuthVerification rav = null;
             try
             {
                 if (!OnlineStatusOracle.Instance.IsDeviceLikelyOnline()) return false;
 
-                while (!keepGoing)
+                while (!authValidated)
                 {
                     var serialized = string.Empty;
 
@@ -614,8 +610,8 @@ namespace NorneVio
                         log.ErrorFormat("{0} got back an empty string",
                             new StackFrame().GetMethod().Name);
                         EH.StdLog("PullAuthVerificationRequest got back an empty string - investigate", log,
-                                70000);
-                        return keepGoing;
+                                PALogLevel.Error);
+                        return authValidated;
                     }
 
                     OnlineStatusOracle.Instance.NetCallReportSuccess(true);
@@ -626,13 +622,13 @@ namespace NorneVio
                         log.WarnFormat("{0} there was a problem in PullAuthVerificationRequest, check the server logs... {1}",
                             EH.MethodName("ProcessVerificationRequestsAndExternalObjectRequests"),
                             dtoPayload.MessageText);
-                        return keepGoing;
+                        return authValidated;
                     }
 
                     // We are back so soon without doing any work, set dtostatus back to success
                     if (dtoPayload.StringData1.IsNullEmpty())
                     {
-                        return keepGoing;
+                        return authValidated;
                     }
                     // I have a device profile id to be validated. This request is for me
                     if (dtoPayload.StringData1 == "RequestAuthVerification")
@@ -691,7 +687,7 @@ namespace NorneVio
                                             if( String.Compare (authcoderecord.AuthCode,decryptedcode,true)==0 
                                                 || String.Compare( authcoderecord.AuthCodeHash, hashCodeRequest, true)==0 )
                                             {
-                                                keepGoing = ProcessAuthValidated(ref rav, authcoderecord);
+                                                authValidated = ProcessAuthValidated(ref rav, authcoderecord);
                                             }
                                             else
                                             {
@@ -759,7 +755,7 @@ namespace NorneVio
                 AbandonSafe(rav);
                 OnlineStatusOracle.Instance.NetCallReportSuccess(false);
             }
-            return keepGoing;
+            return authValidated;
         }
     }
 }
