@@ -179,7 +179,7 @@ namespace NorneVio
                     if (!System.IO.File.Exists(aesFile))
                     {
                         EH.StdLog("Cannot decrypt message for channel no AES key. Not member or channel not replicated yet.",
-                            log, 40000, null, false, 5,
+                            log, PALogLevel.Info, null, false, 5,
                             ReflectionHelper.PrintNameVal(() => aesFile, false),
                             ReflectionHelper.PrintNameVal(() => channelID, false));
                         return ret;
@@ -352,7 +352,7 @@ namespace NorneVio
             decryptedBuf = DecryptAESBytesToBytes(aesFile, encryptedBuf, host);
             if (decryptedBuf == null)
             {
-                EH.StdLog("Failed to decrypt buffer", log, 70000, null, true, null,
+                EH.StdLog("Failed to decrypt buffer", log, PALogLevel.Error, null, true, null,
                     ReflectionHelper.PrintNameVal(() => strData, false),
                     ReflectionHelper.PrintNameVal(() => aesFile, false));
                 return null;

@@ -111,7 +111,7 @@ namespace NorneVio
                             {
 
                                 bIgnore = true;
-                                EH.LogOnce(log, 5, false, 40000, "{0} is ignoring node {1} due to prefix exclusion", new StackFrame().GetMethod().Name, kvOri.Key);
+                                EH.LogOnce(log, 5, false, PALogLevel.Info, "{0} is ignoring node {1} due to prefix exclusion", new StackFrame().GetMethod().Name, kvOri.Key);
                             }
                         }
                         if (!bIgnore)

@@ -139,7 +139,7 @@ namespace NorneVio
             catch (Exception ex)
             {
                 EH.StdLog("SysObjectTrackerDb deser failed - investigate why this is happening. Saw it on iPhone bad deser. Starting new SysObjectTrackerDb",
-                    log, 70000, ex, true, null, ReflectionHelper.PrintNameVal(() => jsonPath, false));
+                    log, PALogLevel.Error, ex, true, null, ReflectionHelper.PrintNameVal(() => jsonPath, false));
             }
             if (SysObjectTrackerDb == null)
                 SysObjectTrackerDb = new SysObjectTrackerLocalDb();
@@ -195,7 +195,7 @@ namespace NorneVio
                             // new value is lower than old value, which shouldn't happen
                             // produce some warning
                             EH.StdLog("Attempting to record a new lower index, should not happen",
-                                log, 70000, null, true, 5,
+                                log, PALogLevel.Error, null, true, 5,
                                 ReflectionHelper.PrintNameVal(() => oldIndex, false),
                                 ReflectionHelper.PrintNameVal(() => newHighestIndexRead, false),
                                 ReflectionHelper.PrintNameVal(() => tracker, false),
