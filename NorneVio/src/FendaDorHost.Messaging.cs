@@ -248,7 +248,7 @@ namespace NorneVio
             // The shared settings file is detected by a case-insensitive substring match on the
             // file name. Its cache is cleared before reloading so readers do not see stale merged
             // settings.
-            if (System.IO.Path.GetFileName(fileDownloadedFullPath).ContainsInsensitive("SYS.8888bead-1234-5678-9101-5e52e85bdc7d.SETG"))
+            if (System.IO.Path.GetFileName(fileDownloadedFullPath).ContainsInsensitive(SharedSettingManager.SHARED_SETTINGS_FILE_NAME))
             {
                 TopicMergedSettings.ClearTopicMergedSettingsCache();
                 SoMgr.LoadSettingsFromDisk(fileDownloadedFullPath);

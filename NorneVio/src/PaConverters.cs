@@ -35,7 +35,7 @@ namespace NorneVio
             // This name has only three dot-separated parts in its first argument, giving five
             // parts in all. So GetLocalSysFilePathStatic reads topicID as the fifth part and files
             // it under that channel.
-            string fileName = String.Format("{0}.{1}.{2}", "SYS.8888bead-1234-5678-9101-5e52e85bdc7d.SETG", "CH", topicID);
+            string fileName = String.Format("{0}.{1}.{2}", SharedSettingManager.SHARED_SETTINGS_FILE_NAME, "CH", topicID);
 
             fullPath = GetLocalSysFilePathStatic(fileName, host);
 
