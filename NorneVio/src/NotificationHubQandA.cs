@@ -109,7 +109,7 @@ namespace NorneVio
         // Don't announce follow/unfollow actions so iterate over all leader boards in channel context to account for all notifications
         var questionLeaderBoardMessages = host.PaSql.GetMessagesWithUserIdForObjectContext(msg.ChannelID, new List<MessageTypes>() { MessageTypes.QandATopicFollowerAdd, MessageTypes.QandATopicFollowerRemove }, new ElapsedTimer(EH.MethodName("CalculateInterestedMpfsForQuestion")));
         var sorted = from o in questionLeaderBoardMessages orderby o.MsgTime select o;
-        var accondToLeaderBoard = new Dictionary<string, bool>(StringComparer.CurrentCultureIgnoreCase);
+        var followingByAccount = new Dictionary<string, bool>(StringComparer.CurrentCultureIgnoreCase);
 
         foreach (var msgLdrBoard in sorted)
         {
@@ -117,10 +117,10 @@ namespace NorneVio
           // skipped.
           var author = host.PeerCache.GetMasterProfileByID(msgLdrBoard.MarkupText);
           if (author != null)
-            accondToLeaderBoard[author.MasterProfileID] = msgLdrBoard.MsgType == (int)MessageTypes.QandATopicFollowerAdd ? true : false;
+            followingByAccount[author.MasterProfileID] = msgLdrBoard.MsgType == (int)MessageTypes.QandATopicFollowerAdd ? true : false;
         }
 
-        var activeQandAAccounts = (from qry in accondToLeaderBoard  where qry.Value == true select qry.Key).ToList();
+        var activeQandAAccounts = (from qry in followingByAccount  where qry.Value == true select qry.Key).ToList();
 
         m_MpfsInterested.AddRange(activeQandAAccounts);
         log.InfoFormat("#2677 {0} found {1} topic followers", EH.MethodName("CalculateInterestedMpfsForQuestion"), m_MpfsInterested.Count);
@@ -253,17 +253,17 @@ namespace NorneVio
 
       var questionLeaderBoardMessages = host.PaSql.GetMessagesWithUserIdForObjectContext(msg.ChannelID, new List<MessageTypes>() { MessageTypes.QuestionFollowerAdd, MessageTypes.QuestionFollowerRemove }, new ElapsedTimer(EH.MethodName("CalculateInterestedMpfFollowUnfollow")), questionId);
       var sorted = from o in questionLeaderBoardMessages orderby o.MsgTime select o;
-      var accondToLeaderBoard = new Dictionary<string, bool>(StringComparer.CurrentCultureIgnoreCase);
+      var followingByAccount = new Dictionary<string, bool>(StringComparer.CurrentCultureIgnoreCase);
 
       foreach (var msgLdrBoard in sorted)
       {
         var author = host.PeerCache.GetMasterProfileByID(msgLdrBoard.MarkupText);
         if (author != null)
-          accondToLeaderBoard[author.MasterProfileID] = msgLdrBoard.MsgType == (int)MessageTypes.QuestionFollowerAdd ? true : false;
+          followingByAccount[author.MasterProfileID] = msgLdrBoard.MsgType == (int)MessageTypes.QuestionFollowerAdd ? true : false;
       }
 
-      unfollowMPFs.AddRange((from qry in accondToLeaderBoard where qry.Value == false select qry.Key).ToList());
-      var activeQandAAccounts = (from qry in accondToLeaderBoard where qry.Value == true select qry.Key).ToList();
+      unfollowMPFs.AddRange((from qry in followingByAccount where qry.Value == false select qry.Key).ToList());
+      var activeQandAAccounts = (from qry in followingByAccount where qry.Value == true select qry.Key).ToList();
       foreach (var follower in activeQandAAccounts)
       {
         activeMPFs.Add(follower);
