@@ -205,10 +205,8 @@ namespace NorneVio
         public string GetCircleInternalTempFileName()
         {
             // This returns a fresh GUID-named path under the circle temp folder without creating
-            // it. Path.Combine with one argument returns it unchanged.
-            var tmpDir = Path.Combine(this.GetPublicCircleTempFolder(), Guid.NewGuid().ToString().ToLower());
-            var tmpFile = Path.Combine(tmpDir);
-            return tmpFile;
+            // it.
+            return Path.Combine(this.GetPublicCircleTempFolder(), Guid.NewGuid().ToString().ToLower());
         }
 
         public string GetCircleInternalTempForFileName(string justFileName)
@@ -221,9 +219,7 @@ namespace NorneVio
         }
         public static string GetCircleInternalTempFileName(string appFolder)
         {
-            var tmpDir = Path.Combine(GetPublicCircleTempFolder(appFolder), Guid.NewGuid().ToString().ToLower());
-            var tmpFile = Path.Combine(tmpDir);
-            return tmpFile;
+            return Path.Combine(GetPublicCircleTempFolder(appFolder), Guid.NewGuid().ToString().ToLower());
         }
 
         internal void FireEvents(string fileDownloadedFullPath, string fmapID)

@@ -31,15 +31,12 @@ namespace NorneVio
 
         internal static string GetTopicSharedSettingsFilePath(string topicID,  FendaDorHost host)
         {
-            string fullPath = string.Empty;
             // This name has only three dot-separated parts in its first argument, giving five
             // parts in all. So GetLocalSysFilePathStatic reads topicID as the fifth part and files
             // it under that channel.
             string fileName = String.Format("{0}.{1}.{2}", SharedSettingManager.SHARED_SETTINGS_FILE_NAME, "CH", topicID);
 
-            fullPath = GetLocalSysFilePathStatic(fileName, host);
-
-            return fullPath;
+            return GetLocalSysFilePathStatic(fileName, host);
         }
 
         internal static string GetLocalSysFilePathStatic(string sysFilename, string appFolder)
@@ -344,13 +341,9 @@ namespace NorneVio
 
         public static string GetMessageFilePathForUserTopic(FendaDorHost host, string userID, string topicID)
         {
-            string retval = string.Empty;
-
             // The message file is named after the user. It is {user}.pvm in the app folder, or in
             // channels/{topic}; GetDeviceProfileIdFromPvmPath reverses this, lower-cased.
-            retval = Path.Combine(GetTopicOrCircleFolder(host, topicID), $"{userID}.pvm");
-
-            return retval;
+            return Path.Combine(GetTopicOrCircleFolder(host, topicID), $"{userID}.pvm");
         }
 
 
