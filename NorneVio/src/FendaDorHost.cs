@@ -22,7 +22,7 @@ namespace NorneVio
         {
             try
             {
-                string publicKeyForDeviceID = 
+                string encryptedTopicKey = 
                 cms.PublicSettings.DeviceAESKeys
                     .Where(qry => qry.Key.EqualsInsensitive(deviceID))
                     .Select(qry => qry.Value)
@@ -30,7 +30,7 @@ namespace NorneVio
                 
                 // Null and empty both count as missing; the device ID lookup is case-insensitive,
                 // so differently cased IDs do not create a duplicate entry.
-                if (publicKeyForDeviceID.IsNullEmpty())
+                if (encryptedTopicKey.IsNullEmpty())
                 {
                     /// get peer's public key from file
                     string pubKey = File.ReadAllText(pubFile);
