@@ -112,9 +112,8 @@ namespace NorneVio
         {
             var savedPath = string.Empty;
 
-            SavedMessage sm = null;
             // 1. Save the message to disk
-            sm = new SavedMessage(dt, msgType, msgSubType, channelID, objectPath, context, markupText, base64Data, additionalDataJson);
+            SavedMessage sm = new SavedMessage(dt, msgType, msgSubType, channelID, objectPath, context, markupText, base64Data, additionalDataJson);
             using (var rw = new RobustFileReaderWriter())
             {
                 if (rw.AppendSavedMessage(this, channelID, sm))

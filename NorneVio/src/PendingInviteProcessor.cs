@@ -69,11 +69,8 @@ namespace NorneVio
                         return RAVStatusType.PENDING;
                     }
 
-                    string wsresult;
-                    dtoResult result;
-
-                    wsresult = ClientShared.Instance.m_webService.GetRAVStatus(job.RequestAuthVerificationID);
-                    result = JsonConvert.DeserializeObject<dtoResult>(wsresult);
+                    string wsresult = ClientShared.Instance.m_webService.GetRAVStatus(job.RequestAuthVerificationID);
+                    dtoResult result = JsonConvert.DeserializeObject<dtoResult>(wsresult);
                     // Result false means the status call itself failed; the job is marked failed,
                     // not left waiting.
                     if (result.Result)
@@ -129,8 +126,7 @@ namespace NorneVio
                                     // type before it is stored.
                                     byte[] keyDecryptedRSA = EncryptionCore.DecryptRSAToBytes(myPrivateKeyXml, keyRSAb64);
 
-                                    IProtectData pd;
-                                    pd = (IProtectData)Activator.CreateInstance(ClientShared.Instance.ProtectDataType);
+                                    IProtectData pd = (IProtectData)Activator.CreateInstance(ClientShared.Instance.ProtectDataType);
                                     byte[] encryptedKey = pd.Protect(keyDecryptedRSA);
                                     // Circle IDs are compared case-insensitively, so a repeat join
                                     // of the same group ends as complete without overwriting its
