@@ -602,8 +602,7 @@ namespace NorneVio
                 else
                 {
                     //alarm added because never seen in testing.
-                    var iCount = SoMgr.CircleSettingsContainer.InviteRegistry.Count;
-                    log.WarnFormat("#509 {0} could not process RAV InviteID '{1}' because was not in InviteRegistry.Count == {2}", new System.Diagnostics.StackFrame().GetMethod().Name, rav.InviteID, iCount);
+                    log.WarnFormat("#509 {0} could not process RAV InviteID '{1}' because was not in InviteRegistry.Count == {2}", new System.Diagnostics.StackFrame().GetMethod().Name, rav.InviteID, SoMgr.CircleSettingsContainer.InviteRegistry.Count);
 
                     log.Info("** SoMgr.CircleSettingsContainer ** \r\n\r\n" + JsonConvert.SerializeObject(SoMgr.CircleSettingsContainer, Formatting.Indented));
 
