@@ -725,9 +725,7 @@ public class PAEventEntry
 		{
 			// Is just ID's, not source (sending device, etc.)
 
-			bool retMe = (string.Compare(x.MsgID, y.MsgID, StringComparison.CurrentCultureIgnoreCase) == 0);
-
-			return retMe;
+			return string.Compare(x.MsgID, y.MsgID, StringComparison.CurrentCultureIgnoreCase) == 0;
 		}
 		/// <summary>
 		/// The hash ignores case as Equals does. An empty MsgID hashes by date instead.
