@@ -494,8 +494,7 @@ public class PAEventEntry
 
 			try
 			{
-				MessageTypes mtType = (MessageTypes)msgType;
-				msgTypeString = StringEnum.GetStringValue(mtType);
+				msgTypeString = StringEnum.GetStringValue((MessageTypes)msgType);
 			}
 			catch (Exception ex)
 			{
