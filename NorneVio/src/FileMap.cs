@@ -202,10 +202,10 @@ namespace NorneVio
             }
             return ret;
         }
-        public bool TryGetFileMapEntry(string fileName, out FileRecord fmap)
+        public bool TryGetFileMapEntry(string fileName, out FileRecord fileRec)
         {
             bool ret = false;
-            fmap = null; // don't trust out - set it to null
+            fileRec = null; // don't trust out - set it to null
             FileRecord fileMapEntry;
 
             try
@@ -216,7 +216,7 @@ namespace NorneVio
                 fileMapEntry = Files.Values.Where(qry => qry.FileName.ToLower() == fileName.ToLower()).OrderByDescending(qry => qry.RevisionNumber).FirstOrDefault();
                 if (fileMapEntry != null)
                 {
-                    fmap = fileMapEntry;
+                    fileRec = fileMapEntry;
                     ret = true;
                 }
             }
