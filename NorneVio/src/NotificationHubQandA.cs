@@ -107,17 +107,17 @@ namespace NorneVio
         // NB at the time of writing we neglected to include triggers for removeing follow actions when users delete their accounts
 
         // Don't announce follow/unfollow actions so iterate over all leader boards in channel context to account for all notifications
-        var questionLeaderBoardMessages = host.PaSql.GetMessagesWithUserIdForObjectContext(msg.ChannelID, new List<MessageTypes>() { MessageTypes.QandATopicFollowerAdd, MessageTypes.QandATopicFollowerRemove }, new ElapsedTimer(EH.MethodName("CalculateInterestedMpfsForQuestion")));
-        var sorted = from o in questionLeaderBoardMessages orderby o.MsgTime select o;
+        var followMessages = host.PaSql.GetMessagesWithUserIdForObjectContext(msg.ChannelID, new List<MessageTypes>() { MessageTypes.QandATopicFollowerAdd, MessageTypes.QandATopicFollowerRemove }, new ElapsedTimer(EH.MethodName("CalculateInterestedMpfsForQuestion")));
+        var sorted = from o in followMessages orderby o.MsgTime select o;
         var followingByAccount = new Dictionary<string, bool>(StringComparer.CurrentCultureIgnoreCase);
 
-        foreach (var msgLdrBoard in sorted)
+        foreach (var followMsg in sorted)
         {
           // MarkupText carries the master profile ID. Profiles unknown to the peer cache are
           // skipped.
-          var author = host.PeerCache.GetMasterProfileByID(msgLdrBoard.MarkupText);
-          if (author != null)
-            followingByAccount[author.MasterProfileID] = msgLdrBoard.MsgType == (int)MessageTypes.QandATopicFollowerAdd ? true : false;
+          var followerProfile = host.PeerCache.GetMasterProfileByID(followMsg.MarkupText);
+          if (followerProfile != null)
+            followingByAccount[followerProfile.MasterProfileID] = followMsg.MsgType == (int)MessageTypes.QandATopicFollowerAdd ? true : false;
         }
 
         var activeQandAAccounts = (from qry in followingByAccount  where qry.Value == true select qry.Key).ToList();
@@ -251,15 +251,15 @@ namespace NorneVio
     {
       var activeMPFs = new HashSet<string>();
 
-      var questionLeaderBoardMessages = host.PaSql.GetMessagesWithUserIdForObjectContext(msg.ChannelID, new List<MessageTypes>() { MessageTypes.QuestionFollowerAdd, MessageTypes.QuestionFollowerRemove }, new ElapsedTimer(EH.MethodName("CalculateInterestedMpfFollowUnfollow")), questionId);
-      var sorted = from o in questionLeaderBoardMessages orderby o.MsgTime select o;
+      var followMessages = host.PaSql.GetMessagesWithUserIdForObjectContext(msg.ChannelID, new List<MessageTypes>() { MessageTypes.QuestionFollowerAdd, MessageTypes.QuestionFollowerRemove }, new ElapsedTimer(EH.MethodName("CalculateInterestedMpfFollowUnfollow")), questionId);
+      var sorted = from o in followMessages orderby o.MsgTime select o;
       var followingByAccount = new Dictionary<string, bool>(StringComparer.CurrentCultureIgnoreCase);
 
-      foreach (var msgLdrBoard in sorted)
+      foreach (var followMsg in sorted)
       {
-        var author = host.PeerCache.GetMasterProfileByID(msgLdrBoard.MarkupText);
-        if (author != null)
-          followingByAccount[author.MasterProfileID] = msgLdrBoard.MsgType == (int)MessageTypes.QuestionFollowerAdd ? true : false;
+        var followerProfile = host.PeerCache.GetMasterProfileByID(followMsg.MarkupText);
+        if (followerProfile != null)
+          followingByAccount[followerProfile.MasterProfileID] = followMsg.MsgType == (int)MessageTypes.QuestionFollowerAdd ? true : false;
       }
 
       unfollowMPFs.AddRange((from qry in followingByAccount where qry.Value == false select qry.Key).ToList());
