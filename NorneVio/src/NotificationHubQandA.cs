@@ -145,13 +145,13 @@ namespace NorneVio
         // At time of writing we neglected to include triggers for removeing follow actions when users delete their accounts
 
         // Don't announce follow/unfollow actions so iterate over all leader boards in channel context to account for all notifications
-        var questionObj = msg.ObjectPath;
+        var questionId = msg.ObjectPath;
 
         var unfollowMPFs = new List<string>();
-        var activeMPFs = CalculateInterestedMpfFollowUnfollow(host, msg, questionObj, unfollowMPFs);
+        var activeMPFs = CalculateInterestedMpfFollowUnfollow(host, msg, questionId, unfollowMPFs);
 
         // ensure that the question author is counted as a stakeholder
-        var question = QandAQuestion.GetQandaObjectGraph(host, msg.ChannelID, questionObj);
+        var question = QandAQuestion.GetQandaObjectGraph(host, msg.ChannelID, questionId);
         if (question != null)
         {
           var questionAuthor = host.PeerCache.GetMasterProfileForDeviceID(question.UserID);
@@ -169,7 +169,7 @@ namespace NorneVio
         }
         else
         {
-          log.WarnFormat("{0} unable to find question for ID {1}", EH.MethodName("CalculateInterestedMpfsForAnswerOrComment"), questionObj);
+          log.WarnFormat("{0} unable to find question for ID {1}", EH.MethodName("CalculateInterestedMpfsForAnswerOrComment"), questionId);
         }
 
         log.InfoFormat("#2677 Active MPFs count {0}", activeMPFs.Count);
@@ -199,13 +199,13 @@ namespace NorneVio
         // At time of writing we neglected to include triggers for removeing follow actions when users delete their accounts
 
         // Don't announce follow/unfollow actions so iterate over all leader boards in channel context to account for all notifications
-        var questionObj = msg.ObjectPath;
+        var questionId = msg.ObjectPath;
 
         var unfollowMPFs = new List<string>();
-        var activeMPFs = CalculateInterestedMpfFollowUnfollow(host, msg, questionObj, unfollowMPFs);
+        var activeMPFs = CalculateInterestedMpfFollowUnfollow(host, msg, questionId, unfollowMPFs);
 
         // ensure that the selected answer author is counted as a stakeholder
-        var question = QandAQuestion.GetQandaObjectGraph(host, msg.ChannelID, questionObj);
+        var question = QandAQuestion.GetQandaObjectGraph(host, msg.ChannelID, questionId);
         if (question != null)
         {
           // the answer this message selects: the message itself reaches the store only later, with its sender's PVM file
@@ -218,7 +218,7 @@ namespace NorneVio
         }
         else
         {
-          log.WarnFormat("{0} unable to find question for ID {1}", EH.MethodName("CalculateInterestedMpfsForQuestionAnswerAkaMarkSelectedAnswer"), questionObj);
+          log.WarnFormat("{0} unable to find question for ID {1}", EH.MethodName("CalculateInterestedMpfsForQuestionAnswerAkaMarkSelectedAnswer"), questionId);
         }
 
         log.InfoFormat("#2677 Active MPFs count {0}", activeMPFs.Count);
