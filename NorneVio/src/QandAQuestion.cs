@@ -408,185 +408,133 @@ namespace NorneVio
 
         public static MessageWithUserID AddQuestionComment(FendaDorHost host, string channelID, string questionID, string comment)
         {
-            MessageWithUserID retVal;
-
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QuestionComment,
+            return host.SaveMessageSendEncrypted(MessageTypes.QuestionComment,
                 MessageSubTypes.QAndA,
                 comment,
                 channelID,
                 questionID,
                 questionID
                 ,"","", true);
-
-            return retVal;
         }
 
         public static MessageWithUserID AddAnswer(FendaDorHost host, string channelID, string questionID, string answer)
         {
-            MessageWithUserID retVal;
-
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.Answer,
+            return host.SaveMessageSendEncrypted(MessageTypes.Answer,
                 MessageSubTypes.QAndA,
                 answer,
                 channelID,
                 questionID,
                 questionID, "", "", true);
-
-            return retVal;
         }
 
         public static MessageWithUserID SelectAnswer(FendaDorHost host, string channelID, string questionID, string answerID)
         {
-            MessageWithUserID retVal;
-
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QuestionAnswer,
+            return host.SaveMessageSendEncrypted(MessageTypes.QuestionAnswer,
                 MessageSubTypes.QAndA,
                 answerID,
                 channelID,
                 questionID,
                 questionID, "", "", true);
-
-            return retVal;
         }
 
         public static MessageWithUserID UnSelectAnswer(FendaDorHost host, string channelID, string questionID, string answerID)
         {
-            MessageWithUserID retVal;
-
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.UnSelectQuestionAnswer,
+            return host.SaveMessageSendEncrypted(MessageTypes.UnSelectQuestionAnswer,
                 MessageSubTypes.QAndA,
                 answerID, // but whichever it is, it's now in the message body!
                 channelID,
                 questionID,
                 questionID, "", "", true);
-
-            return retVal;
         }
 
         public static MessageWithUserID VoteQuestionUp(FendaDorHost host, string channelID, string questionID)
         {
-            MessageWithUserID retVal;
-
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QuestionVoteUp,
+            return host.SaveMessageSendEncrypted(MessageTypes.QuestionVoteUp,
                 MessageSubTypes.QAndA,
                 "", // empty because nothing needed to be here, it's a pure vote at any level within the thread.
                 channelID,
                 questionID,
                 questionID, "", "", true);
-
-            return retVal;
         }
 
         public static MessageWithUserID VoteQuestionDown(FendaDorHost host, string channelID, string questionID)
         {
-            MessageWithUserID retVal;
-
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QuestionVoteDown,
+            return host.SaveMessageSendEncrypted(MessageTypes.QuestionVoteDown,
                 MessageSubTypes.QAndA,
                 "",
                 channelID,
                 questionID,
                 questionID, "", "", true);
-
-            return retVal;
         }
 
         public static MessageWithUserID AddAnswerComment(FendaDorHost host, string channelID, string answerID, string comment, string questionID)
         {
-            MessageWithUserID retVal;
-
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.AnswerComment,
+            return host.SaveMessageSendEncrypted(MessageTypes.AnswerComment,
                 MessageSubTypes.QAndA,
                 comment,
                 channelID,
                 answerID,
                 questionID, "", "", true);
-
-            return retVal;
         }
 
         public static MessageWithUserID VoteAnswerUp(FendaDorHost host, string channelID, string answerID, string questionID)
         {
-            MessageWithUserID retVal;
-
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.AnswerVoteUp,
+            return host.SaveMessageSendEncrypted(MessageTypes.AnswerVoteUp,
                 MessageSubTypes.QAndA,
                 "", // empty because nothing needed to be here, it's a pure vote at any level within the thread.
                 channelID,
                 answerID,
                 questionID, "", "", true);
-
-            return retVal;
         }
 
         public static MessageWithUserID VoteAnswerDown(FendaDorHost host, string channelID, string answerID, string questionID)
         {
-            MessageWithUserID retVal;
-
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.AnswerVoteDown,
+            return host.SaveMessageSendEncrypted(MessageTypes.AnswerVoteDown,
                 MessageSubTypes.QAndA,
                 "", // empty because nothing needed to be here, it's a pure vote at any level within the thread.
                 channelID,
                 answerID,
                 questionID, "", "", true);
-
-            return retVal;
         }
 
         public static MessageWithUserID FollowerAdd(FendaDorHost host, string channelID, string questionID, string followerMasterID)
         {
-            MessageWithUserID retVal;
-
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QuestionFollowerAdd,
+            return host.SaveMessageSendEncrypted(MessageTypes.QuestionFollowerAdd,
                 MessageSubTypes.QAndA,
                 followerMasterID,
                 channelID,
                 questionID,
                 questionID, "", "", true);
-
-            return retVal;
         }
 
         public static MessageWithUserID FollowerRemove(FendaDorHost host, string channelID, string questionID, string followerMasterID)
         {
-            MessageWithUserID retVal;
-
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QuestionFollowerRemove,
+            return host.SaveMessageSendEncrypted(MessageTypes.QuestionFollowerRemove,
                 MessageSubTypes.QAndA,
                 followerMasterID,
                 channelID,
                 questionID,
                 questionID, "", "", true);
-
-            return retVal;
         }
 
         public static MessageWithUserID FollowTopic(FendaDorHost host, string channelID, string followerMasterID)
         {
-            MessageWithUserID retVal;
-
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandATopicFollowerAdd,
+            return host.SaveMessageSendEncrypted(MessageTypes.QandATopicFollowerAdd,
                 MessageSubTypes.QAndA,
                 followerMasterID,
                 channelID,
                 "",
                 "", "", "", true);
-
-            return retVal;
         }
 
         public static MessageWithUserID UnfollowTopic(FendaDorHost host, string channelID, string followerMasterID)
         {
-            MessageWithUserID retVal;
-
-            retVal = host.SaveMessageSendEncrypted(MessageTypes.QandATopicFollowerRemove,
+            return host.SaveMessageSendEncrypted(MessageTypes.QandATopicFollowerRemove,
                 MessageSubTypes.QAndA,
                 followerMasterID,
                 channelID,
                 "",
                 "", "", "", true);
-
-            return retVal;
         }
 
 
