@@ -200,16 +200,16 @@ namespace NorneVio
                 List<MessageWithUserID> msgs = host.GetMessagesWithUserIdForObjectContext(topicId, QandAConstants.QAndAMessageTypes, et);
 
                 String parentQuestionId = String.Empty;
-                var msgForCommentId = msgs.Where(qry => qry.MsgID == descendantMsgId).SingleOrDefault();
-                if (msgForCommentId != null)
+                var descendantMsg = msgs.Where(qry => qry.MsgID == descendantMsgId).SingleOrDefault();
+                if (descendantMsg != null)
                 {
-                    if (msgForCommentId.MsgType == (int)MessageTypes.Question)
+                    if (descendantMsg.MsgType == (int)MessageTypes.Question)
                     {
                         parentQuestionId = descendantMsgId;
                     }
                     else
                     {
-                        parentQuestionId = msgForCommentId.ObjectPath;
+                        parentQuestionId = descendantMsg.ObjectPath;
                     }
 
                     var qnMsg = msgs.Where(qry => qry.MsgID == parentQuestionId).SingleOrDefault();
