@@ -276,8 +276,8 @@ namespace NorneVio
 
                                                     // Build up a dictionary for quick look up by map.
                                                     Dictionary<string, ProjectMgtCheckItem> checkItemMap = new Dictionary<string, ProjectMgtCheckItem>();
-                                                    foreach (ProjectMgtCheckItem pmb in checkList.Items)
-                                                        checkItemMap[pmb.CheckItemID] = pmb;
+                                                    foreach (ProjectMgtCheckItem pmci in checkList.Items)
+                                                        checkItemMap[pmci.CheckItemID] = pmci;
 
                                                     // Convert our text to an array of strings.
                                                     string[] ary = m5.MarkupText.Split(new char[] { ',' });
@@ -352,29 +352,29 @@ namespace NorneVio
                             if (m2.MsgType == (int)MessageTypes.PJMRearrangeList)
                             {
                                 // OK, we must rearrange the lists.
-                                List<ProjectMgtList> list = new List<ProjectMgtList>(brd.Lists);
+                                List<ProjectMgtList> lists = new List<ProjectMgtList>(brd.Lists);
 
                                 // Build up a dictionary for quick look up by map.
-                                Dictionary<string, ProjectMgtList> blkMap = new Dictionary<string, ProjectMgtList>();
-                                foreach (ProjectMgtList pmb in brd.Lists)
-                                    blkMap[pmb.ListID] = pmb;
+                                Dictionary<string, ProjectMgtList> listMap = new Dictionary<string, ProjectMgtList>();
+                                foreach (ProjectMgtList pml in brd.Lists)
+                                    listMap[pml.ListID] = pml;
 
                                 // Convert our text to an array of strings.
                                 string[] ary = m2.MarkupText.Split(new char[] { ',' });
 
                                 // Put them back in the order retrieved from the message.
                                 List<ProjectMgtList> newOrder = new List<ProjectMgtList>();
-                                foreach (string aryblk in ary)
+                                foreach (string aryList in ary)
                                 {
-                                    if (blkMap.ContainsKey(aryblk))
+                                    if (listMap.ContainsKey(aryList))
                                     {
-                                        newOrder.Add(blkMap[aryblk]);
-                                        list.Remove(blkMap[aryblk]);
+                                        newOrder.Add(listMap[aryList]);
+                                        lists.Remove(listMap[aryList]);
                                     }
                                 }
 
                                 // Now make sure to add them back in - they had to have been added since last save.
-                                newOrder.AddRange(list);
+                                newOrder.AddRange(lists);
 
                                 // Reset our collection.
                                 brd.UpdateList(newOrder);
