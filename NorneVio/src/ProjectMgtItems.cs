@@ -207,13 +207,13 @@ namespace NorneVio
                     // Only the first follower entry for the current user is picked, but
                     // RemoveFollower then drops every entry with that follower ID, so duplicates
                     // also go locally.
-                    var replyToRemove = (from dr in m_followers
+                    var followerToRemove = (from dr in m_followers
                                          where dr.FollowerID == myMasterProfile.MasterProfileID
                                          select dr).FirstOrDefault<ProjectMgtFollower>();
                     // Nothing is sent when the current user is not following.
-                    if (replyToRemove != null)
+                    if (followerToRemove != null)
                     {
-                        RemoveFollower(replyToRemove);
+                        RemoveFollower(followerToRemove);
                     }
                     
                 }
