@@ -619,8 +619,7 @@ namespace NorneVio
             var cachedEntry = m_CurrentMessages.Where(qry => qry.ClientEntryType == EntryTypeEnum.DayDivider && qry.DayDividerID == thisID).FirstOrDefault();
             if (cachedEntry == null) // new divider, so make it and add it in
             {
-                var divEntry = ChatEntryForJS.NewDayDivider(js);
-                m_CurrentMessages.Add(divEntry);
+                m_CurrentMessages.Add(ChatEntryForJS.NewDayDivider(js));
             }
         }
 
