@@ -107,17 +107,17 @@ namespace NorneVio
         // NB at the time of writing we neglected to include triggers for removeing follow actions when users delete their accounts
 
         // Don't announce follow/unfollow actions so iterate over all leader boards in channel context to account for all notifications
-        var questionLeaderBoardMessages = host.PaSql.GetMessagesWithUserIdForObjectContext(msg.ChannelID, new List<MessageTypes>() { MessageTypes.QandATopicFollowerAdd, MessageTypes.QandATopicFollowerRemove }, new ElapsedTimer(EH.MethodName("CalculateInterestedMpfsForQuestion")));
-        var sorted = from o in questionLeaderBoardMessages orderby o.MsgTime select o;
+        var followMessages = host.PaSql.GetMessagesWithUserIdForObjectContext(msg.ChannelID, new List<MessageTypes>() { MessageTypes.QandATopicFollowerAdd, MessageTypes.QandATopicFollowerRemove }, new ElapsedTimer(EH.MethodName("CalculateInterestedMpfsForQuestion")));
+        var sorted = from o in followMessages orderby o.MsgTime select o;
         var followingByAccount = new Dictionary<string, bool>(StringComparer.CurrentCultureIgnoreCase);
 
-        foreach (var msgLdrBoard in sorted)
+        foreach (var followMsg in sorted)
         {
           // MarkupText carries the master profile ID. Profiles unknown to the peer cache are
           // skipped.
-          var author = host.PeerCache.GetMasterProfileByID(msgLdrBoard.MarkupText);
-          if (author != null)
-            followingByAccount[author.MasterProfileID] = msgLdrBoard.MsgType == (int)MessageTypes.QandATopicFollowerAdd ? true : false;
+          var followerProfile = host.PeerCache.GetMasterProfileByID(followMsg.MarkupText);
+          if (followerProfile != null)
+            followingByAccount[followerProfile.MasterProfileID] = followMsg.MsgType == (int)MessageTypes.QandATopicFollowerAdd ? true : false;
         }
 
         var activeQandAAccounts = (from qry in followingByAccount  where qry.Value == true select qry.Key).ToList();
@@ -145,13 +145,13 @@ namespace NorneVio
         // At time of writing we neglected to include triggers for removeing follow actions when users delete their accounts
 
         // Don't announce follow/unfollow actions so iterate over all leader boards in channel context to account for all notifications
-        var questionObj = msg.ObjectPath;
+        var questionId = msg.ObjectPath;
 
         var unfollowMPFs = new List<string>();
-        var activeMPFs = CalculateInterestedMpfFollowUnfollow(host, msg, questionObj, unfollowMPFs);
+        var activeMPFs = CalculateInterestedMpfFollowUnfollow(host, msg, questionId, unfollowMPFs);
 
         // ensure that the question author is counted as a stakeholder
-        var question = QandAQuestion.GetQandaObjectGraph(host, msg.ChannelID, questionObj);
+        var question = QandAQuestion.GetQandaObjectGraph(host, msg.ChannelID, questionId);
         if (question != null)
         {
           var questionAuthor = host.PeerCache.GetMasterProfileForDeviceID(question.UserID);
@@ -169,7 +169,7 @@ namespace NorneVio
         }
         else
         {
-          log.WarnFormat("{0} unable to find question for ID {1}", EH.MethodName("CalculateInterestedMpfsForAnswerOrComment"), questionObj);
+          log.WarnFormat("{0} unable to find question for ID {1}", EH.MethodName("CalculateInterestedMpfsForAnswerOrComment"), questionId);
         }
 
         log.InfoFormat("#2677 Active MPFs count {0}", activeMPFs.Count);
@@ -199,13 +199,13 @@ namespace NorneVio
         // At time of writing we neglected to include triggers for removeing follow actions when users delete their accounts
 
         // Don't announce follow/unfollow actions so iterate over all leader boards in channel context to account for all notifications
-        var questionObj = msg.ObjectPath;
+        var questionId = msg.ObjectPath;
 
         var unfollowMPFs = new List<string>();
-        var activeMPFs = CalculateInterestedMpfFollowUnfollow(host, msg, questionObj, unfollowMPFs);
+        var activeMPFs = CalculateInterestedMpfFollowUnfollow(host, msg, questionId, unfollowMPFs);
 
         // ensure that the selected answer author is counted as a stakeholder
-        var question = QandAQuestion.GetQandaObjectGraph(host, msg.ChannelID, questionObj);
+        var question = QandAQuestion.GetQandaObjectGraph(host, msg.ChannelID, questionId);
         if (question != null)
         {
           // the answer this message selects: the message itself reaches the store only later, with its sender's PVM file
@@ -218,7 +218,7 @@ namespace NorneVio
         }
         else
         {
-          log.WarnFormat("{0} unable to find question for ID {1}", EH.MethodName("CalculateInterestedMpfsForQuestionAnswerAkaMarkSelectedAnswer"), questionObj);
+          log.WarnFormat("{0} unable to find question for ID {1}", EH.MethodName("CalculateInterestedMpfsForQuestionAnswerAkaMarkSelectedAnswer"), questionId);
         }
 
         log.InfoFormat("#2677 Active MPFs count {0}", activeMPFs.Count);
@@ -251,15 +251,15 @@ namespace NorneVio
     {
       var activeMPFs = new HashSet<string>();
 
-      var questionLeaderBoardMessages = host.PaSql.GetMessagesWithUserIdForObjectContext(msg.ChannelID, new List<MessageTypes>() { MessageTypes.QuestionFollowerAdd, MessageTypes.QuestionFollowerRemove }, new ElapsedTimer(EH.MethodName("CalculateInterestedMpfFollowUnfollow")), questionId);
-      var sorted = from o in questionLeaderBoardMessages orderby o.MsgTime select o;
+      var followMessages = host.PaSql.GetMessagesWithUserIdForObjectContext(msg.ChannelID, new List<MessageTypes>() { MessageTypes.QuestionFollowerAdd, MessageTypes.QuestionFollowerRemove }, new ElapsedTimer(EH.MethodName("CalculateInterestedMpfFollowUnfollow")), questionId);
+      var sorted = from o in followMessages orderby o.MsgTime select o;
       var followingByAccount = new Dictionary<string, bool>(StringComparer.CurrentCultureIgnoreCase);
 
-      foreach (var msgLdrBoard in sorted)
+      foreach (var followMsg in sorted)
       {
-        var author = host.PeerCache.GetMasterProfileByID(msgLdrBoard.MarkupText);
-        if (author != null)
-          followingByAccount[author.MasterProfileID] = msgLdrBoard.MsgType == (int)MessageTypes.QuestionFollowerAdd ? true : false;
+        var followerProfile = host.PeerCache.GetMasterProfileByID(followMsg.MarkupText);
+        if (followerProfile != null)
+          followingByAccount[followerProfile.MasterProfileID] = followMsg.MsgType == (int)MessageTypes.QuestionFollowerAdd ? true : false;
       }
 
       unfollowMPFs.AddRange((from qry in followingByAccount where qry.Value == false select qry.Key).ToList());
