@@ -22,8 +22,7 @@ namespace NorneVio
                 try
                 {
                     string allowed = "ACDEFGHJKLPQRTUVWXY346789";
-                    char[] chars = new char[allowed.Length];
-                    chars = allowed.ToCharArray();
+                    char[] chars = allowed.ToCharArray();
 
                     byte[] data = new byte[1];
                     using (RNGCryptoServiceProvider crypto = new RNGCryptoServiceProvider())

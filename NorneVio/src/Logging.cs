@@ -43,9 +43,7 @@ namespace NorneVio
 
         public static bool IsDebug()
             {
-            bool known = false;
-            known = true;
-            return known;
+            return true;
             }
 
         public static IPALog GetSubLogger(string logID)

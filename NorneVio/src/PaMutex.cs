@@ -68,11 +68,7 @@ namespace NorneVio
         /// </summary>
         public bool ThreadAlreadyOwnedMutex()
         {
-            bool ret = false;
-
-            ret = m_reentrantMutex && m_OwnsMutex;
-
-            return ret;
+            return m_reentrantMutex && m_OwnsMutex;
         } // ThreadAlreadyOwnedMutex()
 
         /// <summary>
