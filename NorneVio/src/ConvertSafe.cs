@@ -35,8 +35,7 @@ namespace NorneVio
             decimal r = nDefault;
             try
                 {
-                decimal ni = Convert.ToDecimal( o );
-                r = ni;
+                r = Convert.ToDecimal( o );
                 }
             catch
                 {
@@ -51,8 +50,7 @@ namespace NorneVio
                 {
                 // Convert.ToInt32 rounds fractional values to even, so 2.5 gives 2 and 3.5 gives
                 // 4; values past the int range fall back to the default.
-                int ni = Convert.ToInt32( o );
-                r = ni;
+                r = Convert.ToInt32( o );
                 }
             catch
                 {
@@ -65,8 +63,7 @@ namespace NorneVio
             long r = nDefault;
             try
                 {
-                long ni = Convert.ToInt64( o );
-                r = ni;
+                r = Convert.ToInt64( o );
                 }
             catch
                 {
@@ -124,8 +121,7 @@ namespace NorneVio
             try
                 {
                 // A null input converts to 0 without throwing, so this returns true with nInt 0.
-                int ni = Convert.ToInt32( o );
-                nInt = ni;
+                nInt = Convert.ToInt32( o );
                 return true;
                 }
             catch
@@ -139,8 +135,7 @@ namespace NorneVio
             nInt = 0;
             try
                 {
-                long ni = Convert.ToInt64( o );
-                nInt = ni;
+                nInt = Convert.ToInt64( o );
                 return true;
                 }
             catch
@@ -171,8 +166,7 @@ namespace NorneVio
                 {
                 // Parses base 16 text; an optional "0x" prefix is accepted, and invalid digits,
                 // null or empty input return false.
-                long ni = Convert.ToInt64( p,16 );
-                nInt = ni;
+                nInt = Convert.ToInt64( p,16 );
                 return true;
                 }
             catch
