@@ -167,8 +167,7 @@ namespace NorneVio
 
         public virtual void DebugFormat(string fmt, params object[] args)
         {
-            string s = string.Format(fmt, args);
-            this.LogIt(PALogLevel.Debug, s);
+            this.LogIt(PALogLevel.Debug, string.Format(fmt, args));
         }
 
         public virtual void Error(string fmt)
@@ -178,8 +177,7 @@ namespace NorneVio
 
         public virtual void ErrorFormat(string fmt, params object[] args)
         {
-            string s = string.Format(fmt, args);
-            this.LogIt(PALogLevel.Error, s);
+            this.LogIt(PALogLevel.Error, string.Format(fmt, args));
         }
 
         public virtual IPALog GetLogger(string loggerName)
@@ -194,8 +192,7 @@ namespace NorneVio
 
         public virtual void InfoFormat(string fmt, params object[] args)
         {
-            string s = string.Format(fmt, args);
-            this.LogIt(PALogLevel.Info, s);
+            this.LogIt(PALogLevel.Info, string.Format(fmt, args));
         }
 
         public virtual void LogAtLevel(Type declaringType, string msg, int logLevel)
@@ -215,8 +212,7 @@ namespace NorneVio
 
         public virtual void WarnFormat(string fmt, params object[] args)
         {
-            string s = string.Format(fmt, args);
-            this.LogIt(PALogLevel.Warn, s);
+            this.LogIt(PALogLevel.Warn, string.Format(fmt, args));
         }
 
         public virtual string GetMoreRecentEntries(int logSize)
