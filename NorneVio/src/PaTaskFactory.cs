@@ -134,7 +134,7 @@ namespace NorneVio
             }
         }
 
-        public ProjectMgtBoard(FendaDorHost host, string TopicID, string title) : base(host, TopicID)
+        public ProjectMgtBoard(FendaDorHost host, string topicID, string title) : base(host, topicID)
         {
             using (MethodLoggerX.Log(""))
             {
@@ -144,7 +144,7 @@ namespace NorneVio
                     m_list = new List<ProjectMgtList>();
                     m_followers = new List<ProjectMgtFollower>();
 
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMBoard, MessagesPCL.MessageSubTypes.PJM, m_title, TopicID, "", "", "", "", true);
+                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMBoard, MessagesPCL.MessageSubTypes.PJM, m_title, topicID, "", "", "", "", true);
                     LoadFromMsg(msg);
                     m_boardID = MsgID;
                 }
