@@ -30,7 +30,7 @@ namespace NorneVio
         /// Set when construction starts, so the held time reported at Dispose includes the time
         /// spent waiting.
         /// </summary>
-        DateTime MutexLifetime = DateTime.MinValue;
+        DateTime MutexLifetimeStart = DateTime.MinValue;
 
         // #2439 these constants control the logging when (presumably) a mutex is being waited on for an extended period of time
         // and we issue a log noting the problem, rather than spam the logging directory each time we waited on a mutex for 
@@ -109,7 +109,7 @@ namespace NorneVio
         {
             try
             {
-                MutexLifetime = DateTime.UtcNow;
+                MutexLifetimeStart = DateTime.UtcNow;
                 TimeToWait = timeToWait;
                 MutexNameLegal = mutexName;
                 DateTime waitStart = DateTime.UtcNow;
@@ -221,7 +221,7 @@ namespace NorneVio
                                 // Long holds of names containing these texts are never reported.
                                 if (!StringExtension.ContainsInsensitive(MutexNameLegal, "BGSYNC") && !StringExtension.ContainsInsensitive(MutexNameLegal, "FMMFileSyncRoutine"))
                                 {
-                                    long msHeld = StringExtension.ToInt64(DateTime.UtcNow.Subtract(MutexLifetime).TotalMilliseconds);
+                                    long msHeld = StringExtension.ToInt64(DateTime.UtcNow.Subtract(MutexLifetimeStart).TotalMilliseconds);
                                     string msHeldText = string.Format("{0}", msHeld);
                                     PaMutexLockInfo info = Locks[MutexNameLegal];
                                     // Example: a hold of 800 ms with one blocked poll is reported,
