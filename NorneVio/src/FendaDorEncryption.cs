@@ -222,11 +222,6 @@ namespace NorneVio
             {
                 byte[] Key, IV;
                 string aesFile = GetAESFileByTopicID(host, channelID);
-                string logData = "appid:" + host.AppID
-                                + " topic:" + channelID
-                                + " aesFile:" + aesFile
-                                + " fromFile:" + fromFile
-                                + " toFile:" + toFile;
                 ret = GetKeyAndIVForFile(aesFile, out Key, out IV);
                 if (ret)
                     ret = DecryptAESFileToFileEasyOnMemory(host, channelID, fromFile, toFile, IV);

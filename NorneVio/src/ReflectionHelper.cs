@@ -111,9 +111,6 @@ namespace NorneVio
             {
                 PropertyInfo[] fromObjectToProperties = fromObject.GetType().GetProperties();
 
-                IEnumerable<string> fromPropertyNames =
-                    fromObject.GetType().GetProperties().Select(property => property.Name);
-
                 foreach (PropertyInfo pFrom in fromObjectToProperties)
                 {
                     object propFromVal = pFrom.GetValue(fromObject, null);

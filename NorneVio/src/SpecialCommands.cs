@@ -479,11 +479,9 @@ namespace NorneVio
         //text file dump
         if (ClientShared.Instance.PlatformSpecificHandler != null)
         {
-          string path = System.Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
           // A unique ".txt" name in the app's temp folder, so the viewer can pick a text handler by
           // extension and the temp cleanup removes the file later.
           var dumpFilePath = System.IO.Path.Combine(ClientShared.GetAppPublicTempFolder(), Guid.NewGuid() + ".txt");
-          var fullPath = System.IO.Path.Combine(path, dumpFilePath);
           // WriteAllText creates or overwrites the file at that path.
           File.WriteAllText(dumpFilePath, dump);
 
