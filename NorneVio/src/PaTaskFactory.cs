@@ -186,7 +186,7 @@ namespace NorneVio
             using (MethodLoggerX.Log(""))
             {
                 m_title = newTitle;
-                var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageMarkupTextEdited, MessagesPCL.MessageSubTypes.PJM, newTitle, TopicID, m_boardID, "", "", "", true);
+                m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageMarkupTextEdited, MessagesPCL.MessageSubTypes.PJM, newTitle, TopicID, m_boardID, "", "", "", true);
             }
         }
 
@@ -248,7 +248,7 @@ namespace NorneVio
             {
                 try
                 {
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM, "", TopicID, follower.MsgID, "", "", "", true);
+                    m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM, "", TopicID, follower.MsgID, "", "", "", true);
                     m_followers.RemoveAll(f => f.FollowerID.EqualsInsensitive(follower.FollowerID));
                 }
                 catch (Exception ex)
@@ -299,7 +299,7 @@ namespace NorneVio
             {
                 try
                 {
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM, "", TopicID, list.ListID, "", "", "", true);
+                    m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM, "", TopicID, list.ListID, "", "", "", true);
                     m_list.RemoveAll(l => l.ListID.EqualsInsensitive(list.ListID));
                 }
                 catch (Exception ex)
@@ -321,7 +321,7 @@ namespace NorneVio
                     targetList.AddItem(item);
                     item.ParentListID = targetList.ListID;
 
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMMoveItem, MessagesPCL.MessageSubTypes.PJM, targetList.ListID, TopicID, item.ItemID, "", "", "", true);
+                    m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMMoveItem, MessagesPCL.MessageSubTypes.PJM, targetList.ListID, TopicID, item.ItemID, "", "", "", true);
                 }
                 catch (Exception ex)
                 {
@@ -337,7 +337,7 @@ namespace NorneVio
                 try
                 {
                     m_list.Remove(list);
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMMoveList, MessagesPCL.MessageSubTypes.PJM, targetBoardID, TopicID, list.ListID, "", "", "", true);
+                    m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMMoveList, MessagesPCL.MessageSubTypes.PJM, targetBoardID, TopicID, list.ListID, "", "", "", true);
                 }
                 catch (Exception ex)
                 {
@@ -362,7 +362,7 @@ namespace NorneVio
                     m_list[sourceIndex] = tmp;
                     string newSortOrder = m_list.Select(qry => qry.ListID).ToList().ToCSV();
 
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMRearrangeList, MessagesPCL.MessageSubTypes.PJM, newSortOrder, TopicID, BoardID, "", "", "", true);
+                    m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMRearrangeList, MessagesPCL.MessageSubTypes.PJM, newSortOrder, TopicID, BoardID, "", "", "", true);
                 }
                 catch (Exception ex)
                 {
@@ -383,7 +383,7 @@ namespace NorneVio
         {
             using (MethodLoggerX.Log(""))
             {
-                var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM, "", TopicID, BoardID, "", "", "", true);
+                m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM, "", TopicID, BoardID, "", "", "", true);
             }
         }
     }
@@ -454,7 +454,7 @@ namespace NorneVio
                 try
                 {
                     ListName = listName;
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageMarkupTextEdited, MessagesPCL.MessageSubTypes.PJM, listName, TopicID, m_listID, "", "", "", true);
+                    m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageMarkupTextEdited, MessagesPCL.MessageSubTypes.PJM, listName, TopicID, m_listID, "", "", "", true);
                 }
                 catch (Exception ex)
                 {
@@ -507,7 +507,7 @@ namespace NorneVio
             {
                 try
                 {
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM, "", TopicID, follower.MsgID, "", "", "", true);
+                    m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM, "", TopicID, follower.MsgID, "", "", "", true);
                     m_followers.RemoveAll(f => f.FollowerID.EqualsInsensitive(follower.FollowerID));
                 }
                 catch (Exception ex)
@@ -553,7 +553,7 @@ namespace NorneVio
             {
                 try
                 {
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM,"", TopicID, item.ItemID, "", "", "", true);
+                    m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.MessageDeleted, MessagesPCL.MessageSubTypes.PJM,"", TopicID, item.ItemID, "", "", "", true);
                     RemoveItemFromList(item);
                 }
                 catch (Exception ex)
@@ -574,7 +574,7 @@ namespace NorneVio
                     Items.Insert(targetIndex, tmp);
                     string newSortOrder = Items.Select(qry => qry.ItemID).ToList().ToCSV();
 
-                    var msg = m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMRearrangeItem, MessagesPCL.MessageSubTypes.PJM, newSortOrder, TopicID, ListID, "", "", "", true);
+                    m_host.SaveMessageSendEncrypted(MessagesPCL.MessageTypes.PJMRearrangeItem, MessagesPCL.MessageSubTypes.PJM, newSortOrder, TopicID, ListID, "", "", "", true);
                 }
                 catch (Exception ex)
                 {
