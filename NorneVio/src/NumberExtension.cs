@@ -148,8 +148,7 @@ namespace NorneVio
 				// gives more than 100.
 				if ( totalNeeded > 0 )
 					{
-					float r1 = ( ( ( float )totalDoneSoFar / ( float )totalNeeded ) * 100f );
-					r = Convert.ToInt32(r1);
+					r = Convert.ToInt32( ( ( ( float )totalDoneSoFar / ( float )totalNeeded ) * 100f ) );
 					}
 				}
 			catch ( Exception e )
