@@ -442,9 +442,8 @@ namespace NorneVio
         log.WarnFormat("{0} force crashing now...", new StackFrame().GetMethod().Name);
 
         m_ForceExceptionText = param;
-        Thread thread = null;
         ThreadStart threadStart = new ThreadStart(CrashNowThread_Execute);
-        thread = new Thread(threadStart);
+        Thread thread = new Thread(threadStart);
         thread.Start();
       }
     }
