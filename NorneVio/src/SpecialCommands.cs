@@ -442,9 +442,8 @@ namespace NorneVio
         log.WarnFormat("{0} force crashing now...", new StackFrame().GetMethod().Name);
 
         m_ForceExceptionText = param;
-        Thread thread = null;
         ThreadStart threadStart = new ThreadStart(CrashNowThread_Execute);
-        thread = new Thread(threadStart);
+        Thread thread = new Thread(threadStart);
         thread.Start();
       }
     }
@@ -479,11 +478,9 @@ namespace NorneVio
         //text file dump
         if (ClientShared.Instance.PlatformSpecificHandler != null)
         {
-          string path = System.Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
           // A unique ".txt" name in the app's temp folder, so the viewer can pick a text handler by
           // extension and the temp cleanup removes the file later.
           var dumpFilePath = System.IO.Path.Combine(ClientShared.GetAppPublicTempFolder(), Guid.NewGuid() + ".txt");
-          var fullPath = System.IO.Path.Combine(path, dumpFilePath);
           // WriteAllText creates or overwrites the file at that path.
           File.WriteAllText(dumpFilePath, dump);
 
